@@ -1,0 +1,83 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Input;
+
+namespace Ralsaza.Common.Setup.Controlls
+{
+	public partial class PasswordBox : UserControl
+	{
+		/// <summary>
+		/// Selects the reveal mode. True makes each click toggle the text. False shows the text
+		/// only while the button is held down.
+		/// </summary>
+		public static readonly DependencyProperty IsMonetaryProperty = DependencyProperty.Register(
+				"IsMonetary", typeof(bool), typeof(PasswordBox), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+		public static readonly DependencyProperty PasswordProperty = DependencyProperty.Register(
+				   "Password", typeof(string), typeof(PasswordBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
+		/// <summary>
+		/// This field is never assigned, so it holds default(Visibility), which is Visible.
+		/// </summary>
+		private readonly Visibility _visibile;
+		private readonly Visibility _collapsed = Visibility.Collapsed;
+
+		private bool _isShow;
+
+		public PasswordBox()
+		{
+			InitializeComponent();
+		}
+
+		public bool IsMonetary
+		{
+			get { return (bool)GetValue(IsMonetaryProperty); }
+			set { SetValue(IsMonetaryProperty, value); }
+		}
+		public string Password
+		{
+			get { return (string)GetValue(PasswordProperty); }
+			set { SetValue(PasswordProperty, value); }
+		}
+		/// <summary>
+		/// Acts only when IsMonetary is true. Each click flips between the plain TextBox and the
+		/// masked PasswordBox, and swaps the eye icons to match.
+		/// </summary>
+		private void btnSwow_Click(object sender, RoutedEventArgs e)
+		{
+			if (IsMonetary)
+			{
+				_isShow = !_isShow;
+
+				tbxPassword.Visibility = _isShow ? _visibile : _collapsed;
+				tbxPasswordhide.Visibility = _isShow ? _collapsed : _visibile;
+				OpenEye.Visibility = _isShow ? _collapsed : _visibile;
+				CloseEye.Visibility = _isShow ? _visibile : _collapsed;
+			}
+		}
+		/// <summary>
+		/// These handlers use preview events because Button marks the bubbling left-button events
+		/// as handled. They do nothing when IsMonetary is true.
+		/// </summary>
+		private void btnSwow_MouseDown(object sender, MouseButtonEventArgs e)
+		{
+			if (!IsMonetary)
+			{
+				tbxPassword.Visibility = _visibile;
+				tbxPasswordhide.Visibility = _collapsed;
+				OpenEye.Visibility = _collapsed;
+				CloseEye.Visibility = _visibile;
+			}
+		}
+		private void btnSwow_MouseUp(object sender, MouseButtonEventArgs e)
+		{
+			if (!IsMonetary)
+			{
+				tbxPassword.Visibility = _collapsed;
+				tbxPasswordhide.Visibility = _visibile;
+				OpenEye.Visibility = _visibile;
+				CloseEye.Visibility = _collapsed;
+			}
+		}
+	}
+}

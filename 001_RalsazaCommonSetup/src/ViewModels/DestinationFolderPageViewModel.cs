@@ -1,0 +1,74 @@
+using System.IO;
+using Ralsaza.Common.Setup.Attributes;
+using Ralsaza.Common.Setup.Helpers.Settings;
+using Ralsaza.Common.Setup.Wix;
+
+namespace Ralsaza.Common.Setup.ViewModels
+{
+    public class DestinationFolderPageViewModel : BaseViewModel
+    {
+        #region Private members
+
+        private readonly string _installParraName;
+        private readonly string _packageName;
+
+        private string _directoryPath = SettingsDefault.DirectoryPath;
+
+        private WixParameters _wixDirectoryPath = new WixParameters(nameof(_wixDirectoryPath));
+
+        #endregion
+
+        #region Constructor
+
+        /// <summary>
+        /// When no default path is given, the package name goes under the common default folder,
+        /// e.g. a default of C:\Apps and package Foo gives C:\Apps\Foo.
+        /// </summary>
+        public DestinationFolderPageViewModel(string installParraName, string packageName, string defaultDirectoryPath)
+        {
+            _installParraName = installParraName;
+            _packageName = packageName;
+            DirectoryPath = defaultDirectoryPath ?? Path.Combine(SettingsDefault.DirectoryPath, _packageName);
+        }
+
+        #endregion
+
+        #region Public propeties
+
+        public string DirectoryPath
+        {
+            get => _directoryPath;
+            set
+            {
+                _directoryPath = value;
+                PropertyIsChanged(nameof(DirectoryPath));
+            }
+        }
+
+        public string InstallParraName => _installParraName;
+
+        public string PackageName => _packageName;
+
+        #endregion
+
+        #region Wix properties
+
+        /// <summary>
+        /// Name and package are set on each read, since the parameter's name comes from the
+        /// constructor argument rather than a fixed constant.
+        /// </summary>
+        [WixSuffix(true)]
+        public WixParameters WixDirectoryPath
+        {
+            get
+            {
+                _wixDirectoryPath.Value = DirectoryPath;
+                _wixDirectoryPath.PackageName = PackageName;
+                _wixDirectoryPath.Name = InstallParraName;
+                return _wixDirectoryPath;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,13 @@
+namespace Ralsaza.Common.Setup.ViewModels
+{
+    /// <summary>
+    /// Holds no state; it adds only a distinct type over BaseViewModel.
+    /// </summary>
+    class FinishViewModel : BaseViewModel
+    {
+        public FinishViewModel()
+        {
+
+        }
+    }
+}

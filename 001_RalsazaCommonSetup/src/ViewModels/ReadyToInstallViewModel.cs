@@ -1,0 +1,12 @@
+namespace Ralsaza.Common.Setup.ViewModels
+{
+    /// <summary>
+    /// Page view model with no state of its own.
+    /// </summary>
+    public class ReadyToInstallViewModel : BaseViewModel
+    {
+        public ReadyToInstallViewModel()
+        {
+        }
+    }
+}

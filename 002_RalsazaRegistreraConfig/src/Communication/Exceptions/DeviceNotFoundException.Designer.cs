@@ -1,0 +1,2 @@
+namespace Ralsaza.RegistreraConfig.Communication.Exceptions {
+}

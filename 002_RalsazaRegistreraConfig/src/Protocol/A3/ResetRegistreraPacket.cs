@@ -1,0 +1,6 @@
+namespace Ralsaza.RegistreraConfig.Protocol.A3
+{
+    class ResetRegistreraPacket : Base.ResetRegistreraPacket
+    {
+    }
+}

@@ -1,0 +1,58 @@
+namespace Ralsaza.RegistreraConfig.Protocol.B1
+{
+    /// <summary>
+    /// Writes all the info bytes at once; the order here matches the info response order, except
+    /// that the function mode is at byte 4 here and at byte 5 in the response.
+    /// </summary>
+    internal class SetInfoPacket : PacketBase
+    {
+        private readonly byte _em;
+        private readonly byte _mifare;
+        private readonly byte _radio;
+        private readonly byte _lineBreak;
+        private readonly byte _functionMode;
+
+        public SetInfoPacket(
+            byte em, 
+            byte mifare, 
+            byte radio, 
+            byte lb,
+            byte functionMode)
+        {
+            _em = em;
+            _mifare = mifare;
+            _radio = radio;
+            _lineBreak = lb;
+            _functionMode = functionMode;
+        }
+
+        public override byte Type => 13;
+
+
+        protected override byte GetByte(int position)
+        {
+            switch (position)
+            {
+                // The argument order maps directly to bytes 0 to 4.
+                case 0:
+                    return _em;
+
+                case 1:
+                    return _mifare;
+
+                case 2:
+                    return _radio;
+
+                case 3:
+                    return _lineBreak;
+
+                case 4:
+                    return _functionMode;
+
+                default:
+                        return 0;
+            }
+        }
+
+    }
+}

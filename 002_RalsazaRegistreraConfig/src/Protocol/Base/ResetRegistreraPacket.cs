@@ -1,0 +1,15 @@
+namespace Ralsaza.RegistreraConfig.Protocol.Base
+{
+    /// <summary>
+    /// Reset command; it has no body, so every byte is zero.
+    /// </summary>
+    internal class ResetRegistreraPacket : PacketBase
+    {
+        public override byte Type => 8;
+
+        protected override byte GetByte(int position)
+        {
+            return 0;
+        }
+    }
+}

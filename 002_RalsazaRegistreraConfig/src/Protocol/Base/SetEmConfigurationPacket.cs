@@ -1,0 +1,29 @@
+namespace Ralsaza.RegistreraConfig.Protocol.Base
+{
+    /// <summary>
+    /// Sets the EM configuration byte; the value goes in byte 0 and every other byte is zero.
+    /// </summary>
+    internal class SetEmConfigurationPacket : PacketBase
+    {
+        private readonly byte _configuration;
+
+        public SetEmConfigurationPacket(byte configuration)
+        {
+            _configuration = configuration;
+        }
+
+        public byte Configuration => _configuration;
+
+        public override byte Type => 5;
+
+        protected override byte GetByte(int position)
+        {
+            if (position == 0)
+            {
+                return _configuration;
+            }
+
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace Ralsaza.RegistreraConfig.Version.A3
+{
+    /// <summary>
+    /// NotInUse is 0xFF and InUse is 0, the opposite of the usual flag sense.
+    /// </summary>
+    [Enum(Id = "Radio")]
+    public enum RadioConfiguration : byte
+    {
+        [Enum(Id = "NOT")]
+        NotInUse = 0xff,
+
+        [Enum(Id = "USE")]
+        InUse = 0x00
+    }
+}
