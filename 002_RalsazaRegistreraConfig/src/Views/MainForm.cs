@@ -366,6 +366,7 @@ namespace Ralsaza.RegistreraConfig.Views
             UpdateTexts();
             if (_registreraConfigurator == null)
             {
+                LockDownUi();
                 if(!_oldDeviceFound)
                     SetStatusText(Resources.StatusMessages.DeviceNotFound);
             }

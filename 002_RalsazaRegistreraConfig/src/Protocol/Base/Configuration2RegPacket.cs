@@ -84,7 +84,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
             {
                 if (!configuration.Key.IsValid)
                 {
-                    throw new NoValidKeyException(ErrorMessages.NoValidKey);
+                    throw new Protocol.Exceptions.NoValidKeyException(ErrorMessages.NoValidKey);
                 }
 
                 // The blocks are assigned by reference, so later changes to the configuration's
@@ -113,7 +113,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
                 if (!configuration.MadKey.IsValid)
                 {
-                    throw new NoValidKeyException(ErrorMessages.NoValidMadKey);
+                    throw new Protocol.Exceptions.NoValidKeyException(ErrorMessages.NoValidMadKey);
                 }
 
                 MadKey = configuration.MadKey;

@@ -41,6 +41,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
 
     public bool ConfigCardCreationInProgress => _configCardCreationInProgress;
 
+    public CopyMfDataBase ActualCopyConfiguration { get; set; }
+
     public EmConfiguration CurrentEmConfiguration
     {
       get
@@ -196,8 +198,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
                                              , ConfigType  = typeof(EmConfiguration)
                                              }
                                 , new NameId { Name        = ConfigurationNames.Em_OldHex
-                                             , Id          = EmConfiguration.OldHex.GetId()
-                                             , ConfigValue = (byte)EmConfiguration.OldHex
+                                             , Id          = EmConfiguration.Hexadecimalt.GetId()
+                                             , ConfigValue = (byte)EmConfiguration.Hexadecimalt
                                              , ConfigType  = typeof(EmConfiguration)
                                              }
                                 };
@@ -262,8 +264,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
       var listOfConfiguration = new List<NameId>
                                 {
                                   new NameId { Name        = ConfigurationNames.Mode_Standard
-                                             , Id          = Ralsaza.RegistreraConfig.Version.A3.RegistreraFunctionMode.Standard.GetId()
-                                             , ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A3.RegistreraFunctionMode.Standard
+                                             , Id          = Ralsaza.RegistreraConfig.Version.A3.RegistreraFunctionMode.NotInUse.GetId()
+                                             , ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A3.RegistreraFunctionMode.NotInUse
                                              , ConfigType  = typeof(RegistreraFunctionMode)
                                              }
                                 };

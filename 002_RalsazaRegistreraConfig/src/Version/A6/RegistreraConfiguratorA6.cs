@@ -240,7 +240,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    return retList;
   }
 
-  public IList<(string name, string id)> GetEnumIdList()
+  public IList<(string Name, string Id)> GetEnumIdList()
   {
    var retList = new List<(string name, string id)>();
    // A type without an EnumAttribute is left out of the list, so the result can hold fewer than

@@ -1,6 +1,5 @@
 using Ralsaza.RegistreraConfig.Communication;
 using Ralsaza.RegistreraConfig.Communication.Exceptions;
-using Ralsaza.RegistreraConfig.Output;
 using Ralsaza.RegistreraConfig.Views.Forms.B1;
 using Ralsaza.RegistreraConfig.Protocol;
 using Ralsaza.RegistreraConfig.Protocol.B1;
@@ -200,35 +199,35 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                 {
                     Name = ConfigurationNames.Em_Ralsaza,
                     Id = "APT",
-                    ConfigValue = (byte) EmConfiguration.Apt,
+                    ConfigValue = (byte) EmConfiguration.Ralsaza,
                     ConfigType = typeof(EmConfiguration)
                 },
                 new()
                 {
                     Name = ConfigurationNames.Em_Dec,
                     Id = "DEC",
-                    ConfigValue = (byte) EmConfiguration.Dec,
+                    ConfigValue = (byte) EmConfiguration.FullIdDec,
                     ConfigType = typeof(EmConfiguration)
                 },
                 new()
                 {
                     Name = ConfigurationNames.Em_Bewator8,
                     Id = "B08",
-                    ConfigValue = (byte) EmConfiguration.B08,
+                    ConfigValue = (byte) EmConfiguration.Bewator8,
                     ConfigType = typeof(EmConfiguration)
                 },
                 new()
                 {
                     Name = ConfigurationNames.Em_Bewator13,
                     Id = "B13",
-                    ConfigValue = (byte) EmConfiguration.B13,
+                    ConfigValue = (byte) EmConfiguration.Bewator13,
                     ConfigType = typeof(EmConfiguration)
                 },
                 new()
                 {
                     Name = ConfigurationNames.Em_Bewator16,
                     Id = "B16",
-                    ConfigValue = (byte) EmConfiguration.B16,
+                    ConfigValue = (byte) EmConfiguration.Bewator16,
                     ConfigType = typeof(EmConfiguration)
                 },
                 new()
@@ -249,7 +248,7 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                 {
                     Name = ConfigurationNames.Em_Hex,
                     Id = "HEX",
-                    ConfigValue = (byte) EmConfiguration.Hex,
+                    ConfigValue = (byte) EmConfiguration.FullIdHex,
                     ConfigType = typeof(EmConfiguration)
                 }
             };

@@ -56,7 +56,7 @@ namespace Ralsaza.RegistreraConfig.Version.B1
             _icon.Visible = true;
             // Subscribed to a singleton that outlives this object, so Dispose must unsubscribe or
             // the singleton keeps this instance and its menu alive.
-            RegistreraConfiguratorB1.GetInstance().StateChanged += StatusIcon_ConfigurationUpdated;
+            RegistreraConfiguratorB1.GetInstance(false).StateChanged += StatusIcon_ConfigurationUpdated;
 
             // Runs after BuildMenu because ReadInfoFromConfigurator writes to the submenu fields
             // that BuildMenu creates; reversing the order throws a null reference.
@@ -89,7 +89,7 @@ namespace Ralsaza.RegistreraConfig.Version.B1
         {
             if (_icon != null)
             {
-                RegistreraConfiguratorB1.GetInstance().StateChanged -= StatusIcon_ConfigurationUpdated;
+                RegistreraConfiguratorB1.GetInstance(false).StateChanged -= StatusIcon_ConfigurationUpdated;
 
                 _icon.Dispose();
             }
@@ -104,7 +104,7 @@ namespace Ralsaza.RegistreraConfig.Version.B1
             if (e.Button != MouseButtons.Left) return;
             // No menu opens while the configurator is talking to the device, so no setting can be
             // started during an exchange.
-            if (RegistreraConfiguratorB1.GetInstance().CommunicationInProgress) return;
+            if (RegistreraConfiguratorB1.GetInstance(false).CommunicationInProgress) return;
 
             // ContextMenu.Show needs a Control to position against; a bare Control at origin 0,0
             // makes PointToClient return the cursor's screen position unchanged.
@@ -214,7 +214,7 @@ namespace Ralsaza.RegistreraConfig.Version.B1
         /// </summary>
         private void ReadInfoFromConfigurator()
         {
-            _configurator = RegistreraConfiguratorB1.GetInstance();
+            _configurator = RegistreraConfiguratorB1.GetInstance(false);
 
             SetIcon(_configurator);
 

@@ -1,5 +1,4 @@
 using Ralsaza.RegistreraConfig.Views.Panels;
-using ConfigCard_lib;
 using System;
 using System.Collections.Generic;
 

@@ -11,7 +11,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels
         /// Callers should check KeyIsOk before taking copy data, since the data is only meaningful
         /// with a valid key.
         /// </summary>
-        Version.CopyMfDataBase GetCopyData();
+        global::Ralsaza.RegistreraConfig.Version.CopyMfDataBase GetCopyData();
         bool ShouldSendConfigData { get; }
     }
 }

@@ -76,10 +76,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
                 gbRadio.Text = GeneralStrings.Radio;
                 gbLineEnding.Text = GeneralStrings.LineEndings;
 
-                // A Mifare enum is passed as the EM default; the match depends on its id equalling
-                // an EM entry id.
-                PopulateGbB1(_registreraConfigurator.GetEmConfiguration(), gbEm, MifareConfigurationNumber.First);
-                PopulateGbB1(_registreraConfigurator.GetMifareConfiguration(), gbMifare, MifareConfigurationNumber.NotAFirst);
+                PopulateGbB1(_registreraConfigurator.GetEmConfiguration(), gbEm, EmConfiguration.FullIdDec);
+                PopulateGbB1(_registreraConfigurator.GetMifareConfiguration(), gbMifare, MifareConfigurationNumber.First);
                 PopulateGb(_registreraConfigurator.GetRadioConfiguration(), gbRadio, string.Empty);
                 PopulateGb(_registreraConfigurator.GetLineEndingConfiguration(), gbLineEnding, string.Empty);
             }

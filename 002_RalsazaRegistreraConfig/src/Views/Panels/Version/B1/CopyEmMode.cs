@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using Ralsaza.RegistreraConfig.LogHandler;
 using Ralsaza.RegistreraConfig.Protocol;
 using Ralsaza.RegistreraConfig.Resources;
 using Ralsaza.RegistreraConfig.Version;
@@ -124,7 +123,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
             // must be entered again, and only the key type is restored from the stored copy
             // configuration.
             keyControl1.Bytes[0] = null;
-            keyControl1.KeyAChecked = copyData.KeyType == KeyType.KeyA ? true : false;
+            keyControl1.KeyAChecked = (KeyType)copyData.KeyType == KeyType.KeyA ? true : false;
 
             keyControl1.Clear();
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
-using Ralsaza.RegistreraConfig.LogHandler;
 using Ralsaza.RegistreraConfig.Protocol;
 using Ralsaza.RegistreraConfig.Resources;
 using Ralsaza.RegistreraConfig.Version;
@@ -132,7 +131,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
             // The first key byte is set to null so that KeyIsOk is false after every Show, and the
             // key must be entered again.
             keyControl1.Bytes[0] = null;
-            keyControl1.KeyAChecked = copyData.KeyType == KeyType.KeyA ? true : false;
+            keyControl1.KeyAChecked = (KeyType)copyData.KeyType == KeyType.KeyA ? true : false;
 
             keyControl1.Clear();
 

@@ -184,20 +184,20 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// </summary>
         private void InitializeComponent()
         {
-            this.keyControl = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.KeyControl();
+            this.keyControl = new Ralsaza.RegistreraConfig.Views.UserControls.KeyControl();
             this.tabControl1 = new System.Windows.Forms.TabControl();
             this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.dataBlockControl1 = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataBlockControl();
+            this.dataBlockControl1 = new Ralsaza.RegistreraConfig.Views.UserControls.DataBlockControl();
             this.tabPage2 = new System.Windows.Forms.TabPage();
-            this.dataBlockControl2 = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataBlockControl();
+            this.dataBlockControl2 = new Ralsaza.RegistreraConfig.Views.UserControls.DataBlockControl();
             this.tabPage3 = new System.Windows.Forms.TabPage();
-            this.dataBlockControl3 = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataBlockControl();
+            this.dataBlockControl3 = new Ralsaza.RegistreraConfig.Views.UserControls.DataBlockControl();
             this.tabPage4 = new System.Windows.Forms.TabPage();
-            this.dataBlockControl4 = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataBlockControl();
-            this.fieldLength = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataField();
-            this.fieldBlock = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataField();
-            this.fieldSector = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataField();
-            this.outputFormatControl1 = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.OutputFormatControl();
+            this.dataBlockControl4 = new Ralsaza.RegistreraConfig.Views.UserControls.DataBlockControl();
+            this.fieldLength = new Ralsaza.RegistreraConfig.Views.UserControls.DataField();
+            this.fieldBlock = new Ralsaza.RegistreraConfig.Views.UserControls.DataField();
+            this.fieldSector = new Ralsaza.RegistreraConfig.Views.UserControls.DataField();
+            this.outputFormatControl1 = new Ralsaza.RegistreraConfig.Views.UserControls.OutputFormatControl();
             this.tabControl1.SuspendLayout();
             this.tabPage1.SuspendLayout();
             this.tabPage2.SuspendLayout();

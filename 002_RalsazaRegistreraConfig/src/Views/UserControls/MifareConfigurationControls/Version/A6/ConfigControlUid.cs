@@ -96,8 +96,8 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private void InitializeComponent()
         {
             this.cbReversed = new System.Windows.Forms.CheckBox();
-            this.fieldLength = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.DataField();
-            this.outputFormatControl1 = new Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControls.Version.A6.OutputFormatControl();
+            this.fieldLength = new Ralsaza.RegistreraConfig.Views.UserControls.DataField();
+            this.outputFormatControl1 = new Ralsaza.RegistreraConfig.Views.UserControls.OutputFormatControl();
             this.cbFullId = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();
             // 
