@@ -127,7 +127,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
             btnCancel.Text = MifareConfigStrings.Cancel;
             // Cleared so no placeholder text shows before the first send.
             statusLabel.Text = string.Empty;
-            lblMaxInfo.Text = MifareConfigStrings.MaxNameLengthInfo;
+            lblMaxInfo.Text = string.Format(MifareConfigStrings.MaxNameLengthInfo, tbName.MaxLength);
         }
 
         /// <summary>
