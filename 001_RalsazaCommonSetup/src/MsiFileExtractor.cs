@@ -77,10 +77,10 @@ namespace Ralsaza.Common.Setup
         {
             // Clears the flag on the folder itself, then on every file, then recurses, so a whole
             // tree becomes deletable.
-            directory.Attributes &= ~FileAttributes.ReadOnly;
+            directory.Attributes &= ~System.IO.FileAttributes.ReadOnly;
             foreach (FileInfo fi in directory.GetFiles())
             {
-                fi.Attributes &= ~FileAttributes.ReadOnly;
+                fi.Attributes &= ~System.IO.FileAttributes.ReadOnly;
             }
             foreach (DirectoryInfo di in directory.GetDirectories())
             {

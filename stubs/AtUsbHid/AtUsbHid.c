@@ -24,6 +24,7 @@ static int slots(void) { return fw == 3 ? 3 : fw == 6 ? 4 : 5; }
 
 static void reset(void)
 {
+    static const uint8_t name[] = {0x06, 0x12, 0x11, 0x09, 0x0C, 0x0A, 0x2C}; /* "CONFIG " as HID key codes */
     int i;
     em = mf = radio = 0xFF;
     lineEnd = 0;
@@ -36,6 +37,8 @@ static void reset(void)
         }
         slot[i][10] = fw == 9 ? 14 : 9;                 /* UId, OutputLength */
         slot[i][22] = 7, slot[i][23] = 16, slot[i][24] = 4; /* Block1 0..7, 16 chars, HexLsb */
+        memcpy(slot[i] + (fw == 3 ? 37 : 38), name, sizeof name); /* name "CONFIG n" */
+        slot[i][(fw == 3 ? 37 : 38) + sizeof name] = 0x1E + i;
     }
 }
 

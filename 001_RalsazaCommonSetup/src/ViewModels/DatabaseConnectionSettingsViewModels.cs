@@ -2,7 +2,7 @@ using System;
 using System.Data.SqlClient;
 using System.Threading.Tasks;
 using Ralsaza.Common.Setup.Attributes;
-using Ralsaza.Common.Setup.Helpers.Settings;
+using static Ralsaza.Common.Setup.Helpers.Settings;
 using Ralsaza.Common.Setup.Wix;
 
 namespace Ralsaza.Common.Setup.ViewModels

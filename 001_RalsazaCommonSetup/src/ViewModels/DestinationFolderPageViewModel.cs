@@ -1,6 +1,6 @@
 using System.IO;
 using Ralsaza.Common.Setup.Attributes;
-using Ralsaza.Common.Setup.Helpers.Settings;
+using static Ralsaza.Common.Setup.Helpers.Settings;
 using Ralsaza.Common.Setup.Wix;
 
 namespace Ralsaza.Common.Setup.ViewModels

@@ -1,6 +1,6 @@
 using Ralsaza.Common.Setup.Attributes;
 using Ralsaza.Common.Setup.Controller;
-using Ralsaza.Common.Setup.Helpers.Settings;
+using static Ralsaza.Common.Setup.Helpers.Settings;
 using Ralsaza.Common.Setup.Strings;
 using Ralsaza.Common.Setup.Views.ModalViews;
 using Ralsaza.Common.Setup.Wix;
@@ -10,7 +10,6 @@ using System.Linq;
 using System.ServiceProcess;
 using System.Windows;
 using WpfLocalization;
-using SettingsDefault = Ralsaza.Common.Setup.Helpers.Settings.SettingsDefault;
 
 namespace Ralsaza.Common.Setup.ViewModels
 {

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Ralsaza.Common.Setup.Helpers;
+using Xunit;
+
+namespace Ralsaza.Common.Setup.Tests
+{
+    public class ArgumentHelperTests
+    {
+        [Fact]
+        public void OptionValueAfterFirstEqualsGoesToEngineVariable()
+        {
+            new ArgumentHelper(Burn.NewCommand("/norestart --DbPassword=\"se=cret\"")).HandleArgument("dbpassword", "DB_PASSWORD", string.Empty);
+
+            Assert.Equal("se=cret", Burn.Recorder.Variables["DB_PASSWORD"]);
+        }
+
+        [Fact]
+        public void BareOptionTakesDefault()
+        {
+            new ArgumentHelper(Burn.NewCommand("--integratedsecurity")).HandleArgument("integratedsecurity", "DB_INTEGRATEDSECURITY", "true");
+
+            Assert.Equal("true", Burn.Recorder.Variables["DB_INTEGRATEDSECURITY"]);
+        }
+
+        [Fact]
+        public void BareOptionWithoutDefaultIsRejected()
+        {
+            var helper = new ArgumentHelper(Burn.NewCommand("--installfolder"));
+
+            Assert.Throws<ArgumentException>(() => helper.HandleArgument("installfolder", "INSTALLFOLDER", string.Empty));
+        }
+
+        [Fact]
+        public void ExtractPathWithEqualsQuitsAndIsRejected()
+        {
+            var helper = new ArgumentHelper(Burn.NewCommand(null));
+
+            Assert.Throws<ArgumentException>(() => helper.HandleArgument_Extract(new[] { @"--extract=C:\a=b" }, "Setup.msi", new List<string>()));
+            Assert.Equal("Quit -1", Burn.Recorder.Calls[Burn.Recorder.Calls.Count - 1]);
+        }
+
+        [Theory]
+        [InlineData("--SILENT", LaunchAction.Install, Display.Full, true)]
+        [InlineData("", LaunchAction.Uninstall, Display.Full, true)]
+        [InlineData("", LaunchAction.Install, Display.None, true)]
+        [InlineData("--installfolder=C:\\x", LaunchAction.Install, Display.Full, false)]
+        public void SilentOnSilentOptionUninstallOrNoDisplay(string commandLine, LaunchAction action, Display display, bool silent)
+        {
+            Assert.Equal(silent, new ArgumentHelper(Burn.NewCommand(commandLine, action, display)).IsSilent);
+        }
+    }
+}
