@@ -20,7 +20,7 @@ namespace Ralsaza.RegistreraConfig
         /// <summary>
         /// The running main form.
         /// </summary>
-        public static Views.MainForm MainForm { get; private set; }
+        public static Views.MainForm MainForm { get; internal set; }
 
         public static string GetHelpFilePath()
         {

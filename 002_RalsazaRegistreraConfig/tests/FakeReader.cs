@@ -1,5 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace Ralsaza.RegistreraConfig.Tests
@@ -21,6 +24,9 @@ namespace Ralsaza.RegistreraConfig.Tests
 
         public FakeReader(string firmware)
         {
+            // A newly plugged reader gets new configurators, as at a program start.
+            foreach (var type in new[] { typeof(Version.A3.RegistreraConfiguratorA3), typeof(Version.A6.RegistreraConfiguratorA6), typeof(Version.B1.RegistreraConfiguratorB1) })
+                type.GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
             Environment.SetEnvironmentVariable("REGISTRERA_STUB_DEVICE", DeviceFile);
             Environment.SetEnvironmentVariable("REGISTRERA_STUB_CARD", CardFile);
             if (firmware != null)
@@ -30,6 +36,39 @@ namespace Ralsaza.RegistreraConfig.Tests
         public void Plug(string firmware) => File.WriteAllText(DeviceFile, firmware + "\n");
 
         public void Unplug() => File.Delete(DeviceFile);
+
+        /// <summary>
+        /// Starts the main form as Program does and shows it.
+        /// </summary>
+        public static Views.MainForm StartMainForm()
+        {
+            Program.MainForm = new Views.MainForm("en-US");
+            Program.MainForm.Show();
+            Application.DoEvents();
+            return Program.MainForm;
+        }
+
+        /// <summary>
+        /// Runs the action and answers every modal dialog it opens; returns the dialogs' titles.
+        /// </summary>
+        public static List<string> Answering(DialogResult answer, Action action)
+        {
+            var titles = new List<string>();
+            using (var timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        titles.Add(dialog.Text);
+                        dialog.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+                action();
+            }
+            return titles;
+        }
 
         public void Dispose()
         {

@@ -1,0 +1,186 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Ralsaza.RegistreraConfig.Communication;
+using Ralsaza.RegistreraConfig.Factories;
+using Ralsaza.RegistreraConfig.Protocol;
+using Ralsaza.RegistreraConfig.Protocol.Exceptions.NakExceptions;
+using Ralsaza.RegistreraConfig.Resources;
+using Ralsaza.RegistreraConfig.Version.Interface;
+using Ralsaza.RegistreraConfig.Views;
+using Xunit;
+
+namespace Ralsaza.RegistreraConfig.Tests
+{
+    /// <summary>
+    /// The main window's jobs against the reader stand-in, from the program's own form,
+    /// configurators and communicator.
+    /// </summary>
+    [Collection(ReaderCollection.Name)]
+    public class ReaderJobsTests
+    {
+        private static IRegistreraConfigurator Reread(string firmware) =>
+            RegistreraConfiguratorFactory.Create(firmware, true);
+
+        private static string StatusOf(MainForm form) => form.Controls.Find("lblStatus", true)[0].Text;
+
+        private static bool ToolsEnabled(MainForm form) => ((MenuStrip)form.Controls.Find("menuStrip1", true)[0]).Items[0].Enabled;
+
+        private static void WaitFor(Func<bool> condition)
+        {
+            var until = DateTime.Now.AddSeconds(8);
+            while (!condition() && DateTime.Now < until)
+                Application.DoEvents();
+        }
+
+        private static RadioButton Option(Control form, string group, string id) =>
+            form.Controls.Find("gb" + group, true)[0].Controls.OfType<RadioButton>().Single(rb => ((NameId)rb.Tag).Id == id);
+
+        [Theory]
+        [InlineData("A3", "STD")]
+        [InlineData("A6", "CMB")]
+        [InlineData("B1", "CMB")]
+        public void StartWithReaderLoadsItsConfiguration(string firmware, string functionMode)
+        {
+            using (new FakeReader(firmware))
+            using (var form = FakeReader.StartMainForm())
+            {
+                Assert.Equal(string.Format(StatusMessages.ConfigLoaded, firmware), StatusOf(form));
+                Assert.Equal(functionMode, ((ComboBox)form.Controls.Find("cboFunctionMode", true)[0]).SelectedValue);
+                Assert.True(Option(form, "Em", "NOT").Checked);
+                Assert.True(ToolsEnabled(form));
+            }
+        }
+
+        [Theory]
+        [InlineData("A3")]
+        [InlineData("A6")]
+        [InlineData("B1")]
+        public void SendSendsThePanelsChangesAndShowsThemReadBack(string firmware)
+        {
+            using (new FakeReader(firmware))
+            using (var form = FakeReader.StartMainForm())
+            {
+                Option(form, "Em", "APT").Checked = true;
+                Option(form, "LineEnding", "ALW").Checked = true;
+                ((Button)form.Controls.Find("btnConfigure", true)[0]).PerformClick();
+                Application.DoEvents();
+
+                Assert.Equal(string.Format(StatusMessages.ConfigSentVersion, firmware), StatusOf(form));
+                Assert.True(Option(form, "Em", "APT").Checked);
+                var reader = Reread(firmware);
+                Assert.Equal("APT", reader.GetCurrentEmConfigurationId);
+                Assert.Equal("ALW", reader.GetCurrentLineEndingConfigurationId);
+            }
+        }
+
+        [Fact]
+        public void SendAChangedFunctionMode()
+        {
+            using (new FakeReader("B1"))
+            using (var form = FakeReader.StartMainForm())
+            {
+                ((ComboBox)form.Controls.Find("cboFunctionMode", true)[0]).SelectedValue = "STD";
+                ((Button)form.Controls.Find("btnConfigure", true)[0]).PerformClick();
+                Assert.Equal("STD", Reread("B1").RegistreraFunctionMode);
+            }
+        }
+
+        [Fact]
+        public void ResetReturnsTheReaderToItsDefaults()
+        {
+            using (new FakeReader("B1"))
+            {
+                var reader = Reread("B1");
+                reader.SetConfigCommon(reader.GetEmConfiguration().Where(n => n.Id == "APT").ToList());
+                Assert.Equal("APT", reader.GetCurrentEmConfigurationId);
+                reader.ResetRegistrera();
+                Assert.Equal("NOT", reader.GetCurrentEmConfigurationId);
+                Assert.Equal("NOT", Reread("B1").GetCurrentEmConfigurationId);
+            }
+        }
+
+        [Fact]
+        public void ConfigurationCardGetsTheActiveConfigurationOrNoCardIsFound()
+        {
+            using (var fake = new FakeReader("A6"))
+            {
+                var reader = Reread("A6");
+                reader.SetConfigCommon(reader.GetMifareConfiguration().Where(n => n.Id == "SEC").ToList());
+
+                var dialogs = FakeReader.Answering(DialogResult.OK, reader.CreateConfigCard);
+                Assert.Equal(new[] { ErrorMessages.ConfigCardCreation }, dialogs);
+                Assert.Equal(ErrorMessages.NoCardFound, reader.Status);
+
+                File.WriteAllText(fake.CardFile, "");
+                reader.CreateConfigCard();
+                Assert.Equal(StatusMessages.ConfigCardCreated, reader.Status);
+                Assert.Contains("mifare 01", File.ReadAllText(fake.CardFile));
+            }
+        }
+
+        [Fact]
+        public void UnplugLocksTheWindowAndPlugLoadsAgain()
+        {
+            using (var fake = new FakeReader("B1"))
+            using (var form = FakeReader.StartMainForm())
+            {
+                fake.Unplug();
+                WaitFor(() => !ToolsEnabled(form));
+                Assert.Equal(string.Format(StatusMessages.LostDeviceVersion, "B1"), StatusOf(form));
+
+                fake.Plug("A6");
+                WaitFor(() => ToolsEnabled(form));
+                Assert.Equal(string.Format(StatusMessages.ConfigLoaded, "A6"), StatusOf(form));
+
+                fake.Plug("old");
+                WaitFor(() => StatusOf(form) == StatusMessages.OlderRegistreraConnected);
+                Assert.False(ToolsEnabled(form));
+            }
+        }
+
+        [Theory]
+        [InlineData("B1", "B1", "B1")]
+        [InlineData("A6", "A6", "A6")]
+        [InlineData("A3", "A3", "A3")]
+        public void FactoryPicksTheConfiguratorByVersion(string version, string configurator, string firmware)
+        {
+            using (new FakeReader(firmware))
+            {
+                Assert.EndsWith(configurator, RegistreraConfiguratorFactory.Create(version, true).GetType().Name);
+            }
+        }
+
+        [Fact]
+        public void VersionBetweenA3AndA6HasNoConfigurator()
+        {
+            Assert.Null(RegistreraConfiguratorFactory.Create("A4", true));
+        }
+
+        [Fact]
+        public void PacketHasTypeBodyAndBigEndianChecksum()
+        {
+            var bytes = new Protocol.B1.SetInfoPacket(0x01, 0x02, 0xFF, 0x01, 0x03).CreateByteArray();
+            Assert.Equal(64, bytes.Length);
+            Assert.Equal(new byte[] { 0x0D, 0x01, 0x02, 0xFF, 0x01, 0x03, 0x00 }, bytes.Take(7));
+            Assert.Equal(new byte[] { 0x01, 0x13 }, bytes.Skip(62));
+        }
+
+        [Theory]
+        [InlineData(typeof(TimeoutResponseException))]
+        [InlineData(typeof(WrongInparamterException))]
+        [InlineData(typeof(InvalidConfigurationDataException))]
+        public void NakStatusBecomesItsException(Type expected)
+        {
+            using (new FakeReader("B1"))
+            {
+                PacketBase packet = expected == typeof(TimeoutResponseException) ? new Protocol.Base.Configuration2Card()
+                    : expected == typeof(WrongInparamterException) ? (PacketBase)new Protocol.B1.ReadMifareConfigurationRequestPacket(9)
+                    : new Protocol.B1.Configuration2RegPacket(Version.B1.MifareConfigurationNumber.First,
+                        new Version.B1.MifareConfiguration { CType = ConfigType.Sector, Sector = 0, Key = new Key(1, 2, 3, 4, 5, 6) });
+                Assert.Throws(expected, () => new RegistreraCommunicator().Communicate(packet));
+            }
+        }
+    }
+}
