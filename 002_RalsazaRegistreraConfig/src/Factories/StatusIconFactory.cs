@@ -21,11 +21,13 @@ namespace Ralsaza.RegistreraConfig.Factories
             {
                 HandleA3(mainForm);
             }
-            else if (mainForm.RegistreraVersion.CompareTo("A6") >= 0 && (mainForm.StatusIcon == null || mainForm.StatusIcon.GetType() != typeof(Version.A6.StatusIcon)))
+            // "B1" compares above "A6" and "A7"; it is kept out of those branches so that it
+            // reaches its own, as in RegistreraConfiguratorFactory.
+            else if (mainForm.RegistreraVersion != "B1" && mainForm.RegistreraVersion.CompareTo("A6") >= 0 && (mainForm.StatusIcon == null || mainForm.StatusIcon.GetType() != typeof(Version.A6.StatusIcon)))
             {
                 HandleA6(mainForm);
             }
-			else if (mainForm.RegistreraVersion.CompareTo("A7") >= 0 && (mainForm.StatusIcon == null || mainForm.StatusIcon.GetType() != typeof(Version.A6.StatusIcon)))
+			else if (mainForm.RegistreraVersion != "B1" && mainForm.RegistreraVersion.CompareTo("A7") >= 0 && (mainForm.StatusIcon == null || mainForm.StatusIcon.GetType() != typeof(Version.A6.StatusIcon)))
             {
                 HandleA6(mainForm);
             }
