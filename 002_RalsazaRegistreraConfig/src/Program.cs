@@ -2,6 +2,7 @@ using System;
 using System.Configuration;
 using System.Globalization;
 using System.IO;
+using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -27,11 +28,20 @@ namespace Ralsaza.RegistreraConfig
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, HelpFileName);
         }
 
+        [DllImport("user32.dll")]
+        private static extern bool PostMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
         [STAThread]
         private static void Main(string[] args)
         {
+            // A second start brings the running one forward, through the window handle that its
+            // main form left in HandleFilePath, and ends. Only Windows delivers a window message to
+            // another process; a stale handle fails to post and the program starts as usual.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && File.Exists(Views.MainForm.HandleFilePath)
+                && PostMessage(new IntPtr(long.Parse(File.ReadAllText(Views.MainForm.HandleFilePath))), Views.MainForm.MessageShow, IntPtr.Zero, IntPtr.Zero))
+                return;
             DebugLogging = Array.Exists(args, a => string.Equals(a, "/debug", StringComparison.OrdinalIgnoreCase));
-            // The language chosen in the Tools menu is saved under appSettings and used from the
+            // The language chosen in the Help menu is saved under appSettings and used from the
             // next start.
             var culture = ConfigurationManager.AppSettings["Culture"] ?? "en-US";
             Thread.CurrentThread.CurrentUICulture = new CultureInfo(culture);
@@ -40,6 +50,9 @@ namespace Ralsaza.RegistreraConfig
             Application.SetCompatibleTextRenderingDefault(false);
             MainForm = new Views.MainForm(culture);
             Application.Run(MainForm);
+            // Takes the tray icon away before the end; left to its finalizer, Mono's tray throws
+            // once the display connection is closed.
+            MainForm.StatusIcon?.Dispose();
         }
     }
 }
