@@ -137,6 +137,7 @@ namespace Ralsaza.RegistreraConfig.Views
             // helpMenuItem
             // 
             this.helpMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.helpContentMenuItem,
             this.LanguageToolStripMenuItem,
             this.aboutProgrammetToolStripMenuItem});
             this.helpMenuItem.Name = "helpMenuItem";
