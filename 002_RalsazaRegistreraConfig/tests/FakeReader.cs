@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -37,41 +36,51 @@ namespace Ralsaza.RegistreraConfig.Tests
 
         public void Unplug() => File.Delete(DeviceFile);
 
+        private Views.MainForm _form;
+
         /// <summary>
-        /// Starts the main form as Program does and shows it.
+        /// Starts the main form as Program does and shows it; Dispose closes it and stops its
+        /// device timer and tray icon, which would otherwise outlive it in the test process.
         /// </summary>
-        public static Views.MainForm StartMainForm()
+        public Views.MainForm StartMainForm()
         {
-            Program.MainForm = new Views.MainForm("en-US");
-            Program.MainForm.Show();
+            Program.MainForm = _form = new Views.MainForm("en-US");
+            _form.Show();
             Application.DoEvents();
-            return Program.MainForm;
+            return _form;
         }
 
         /// <summary>
-        /// Runs the action and answers every modal dialog it opens; returns the dialogs' titles.
+        /// Runs the action and answers every modal dialog it opens; returns the dialogs' titles
+        /// and texts.
         /// </summary>
-        public static List<string> Answering(DialogResult answer, Action action)
+        public static string Answering(DialogResult answer, Action action)
         {
-            var titles = new List<string>();
+            var shown = "";
             using (var timer = new Timer { Interval = 100 })
             {
                 timer.Tick += (s, e) =>
                 {
                     foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
-                        titles.Add(dialog.Text);
+                        shown += dialog.Text + "|" + string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text));
                         dialog.DialogResult = answer;
                     }
                 };
                 timer.Start();
                 action();
             }
-            return titles;
+            return shown;
         }
 
         public void Dispose()
         {
+            if (_form != null)
+            {
+                ((Timer)typeof(Views.MainForm).GetField("_FindDeviceTimer", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(_form))?.Dispose();
+                _form.StatusIcon?.Dispose();
+                _form.Dispose();
+            }
             Unplug();
             File.Delete(CardFile);
         }

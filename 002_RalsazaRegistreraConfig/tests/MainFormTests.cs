@@ -11,8 +11,8 @@ namespace Ralsaza.RegistreraConfig.Tests
         public void StartWithoutReaderSaysNotConnectedAndLocksTools()
         {
             using (var reader = new FakeReader(null))
-            using (var form = FakeReader.StartMainForm())
             {
+                var form = reader.StartMainForm();
                 Assert.Equal(Resources.StatusMessages.DeviceNotFound, form.Controls.Find("lblStatus", true)[0].Text);
                 Assert.False(((MenuStrip)form.Controls.Find("menuStrip1", true)[0]).Items[0].Enabled);
             }

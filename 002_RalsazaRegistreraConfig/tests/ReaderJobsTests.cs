@@ -43,9 +43,9 @@ namespace Ralsaza.RegistreraConfig.Tests
         [InlineData("B1", "CMB")]
         public void StartWithReaderLoadsItsConfiguration(string firmware, string functionMode)
         {
-            using (new FakeReader(firmware))
-            using (var form = FakeReader.StartMainForm())
+            using (var fake = new FakeReader(firmware))
             {
+                var form = fake.StartMainForm();
                 Assert.Equal(string.Format(StatusMessages.ConfigLoaded, firmware), StatusOf(form));
                 Assert.Equal(functionMode, ((ComboBox)form.Controls.Find("cboFunctionMode", true)[0]).SelectedValue);
                 Assert.True(Option(form, "Em", "NOT").Checked);
@@ -59,9 +59,9 @@ namespace Ralsaza.RegistreraConfig.Tests
         [InlineData("B1")]
         public void SendSendsThePanelsChangesAndShowsThemReadBack(string firmware)
         {
-            using (new FakeReader(firmware))
-            using (var form = FakeReader.StartMainForm())
+            using (var fake = new FakeReader(firmware))
             {
+                var form = fake.StartMainForm();
                 Option(form, "Em", "APT").Checked = true;
                 Option(form, "LineEnding", "ALW").Checked = true;
                 ((Button)form.Controls.Find("btnConfigure", true)[0]).PerformClick();
@@ -78,9 +78,9 @@ namespace Ralsaza.RegistreraConfig.Tests
         [Fact]
         public void SendAChangedFunctionMode()
         {
-            using (new FakeReader("B1"))
-            using (var form = FakeReader.StartMainForm())
+            using (var fake = new FakeReader("B1"))
             {
+                var form = fake.StartMainForm();
                 ((ComboBox)form.Controls.Find("cboFunctionMode", true)[0]).SelectedValue = "STD";
                 ((Button)form.Controls.Find("btnConfigure", true)[0]).PerformClick();
                 Assert.Equal("STD", Reread("B1").RegistreraFunctionMode);
@@ -110,7 +110,7 @@ namespace Ralsaza.RegistreraConfig.Tests
                 reader.SetConfigCommon(reader.GetMifareConfiguration().Where(n => n.Id == "SEC").ToList());
 
                 var dialogs = FakeReader.Answering(DialogResult.OK, reader.CreateConfigCard);
-                Assert.Equal(new[] { ErrorMessages.ConfigCardCreation }, dialogs);
+                Assert.StartsWith(ErrorMessages.ConfigCardCreation, dialogs);
                 Assert.Equal(ErrorMessages.NoCardFound, reader.Status);
 
                 File.WriteAllText(fake.CardFile, "");
@@ -124,8 +124,8 @@ namespace Ralsaza.RegistreraConfig.Tests
         public void UnplugLocksTheWindowAndPlugLoadsAgain()
         {
             using (var fake = new FakeReader("B1"))
-            using (var form = FakeReader.StartMainForm())
             {
+                var form = fake.StartMainForm();
                 fake.Unplug();
                 WaitFor(() => !ToolsEnabled(form));
                 Assert.Equal(string.Format(StatusMessages.LostDeviceVersion, "B1"), StatusOf(form));

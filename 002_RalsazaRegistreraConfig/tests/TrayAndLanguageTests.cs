@@ -17,21 +17,6 @@ namespace Ralsaza.RegistreraConfig.Tests
     [Collection(ReaderCollection.Name)]
     public class TrayAndLanguageTests
     {
-        /// <summary>
-        /// Shows a main window as Program.Main does. The configurators are singletons that keep the
-        /// panels of an earlier, disposed window, so the window gets fresh ones.
-        /// </summary>
-        private static MainForm Window()
-        {
-            foreach (var configurator in new[] { typeof(RegistreraConfiguratorB1), typeof(Version.A6.RegistreraConfiguratorA6) })
-                configurator.GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-            var form = new MainForm("en-US");
-            typeof(Program).GetProperty("MainForm").SetValue(null, form);
-            form.Show();
-            Application.DoEvents();
-            return form;
-        }
-
         private static ToolStripItem MenuItem(ToolStripItemCollection items, string name) =>
             items.Cast<ToolStripItem>().Select(i => i.Name == name ? i : i is ToolStripMenuItem m ? MenuItem(m.DropDownItems, name) : null)
                 .FirstOrDefault(i => i != null);
@@ -51,34 +36,15 @@ namespace Ralsaza.RegistreraConfig.Tests
             ((MenuItem)menu).PerformClick();
         }
 
-        /// <summary>
-        /// Clicks the menu item and answers every modal dialog it opens; returns the dialogs' texts.
-        /// </summary>
-        private static string Answering(MainForm form, string menuItem)
-        {
-            var shown = "";
-            using (var timer = new Timer { Interval = 100 })
-            {
-                timer.Tick += (s, e) =>
-                {
-                    foreach (var dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        shown += string.Join("|", dialog.Controls.Cast<Control>().Select(c => c.Text));
-                        dialog.DialogResult = DialogResult.OK;
-                    }
-                };
-                timer.Start();
-                MenuItem(form, menuItem).PerformClick();
-            }
-            return shown;
-        }
+        private static string Answering(MainForm form, string menuItem) =>
+            FakeReader.Answering(DialogResult.OK, () => MenuItem(form, menuItem).PerformClick());
 
         [Fact]
         public void TrayOfB1ReaderChangesTheReaderAndShowsTheWindow()
         {
             using (var reader = new FakeReader("B1"))
-            using (var form = Window())
             {
+                var form = reader.StartMainForm();
                 Assert.IsType<Version.B1.StatusIcon>(form.StatusIcon);
 
                 ClickTray(form, GeneralStrings.Radio, ConfigurationNames.InUse);
@@ -117,9 +83,9 @@ namespace Ralsaza.RegistreraConfig.Tests
         [Fact]
         public void SwedishChosenInTheMenuShowsAfterARestart()
         {
-            using (new FakeReader(null))
-            using (var form = Window())
+            using (var reader = new FakeReader(null))
             {
+                var form = reader.StartMainForm();
                 try
                 {
                     Answering(form, "SwedishToolStripMenuItem");
@@ -139,9 +105,9 @@ namespace Ralsaza.RegistreraConfig.Tests
         [Fact]
         public void AboutShowsNameVersionAndFirmware()
         {
-            using (new FakeReader("A6"))
-            using (var form = Window())
+            using (var reader = new FakeReader("A6"))
             {
+                var form = reader.StartMainForm();
                 var shown = Answering(form, "aboutProgrammetToolStripMenuItem");
                 Assert.Contains(GeneralStrings.ApplicationName + " " + typeof(Program).Assembly.GetName().Version.ToString(3) + "\n\nRegistrera: A6", shown);
             }
@@ -160,9 +126,9 @@ namespace Ralsaza.RegistreraConfig.Tests
         [Fact]
         public void SecondStartsMessageBringsTheHiddenWindowForward()
         {
-            using (new FakeReader(null))
-            using (var form = Window())
+            using (var reader = new FakeReader(null))
             {
+                var form = reader.StartMainForm();
                 form.Hide();
                 // What a second start reads and sends (Program.Main, on Windows).
                 var handle = new IntPtr(long.Parse(File.ReadAllText(MainForm.HandleFilePath)));
