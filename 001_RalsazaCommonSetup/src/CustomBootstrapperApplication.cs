@@ -147,10 +147,9 @@ namespace Ralsaza.Common.Setup
 
         public virtual void InitializeDI()
         {
-            // All registrations are singletons, and the factories capture
-            // Dispatcher.CurrentDispatcher of the thread that first resolves them, which is meant
-            // to be the Run thread.
-            DIHelper.Container.Register<Dispatcher>(() => Dispatcher.CurrentDispatcher, Lifestyle.Singleton);
+            // All registrations are singletons. The Dispatcher is the Run thread's, taken here,
+            // because a silent run shuts it down from Burn's engine thread (ApplyComplete).
+            DIHelper.Container.RegisterInstance(Dispatcher.CurrentDispatcher);
             DIHelper.Container.Register<Engine>(() => Engine, Lifestyle.Singleton);
             DIHelper.Container.Register<BootstrapperApplication>(() => this, Lifestyle.Singleton);
             DIHelper.Container.Register<OperationStatus>(() => new OperationStatus(), Lifestyle.Singleton);
@@ -583,9 +582,8 @@ namespace Ralsaza.Common.Setup
 
         private void SetUpWindow()
         {
-            // This model is a new instance separate from the container singleton, and it is the
-            // one that receives the window handle and supplies FinalResult.
-            model = new BootstrapperApplicationModel(this);
+            // The container's model: InstallViewModel writes the apply status to its FinalResult.
+            model = DIHelper.Container.GetInstance<BootstrapperApplicationModel>();
             view = new InstallView(DIHelper.Container.GetInstance<InstallViewModel>());
         }
 
@@ -624,8 +622,8 @@ namespace Ralsaza.Common.Setup
         private void StartWindow()
         {
             // The window handle is passed to the model before the dispatcher loop starts.
-            // Engine.Quit runs only after the UI shuts the dispatcher down, using the result the
-            // model collected.
+            // Engine.Quit runs only after the UI shuts the dispatcher down, using the apply status
+            // InstallViewModel stored on the model.
             model.SetWindowHandle(view);
             view.Show();
             DIHelper.Container.GetInstance<InstallViewModel>().PageContent = PageHandler.Current();
@@ -636,6 +634,7 @@ namespace Ralsaza.Common.Setup
         private void SubPagesInstall()
         {
             PageHandler.Add(new ConfirmParametersView());
+            PageHandler.Add(new ReadyToInstallView());
             PageHandler.Add(new InstallProgressView(DIHelper.Container.GetInstance<InstallViewModel>()));
         }
 

@@ -50,7 +50,7 @@ namespace SetupBA
         public override void RegisterInstallPages()
         {
             // Falls back to an empty name when ApplicationName is null.
-            PageHandler.Add(new DestinationFolderPageView("DirectoryPath", Ralsaza.Common.Setup.Helpers.Settings.ApplicationName ?? "", Ralsaza.Common.Setup.Helpers.Settings.SettingsDefault.DirectoryPath));
+            PageHandler.Add(new DestinationFolderPageView("INSTALLFOLDER", Ralsaza.Common.Setup.Helpers.Settings.ApplicationName ?? "", Ralsaza.Common.Setup.Helpers.Settings.SettingsDefault.DirectoryPath));
         }
         public override void RegisterUnInstallRepairPages()
         {

@@ -16,7 +16,6 @@ namespace Ralsaza.Common.Setup.Models
         public BootstrapperApplicationModel(BootstrapperApplication bootstrapperApplication)
         {
             BootstrapperApplication = bootstrapperApplication;
-            BootstrapperApplication.ApplyComplete += (s, e) => FinalResult = e.Status;
         }
 
         public BootstrapperApplication BootstrapperApplication { get; }
