@@ -48,6 +48,15 @@ namespace Ralsaza.Common.Setup.Strings {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to This software is licensed, not sold. You may install it and use it as agreed with [rest of string was truncated]&quot;;.
+        /// </summary>
+        public static string LicensText {
+            get {
+                return ResourceManager.GetString("LicensText", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Looks up a localized string similar to Read the license agreement and accept it to continue..
         /// </summary>
         public static string StepDescription {

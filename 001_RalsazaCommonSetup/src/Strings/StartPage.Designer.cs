@@ -64,5 +64,14 @@ namespace Ralsaza.Common.Setup.Strings {
                 return ResourceManager.GetString("StepTitle", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to This wizard installs the product on your computer. Click Next to continue..
+        /// </summary>
+        public static string WelcomeText {
+            get {
+                return ResourceManager.GetString("WelcomeText", resourceCulture);
+            }
+        }
     }
 }
