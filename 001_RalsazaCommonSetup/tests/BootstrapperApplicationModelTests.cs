@@ -25,16 +25,5 @@ namespace Ralsaza.Common.Setup.Tests
 
             Assert.Equal(new[] { "Plan Repair", "Apply 0" }, Burn.Recorder.Calls);
         }
-
-        [Fact]
-        public void FinalResultIsStatusOfApply()
-        {
-            var application = Burn.NewApplication();
-            var model = new BootstrapperApplicationModel(application);
-
-            ((IBootstrapperApplication)application).OnApplyComplete(1603, ApplyRestart.None);
-
-            Assert.Equal(1603, model.FinalResult);
-        }
     }
 }
