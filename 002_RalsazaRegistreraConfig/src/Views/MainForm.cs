@@ -430,8 +430,8 @@ namespace Ralsaza.RegistreraConfig.Views
             // reset here; SendConfigurationToRegistrera resets it afterwards.
             if (copyData.ConfigurationModeChange>=0 && copyData.ConfigurationModeChange<=3 && pnl.KeyIsOk == false)
             {
-                _registreraConfigurator.SetMifareCopyConfiguration(copyData);
                 SetStatusText(string.Format(Resources.ErrorMessages.NoValidKey, _registreraConfigurator.RegistreraVersion));
+                _registreraConfigurator.SetMifareCopyConfiguration(copyData);
             }
             else
             {
