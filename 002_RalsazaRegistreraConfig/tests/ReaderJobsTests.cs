@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Ralsaza.RegistreraConfig.Communication;
 using Ralsaza.RegistreraConfig.Factories;
@@ -50,6 +51,56 @@ namespace Ralsaza.RegistreraConfig.Tests
                 Assert.Equal(functionMode, ((ComboBox)form.Controls.Find("cboFunctionMode", true)[0]).SelectedValue);
                 Assert.True(Option(form, "Em", "NOT").Checked);
                 Assert.True(ToolsEnabled(form));
+                // A later call, as on each new device, keeps the reader's icon.
+                var icon = form.StatusIcon;
+                StatusIconFactory.Create(form);
+                Assert.Same(icon, form.StatusIcon);
+            }
+        }
+
+        [Theory]
+        [InlineData("A6")]
+        [InlineData("B1")]
+        public void ConfiguratorWithoutReaderStartsWithItsDefaults(string firmware)
+        {
+            using (new FakeReader(null))
+            {
+                var reader = Reread(firmware);
+                Assert.False(reader.ContactWithRegistrera);
+                Assert.Equal("NOT", reader.GetCurrentEmConfigurationId);
+            }
+        }
+
+        [Fact]
+        public void A3ConfiguratorOfAnotherFirmwareNamesItsSlotsByDefault()
+        {
+            using (new FakeReader("A6"))
+            {
+                Assert.Equal(new[] { ConfigurationNames.NotInUse, ConfigurationNames.Mf_First, ConfigurationNames.Mf_Second, ConfigurationNames.Mf_Third },
+                    Version.A3.RegistreraConfiguratorA3.GetInstance(true).GetMifareConfiguration().Select(n => n.Name));
+            }
+        }
+
+        [Fact]
+        public void CopySendToAnUnpluggedReaderIsShownAndLaterChangesStillCount()
+        {
+            using (var fake = new FakeReader("B1"))
+            {
+                var form = fake.StartMainForm();
+                var mode = (ComboBox)form.Controls.Find("cboFunctionMode", true)[0];
+                mode.SelectedValue = "CMF";
+                Application.DoEvents();
+                var panel = form.Controls.Find("pnlDock", true)[0].Controls[0];
+                ((CheckBox)panel.Controls.Find("gbCheck", true)[0]).Checked = true;
+                ((Views.UserControls.KeyControl)panel.Controls.Find("keyControl1", true)[0]).Bytes = new byte?[] { 1, 2, 3, 4, 5, 6 };
+                fake.Unplug();
+
+                var shown = FakeReader.Answering(DialogResult.OK, ((Button)form.Controls.Find("btnConfigure", true)[0]).PerformClick);
+                Assert.StartsWith(ErrorMessages.UnknownErrorChangingConfig, shown);
+                Assert.NotEqual(string.Format(StatusMessages.ConfigSentVersion, "B1"), StatusOf(form));
+
+                mode.SelectedValue = "STD";
+                Assert.IsType<Views.Panels.Version.B1.StandardMode>(form.Controls.Find("pnlDock", true)[0].Controls[0]);
             }
         }
 
@@ -129,6 +180,7 @@ namespace Ralsaza.RegistreraConfig.Tests
                 fake.Unplug();
                 WaitFor(() => !ToolsEnabled(form));
                 Assert.Equal(string.Format(StatusMessages.LostDeviceVersion, "B1"), StatusOf(form));
+                Assert.IsType<Version.StatusIconNoDevice>(form.StatusIcon);
 
                 fake.Plug("A6");
                 WaitFor(() => ToolsEnabled(form));
@@ -137,6 +189,33 @@ namespace Ralsaza.RegistreraConfig.Tests
                 fake.Plug("old");
                 WaitFor(() => StatusOf(form) == StatusMessages.OlderRegistreraConnected);
                 Assert.False(ToolsEnabled(form));
+            }
+        }
+
+        [Fact]
+        public void DeviceSearchGoesOnAfterAReaderFailsToStart()
+        {
+            using (var fake = new FakeReader(null))
+            {
+                var form = fake.StartMainForm();
+                var timer = (Timer)typeof(MainForm).GetField("_FindDeviceTimer", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                fake.Plug("B1");
+                // The reader fails to start, here because the frame log asked for can't be written.
+                var console = Console.Out;
+                var log = new StringWriter();
+                log.Dispose();
+                Console.SetOut(log);
+                typeof(Program).GetProperty("DebugLogging").SetValue(null, true);
+                try
+                {
+                    typeof(MainForm).GetMethod("_FindDeviceTimer_Tick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, EventArgs.Empty });
+                }
+                finally
+                {
+                    typeof(Program).GetProperty("DebugLogging").SetValue(null, false);
+                    Console.SetOut(console);
+                }
+                Assert.True(timer.Enabled);
             }
         }
 

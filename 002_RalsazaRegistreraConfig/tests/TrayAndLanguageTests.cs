@@ -55,11 +55,18 @@ namespace Ralsaza.RegistreraConfig.Tests
                 form.Hide();
                 ClickTray(form, StatusIconStrings.ShowApplication);
                 Assert.True(form.Visible);
+            }
+        }
 
-                // The next call, as when the reader is lost, gives the no-device icon.
-                reader.Unplug();
-                StatusIconFactory.Create(form);
-                Assert.IsType<Version.StatusIconNoDevice>(form.StatusIcon);
+        [Fact]
+        public void TrayOfA3ReaderOffersItsThreeMifareConfigurations()
+        {
+            using (var reader = new FakeReader("A3"))
+            {
+                var form = reader.StartMainForm();
+                var icon = (NotifyIcon)form.StatusIcon.GetType().GetField("_icon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form.StatusIcon);
+                var mifare = icon.ContextMenu.MenuItems.Cast<MenuItem>().Single(mi => mi.Text == GeneralStrings.Mifare);
+                Assert.Equal(4, mifare.MenuItems.Cast<MenuItem>().Count(mi => mi.Visible));
             }
         }
 

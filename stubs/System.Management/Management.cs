@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace System.Management
 {
-    public class ManagementBaseObject
+    public class ManagementBaseObject : IDisposable
     {
         private readonly string _path;
 
@@ -18,9 +18,13 @@ namespace System.Management
         }
 
         public override string ToString() => _path;
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>
+    public class ManagementObjectCollection : IEnumerable<ManagementBaseObject>, IDisposable
     {
         private readonly List<ManagementBaseObject> _items;
 
@@ -32,6 +36,10 @@ namespace System.Management
         public IEnumerator<ManagementBaseObject> GetEnumerator() => _items.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+
+        public void Dispose()
+        {
+        }
     }
 
     public class ManagementObjectSearcher : IDisposable

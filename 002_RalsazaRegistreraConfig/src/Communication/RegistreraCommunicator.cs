@@ -167,7 +167,9 @@ namespace Ralsaza.RegistreraConfig.Communication
                 collection = searcher.Get();
             }
 
+            using (collection)
             foreach (ManagementBaseObject device in collection)
+            using (device)
             {
                 string d = device.ToString();
                 if ((d.IndexOf("VID_10C4") != -1) && (d.IndexOf("PID_82C5") != -1))

@@ -50,8 +50,8 @@ namespace Ralsaza.RegistreraConfig.Version
 				return;
 
 			// A throwaway control serves as the anchor so the menu opens at the cursor.
-			Control c = new Control();
-			_icon.ContextMenu.Show(c, c.PointToClient(Cursor.Position));
+			using (Control c = new Control())
+				_icon.ContextMenu.Show(c, c.PointToClient(Cursor.Position));
 		}
 
 		/// <summary>

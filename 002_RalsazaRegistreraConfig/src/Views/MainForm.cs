@@ -139,7 +139,9 @@ namespace Ralsaza.RegistreraConfig.Views
                 busDevices = s.Get();
             }
 
+            using (busDevices)
             foreach (System.Management.ManagementBaseObject obj in busDevices)
+            using (obj)
             {
                 string dependentString = obj.ToString();
                 if (dependentString.IndexOf("VID_10C4") != -1 &&
@@ -161,7 +163,7 @@ namespace Ralsaza.RegistreraConfig.Views
         /// <summary>
         /// The timer is stopped for the whole check so ticks cannot overlap while the WMI query and
         /// device setup run. FoundNewDevice calls Application.DoEvents, which would otherwise let
-        /// another tick run inside this one. The handled outcomes below each restart the timer.
+        /// another tick run inside this one. Every outcome restarts the timer.
         /// </summary>
         private void _FindDeviceTimer_Tick(object sender, EventArgs e)
         {
@@ -199,6 +201,7 @@ namespace Ralsaza.RegistreraConfig.Views
                     SetStatusText(Resources.StatusMessages.OlderRegistreraConnected);
                     _FindDeviceTimer.Start();
                 }
+                _FindDeviceTimer.Start();
             }
         }
 
@@ -222,10 +225,11 @@ namespace Ralsaza.RegistreraConfig.Views
 
         private void BtnConfigure_Click(object sender, EventArgs e)
         {
-            // Suppresses change handling while the configuration is sent. LockUpUi then reloads
-            // everything from the device with handling re-enabled.
+            // Suppresses change handling while the configuration is sent. A failed send is shown in
+            // a message box, and LockUpUi then reloads everything from the device with handling
+            // re-enabled.
             InternalChangeState.DontReactToChanges = true;
-            SendConfigurationToRegistrera();
+            _swallower.DoWork(Resources.ErrorMessages.UnknownErrorChangingConfig, SendConfigurationToRegistrera);
             InternalChangeState.DontReactToChanges = false;
             LockUpUi();
         }
@@ -525,6 +529,7 @@ namespace Ralsaza.RegistreraConfig.Views
             _registreraConfigurator.ChangeStatusText -= _registreraConfigurator_ChangeStatusText;
 
             _registreraConfigurator = null;
+            RegistreraVersion = null;
           
             SetStatusText(string.Format(Resources.StatusMessages.LostDeviceVersion, oldVersion));
             LockDownUi();

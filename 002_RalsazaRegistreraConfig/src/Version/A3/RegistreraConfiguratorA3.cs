@@ -300,19 +300,18 @@ namespace Ralsaza.RegistreraConfig.Version.A3
 
     public MifareConfiguration GetMifareConfiguration(MifareConfigurationNumber configuration)
     {
-      // Returns null for a slot that has not been read, instead of throwing like the indexer
-      // above.
+      // Returns null for a slot that has not been read.
       _currentMifareConfigurations.TryGetValue(configuration, out var mifLaes);
       return mifLaes;
     }
 
     public IList<NameId> GetMifareConfiguration()
     {
-      // The indexer throws KeyNotFoundException if ReadAllInfo has not filled the dictionary, for
-      // example when the firmware version was not 3 or the first read failed.
-      MifareConfiguration conf1 = _currentMifareConfigurations[MifareConfigurationNumber.First];
-      MifareConfiguration conf2 = _currentMifareConfigurations[MifareConfigurationNumber.Second];
-      MifareConfiguration conf3 = _currentMifareConfigurations[MifareConfigurationNumber.Third];
+      // A slot that ReadAllInfo has not read, for example when the firmware version was not 3 or
+      // the first read failed, is null and gets its default name.
+      MifareConfiguration conf1 = this.GetMifareConfiguration(MifareConfigurationNumber.First);
+      MifareConfiguration conf2 = this.GetMifareConfiguration(MifareConfigurationNumber.Second);
+      MifareConfiguration conf3 = this.GetMifareConfiguration(MifareConfigurationNumber.Third);
       var listOfConfiguration = new List<NameId>
                                 {
                                   new NameId { Name        = ConfigurationNames.NotInUse

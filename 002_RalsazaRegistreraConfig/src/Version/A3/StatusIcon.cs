@@ -120,8 +120,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
 
             // The throwaway Control only supplies an owner for ContextMenu.Show; the cursor
             // position is converted into its client coordinates.
-            var c = new Control();
-            _icon.ContextMenu.Show(c, c.PointToClient(Cursor.Position));
+            using (var c = new Control())
+                _icon.ContextMenu.Show(c, c.PointToClient(Cursor.Position));
         }
 
         /// <summary>
@@ -187,7 +187,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
 
         /// <summary>
         /// Only the first three MIFARE captions get refreshed from the configurator; the fourth
-        /// takes its text only from UpdateTexts.
+        /// takes its text only from UpdateTexts and stays hidden, as the A3 reader has three
+        /// configurations.
         /// </summary>
         private MenuItem CreateMenuItemMifare()
         {
@@ -197,6 +198,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
             _miMifareTwo = AddSubMenuItem(_menuItemMifare, ConfigurationNames.Mf_Second, ConfigurationType.Mifare);
             _miMifareThree = AddSubMenuItem(_menuItemMifare, ConfigurationNames.Mf_Third, ConfigurationType.Mifare);
             _miMifareFour = AddSubMenuItem(_menuItemMifare, ConfigurationNames.Mf_Forth, ConfigurationType.Mifare);
+            _miMifareFour.Visible = false;
             
             return _menuItemMifare;
         }
@@ -288,8 +290,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
         }
 
         /// <summary>
-        /// Without contact only the icon changes, so the tooltip keeps its last text, version
-        /// included.
+        /// Without contact the tooltip loses the version.
         /// </summary>
         private void SetIcon(RegistreraConfiguratorA3 configurator)
         {
@@ -301,6 +302,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
             else
             {
                 _icon.Icon = Properties.Resources.RegistreraIconNoContact;
+                _icon.Text = GeneralStrings.ApplicationName;
             }
         }
 
@@ -320,9 +322,6 @@ namespace Ralsaza.RegistreraConfig.Version.A3
             }
         }
 
-        /// <summary>
-        /// Has no branch for _miMifareFour, so clicking it sends no command.
-        /// </summary>
         private void SetMifareConfig(object sender)
         {
             if (sender == _miMifareNotUsed)

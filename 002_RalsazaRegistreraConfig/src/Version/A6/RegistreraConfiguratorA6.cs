@@ -464,7 +464,16 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     GeneralStrings.LoadActualConfig,
     true, true, true, true,
     null);
-   ActualCopyConfiguration = GetMifareCopyConfiguration();
+   // A failed copy read is shown in the status, as MultiReadInfo shows a missing device, so
+   // construction still completes.
+   try
+   {
+    ActualCopyConfiguration = GetMifareCopyConfiguration();
+   }
+   catch (Exception ex)
+   {
+    Status = ex.Message;
+   }
   }
 
   public void ResetRegistrera()
@@ -564,7 +573,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     FunctionModeChange = data.FunctionModeChange
    };
    // On success the cached EM or Mifare selection is updated and the copy configuration is read
-   // back again. On failure nothing cached changes.
+   // back again. On failure nothing cached changes and the error goes on to the caller.
    SendMifareConfiguration(MifareConfigurationNumber.Copy, conf, delegate
    {
     // ConfigurationMode 2 or 4 carries an EM format in EmMfConfig, and 3 or 5 carries a Mifare
@@ -579,9 +588,9 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     }
 
     ActualCopyConfiguration = GetMifareCopyConfiguration();
-   }, delegate
+   }, delegate(Exception ex)
    {
-    //Wasn't set do nothing
+    throw ex;
    });
   }
 

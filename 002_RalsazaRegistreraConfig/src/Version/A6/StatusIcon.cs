@@ -118,8 +118,8 @@ namespace Ralsaza.RegistreraConfig.Version.A6
             if (RegistreraConfiguratorA6.GetInstance(false).CommunicationInProgress) return;
             // ContextMenu.Show needs a Control to position against, so a temporary parentless
             // control turns the screen cursor position into coordinates for the menu.
-            var mockParent = new Control();
-            _icon.ContextMenu.Show(mockParent, mockParent.PointToClient(Cursor.Position));
+            using (var mockParent = new Control())
+                _icon.ContextMenu.Show(mockParent, mockParent.PointToClient(Cursor.Position));
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
 
         /// <summary>
         /// While contact lasts, the tooltip shows the version, or a not-supported note for an old
-        /// device. On lost contact only the icon image changes, so the previous tooltip text stays.
+        /// device. On lost contact the icon image changes and the tooltip loses the version.
         /// </summary>
         private void SetIcon(RegistreraConfiguratorA6 configurator)
         {
@@ -394,6 +394,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
             else
             {
                 _icon.Icon = Properties.Resources.RegistreraIconNoContact;
+                _icon.Text = GeneralStrings.ApplicationName;
             }
         }
 

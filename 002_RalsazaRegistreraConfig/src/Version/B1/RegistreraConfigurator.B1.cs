@@ -500,9 +500,9 @@ namespace Ralsaza.RegistreraConfig.Version.B1
         }
 
         /// <summary>
-        /// Reads the common info and all four slots, then the copy slot. The copy-slot read is
-        /// outside MultiReadInfo's error handling, so a communication failure there reaches the
-        /// caller.
+        /// Reads the common info and all four slots, then the copy slot. A failed copy-slot read is
+        /// shown in the status, as MultiReadInfo shows a missing device, so construction still
+        /// completes.
         /// </summary>
         public void ReadAllInfo()
         {
@@ -511,7 +511,14 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                 true, null);
 
             // Runs even when MultiReadInfo has already failed and returned early.
-            ActualCopyConfiguration = GetMifareCopyConfiguration();
+            try
+            {
+                ActualCopyConfiguration = GetMifareCopyConfiguration();
+            }
+            catch (Exception ex)
+            {
+                Status = ex.Message;
+            }
         }
 
         /// <summary>
@@ -632,8 +639,7 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                 EmMfConfig = data.EmMfConfig,
                 FunctionModeChange = data.FunctionModeChange
             };
-            // Errors passed to the handler below are ignored. SendMifareConfiguration still raises
-            // OnStateChanged.
+            // An error passed to the handler below goes on to the caller.
             SendMifareConfiguration(MifareConfigurationNumber.Copy, conf, delegate
             {
                 // Configuration modes 2 and 4 carry an EM format in EmMfConfig, while 3 and 5
@@ -651,8 +657,9 @@ namespace Ralsaza.RegistreraConfig.Version.B1
 
                 // Reloads the copy slot from the reader, so it shows what was actually stored.
                 ActualCopyConfiguration = GetMifareCopyConfiguration();
-            }, delegate(Exception _)
+            }, delegate(Exception ex)
             {
+                throw ex;
             });
         }
 

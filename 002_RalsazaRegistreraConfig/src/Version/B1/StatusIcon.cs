@@ -108,9 +108,8 @@ namespace Ralsaza.RegistreraConfig.Version.B1
 
             // ContextMenu.Show needs a Control to position against; a bare Control at origin 0,0
             // makes PointToClient return the cursor's screen position unchanged.
-            var dummy = new Control();
-
-            _icon.ContextMenu.Show(dummy, dummy.PointToClient(Cursor.Position));
+            using (var dummy = new Control())
+                _icon.ContextMenu.Show(dummy, dummy.PointToClient(Cursor.Position));
         }
 
         /// <summary>
@@ -370,9 +369,9 @@ namespace Ralsaza.RegistreraConfig.Version.B1
             }
             else
             {
-                // Without contact only the icon changes; the tooltip keeps whatever text it last
-                // had.
+                // Without contact the tooltip loses the version.
                 _icon.Icon = Properties.Resources.RegistreraIconNoContact;
+                _icon.Text = GeneralStrings.ApplicationName;
             }
         }
 
