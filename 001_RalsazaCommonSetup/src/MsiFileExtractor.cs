@@ -52,11 +52,8 @@ namespace Ralsaza.Common.Setup
             // Loop through our msi collection and extract and install the MSI
             foreach (var (msiName,targetFolder) in _msiAndFeaturesToInstall.Keys)
             {
-                // The tuple is deconstructed as (msiName, targetFolder) but passed to
-                // InstallPackage, whose second and fourth parameters are named msiName and
-                // targetFolder, in the order targetFolder, msiName.
                 var featureSet= _msiAndFeaturesToInstall[(msiName,targetFolder)];
-                this.InstallPackage(unbindDirectory,targetFolder, featureSet, msiName);
+                this.InstallPackage(unbindDirectory,msiName, featureSet, targetFolder);
                 
             }
             // Clean up extracted files folder

@@ -1,5 +1,8 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using Ralsaza.Common.Setup.Helpers;
 using Xunit;
@@ -39,6 +42,27 @@ namespace Ralsaza.Common.Setup.Tests
 
             Assert.Throws<ArgumentException>(() => helper.HandleArgument_Extract(new[] { @"--extract=C:\a=b" }, "Setup.msi", new List<string>()));
             Assert.Equal("Quit -1", Burn.Recorder.Calls[Burn.Recorder.Calls.Count - 1]);
+        }
+
+        [Fact]
+        public void ExtractQueuesMsiNameThenTargetFolder()
+        {
+            new ArgumentHelper(Burn.NewCommand(null)).HandleArgument_Extract(new[] { @"--extract=C:\out" }, "Setup.msi", new List<string>());
+
+            Assert.Equal(new[] { ("Setup.msi", @"C:\out") }, QueuedMsis());
+        }
+
+        /// <summary>
+        /// The (msi name, target folder) pairs queued on the setup's MsiFileExtractor, which this
+        /// empties.
+        /// </summary>
+        private static List<(string, string)> QueuedMsis()
+        {
+            object extractor = DIHelper.Container.GetInstance(typeof(DIHelper).Assembly.GetType("Ralsaza.Common.Setup.MsiFileExtractor"));
+            var queued = (IDictionary)extractor.GetType().GetField("_msiAndFeaturesToInstall", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(extractor);
+            var pairs = queued.Keys.Cast<(string, string)>().ToList();
+            queued.Clear();
+            return pairs;
         }
 
         [Theory]

@@ -26,6 +26,8 @@ namespace Ralsaza.Common.Setup.Tests
         static Burn()
         {
             DIHelper.Container.Register(() => Engine);
+            Type extractor = typeof(DIHelper).Assembly.GetType("Ralsaza.Common.Setup.MsiFileExtractor");
+            DIHelper.Container.Register(extractor, () => Activator.CreateInstance(extractor, NewApplication()), SimpleInjector.Lifestyle.Singleton);
         }
 
         private Burn() : base(typeof(IBootstrapperEngine))

@@ -46,7 +46,7 @@ namespace Ralsaza.Common.Setup.Helpers
                     throw new ArgumentException("Invalid parameter to --" + currArgument);
                 }
 
-                DIHelper.Container.GetInstance<MsiFileExtractor>().AddMsi((arg[1].Replace("\"", ""), msiName), features);
+                DIHelper.Container.GetInstance<MsiFileExtractor>().AddMsi((msiName, arg[1].Replace("\"", "")), features);
             }
         }
 
@@ -90,7 +90,7 @@ namespace Ralsaza.Common.Setup.Helpers
                     throw new ArgumentException("Invalid path parameter to --extract");
                 }
 
-                DIHelper.Container.GetInstance<MsiFileExtractor>().AddMsi((arg[1].Replace("\"", ""), msiName), features);
+                DIHelper.Container.GetInstance<MsiFileExtractor>().AddMsi((msiName, arg[1].Replace("\"", "")), features);
             }
         }
 
