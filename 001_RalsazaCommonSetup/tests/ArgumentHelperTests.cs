@@ -20,6 +20,14 @@ namespace Ralsaza.Common.Setup.Tests
         }
 
         [Fact]
+        public void OptionValueComesFromTheArgumentOfThatOption()
+        {
+            new ArgumentHelper(Burn.NewCommand("--dbserver=SQLDATABASE01 --database=Registrera")).HandleArgument("database", "DB_DATABASE", string.Empty);
+
+            Assert.Equal("Registrera", Burn.Recorder.Variables["DB_DATABASE"]);
+        }
+
+        [Fact]
         public void BareOptionTakesDefault()
         {
             new ArgumentHelper(Burn.NewCommand("--integratedsecurity")).HandleArgument("integratedsecurity", "DB_INTEGRATEDSECURITY", "true");
@@ -48,6 +56,22 @@ namespace Ralsaza.Common.Setup.Tests
         public void ExtractQueuesMsiNameThenTargetFolder()
         {
             new ArgumentHelper(Burn.NewCommand(null)).HandleArgument_Extract(new[] { @"--extract=C:\out" }, "Setup.msi", new List<string>());
+
+            Assert.Equal(new[] { ("Setup.msi", @"C:\out") }, QueuedMsis());
+        }
+
+        [Fact]
+        public void ExtractOptionPathComesFromThatOption()
+        {
+            new ArgumentHelper(Burn.NewCommand(@"--installfolder=C:\extract --extract=C:\out")).HandleArgument("extract", "Setup.msi", new List<string>());
+
+            Assert.Equal(new[] { ("Setup.msi", @"C:\out") }, QueuedMsis());
+        }
+
+        [Fact]
+        public void ExtractPathComesFromTheExtractOption()
+        {
+            new ArgumentHelper(Burn.NewCommand(null)).HandleArgument_Extract(new[] { "-log", @"C:\extract.log", @"--extract=C:\out" }, "Setup.msi", new List<string>());
 
             Assert.Equal(new[] { ("Setup.msi", @"C:\out") }, QueuedMsis());
         }

@@ -39,7 +39,7 @@ namespace Ralsaza.Common.Setup.Helpers
             {
                 // The split limit of 2 keeps later '=' characters in the value, so "--x=a=b"
                 // yields "a=b". Quotes are stripped.
-                var arg = arguments.First(s => s.IndexOf(currArgument ?? "", StringComparison.CurrentCultureIgnoreCase) > -1).Split(new[] {'='}, 2);
+                var arg = arguments.First(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1).Split(new[] {'='}, 2);
                 if (arg.Length != 2)
                 {
                     _engine.Quit(-1);
@@ -55,7 +55,7 @@ namespace Ralsaza.Common.Setup.Helpers
             var command = _command.GetCommandLineArgs();
             if (command.Any(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1))
             {
-                var arg = command.First(s => s.IndexOf(currArgument ?? "", StringComparison.CurrentCultureIgnoreCase) > -1).Split(new[] {'='}, 2);
+                var arg = command.First(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1).Split(new[] {'='}, 2);
                 switch (arg.Length)
                 {
                     case 2:
@@ -83,7 +83,7 @@ namespace Ralsaza.Common.Setup.Helpers
             {
                 // There is no split limit here, so a path that contains '=' gives more than two
                 // parts and is rejected.
-                var arg = args.First(s => s.IndexOf("extract", StringComparison.CurrentCultureIgnoreCase) > -1).Split(new char[] {'='});
+                var arg = args.First(s => s.IndexOf("--extract", StringComparison.CurrentCultureIgnoreCase) > -1).Split(new char[] {'='});
                 if (arg.Length != 2)
                 {
                     _engine.Quit(-1);
