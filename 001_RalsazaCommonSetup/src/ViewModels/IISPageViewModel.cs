@@ -357,7 +357,7 @@ namespace Ralsaza.Common.Setup.ViewModels
 
                 // Prefers the first pool starting with "ralsaza", then one starting with
                 // "DefaultAppPool", ignoring case. With neither, the selection is "".
-                SelectedApplicationPool = _applicationPools.FirstOrDefault(p => p.StartsWith("ralsaza", StringComparison.CurrentCultureIgnoreCase) || p.StartsWith("DefaultAppPool", StringComparison.CurrentCultureIgnoreCase)) ?? "";
+                SelectedApplicationPool = _applicationPools.FirstOrDefault(p => p.StartsWith("ralsaza", StringComparison.CurrentCultureIgnoreCase)) ?? _applicationPools.FirstOrDefault(p => p.StartsWith("DefaultAppPool", StringComparison.CurrentCultureIgnoreCase)) ?? "";
 
                 var apptusPath = string.Empty;
                 foreach (var site in serverManager.Sites)
@@ -365,25 +365,25 @@ namespace Ralsaza.Common.Setup.ViewModels
                     Sites.Add(site.Name);
                     if (site.Name.Equals("Ralsaza", StringComparison.CurrentCultureIgnoreCase))
                     {
-                        // Takes the path of the first virtual directory of the site's first
-                        // application. If more than one site matches, the last one wins.
-                        apptusPath = site.Applications[0].VirtualDirectories[0].Path;
+                        // Takes the physical path of the first virtual directory of the site's
+                        // first application. If more than one site matches, the last one wins.
+                        apptusPath = site.Applications[0].VirtualDirectories[0].PhysicalPath;
                     }
 
                     foreach (var app in site.Applications)
                     {
                         // Several applications can share a physical path, so each path is listed
                         // once.
-                        if (!WwwDirectories.Contains(app.VirtualDirectories[0].Path))
+                        if (!WwwDirectories.Contains(app.VirtualDirectories[0].PhysicalPath))
                         {
-                            WwwDirectories.Add(app.VirtualDirectories[0].Path);
+                            WwwDirectories.Add(app.VirtualDirectories[0].PhysicalPath);
                         }
                     }
                 }
 
                 // Prefers a site whose name starts with "ralsaza", otherwise takes the first site
-                // IIS reports.
-                SelectedSite = Sites.FirstOrDefault(s => s.StartsWith("ralsaza", StringComparison.CurrentCultureIgnoreCase)) ?? Sites[0];
+                // IIS reports. With no sites, the selection is "".
+                SelectedSite = Sites.FirstOrDefault(s => s.StartsWith("ralsaza", StringComparison.CurrentCultureIgnoreCase)) ?? Sites.FirstOrDefault() ?? "";
                 // The folder selection is set only when a Ralsaza site was found.
                 if (apptusPath != string.Empty)
                     SelectedWwwDirectory = apptusPath;
