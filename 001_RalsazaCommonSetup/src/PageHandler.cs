@@ -83,6 +83,8 @@ namespace Ralsaza.Common.Setup
             if (index < _views.Count())
             {
                 _views.Insert(index + 1, page);
+                // A page inserted before the current one moves the current page up by one.
+                if (index < _index) _index++;
             }
             else
             {
@@ -100,10 +102,9 @@ namespace Ralsaza.Common.Setup
         }
         public static IPage? GetPageById(int Id)
         {
-            // Id 0 and ids at or beyond the count return null, so the first list entry is never
-            // returned here.
-            if (_views.Count <= Id| Id <= 0) return null;
-            return _views[Id];
+            // Ids are one-based, as Add gives them; 0 and ids beyond the count return null.
+            if (_views.Count < Id| Id <= 0) return null;
+            return _views[Id - 1];
         }
         public static IPage? GetPageByName(string name)
         {
@@ -172,6 +173,10 @@ namespace Ralsaza.Common.Setup
         {
             if(PageExists(page))
             {
+                // A page removed before the current one, or any page removed while the last is
+                // current, moves the current position back by one.
+                int index = GetPageIdex(page);
+                if (index > -1 && (index < _index || _index == _views.Count - 1) && _index > 0) _index--;
                 _views.Remove(page);
                 _pageData.PageCount = _views.Count;
             }
@@ -180,7 +185,9 @@ namespace Ralsaza.Common.Setup
         {
             if(_views == null)return;
             // Removes every page of type T, unlike RemovePage(page), which removes one instance;
-            // _index is not adjusted in either.
+            // _index is moved back as in RemovePage(page).
+            int index = _views.ToList().FindIndex(p => p.GetType() == typeof(T));
+            if (index > -1 && (index < _index || _index == _views.Count - 1) && _index > 0) _index--;
             _views = _views.Where(p => p.GetType() != typeof(T)).ToList();
             _pageData.PageCount= _views.Count;
         }

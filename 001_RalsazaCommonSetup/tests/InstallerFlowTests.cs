@@ -8,9 +8,12 @@ using System.Reflection.Metadata;
 using System.Reflection.Metadata.Ecma335;
 using System.Reflection.PortableExecutable;
 using System.Resources;
+using System.Runtime.Serialization;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
+using Ralsaza.Common.Setup.Controller;
 using Ralsaza.Common.Setup.Models;
 using Ralsaza.Common.Setup.ViewModels;
+using Ralsaza.Common.Setup.Views;
 using Ralsaza.Common.Setup.Views.ModalViews;
 using WpfLocalization;
 using Xunit;
@@ -43,6 +46,48 @@ namespace Ralsaza.Common.Setup.Tests
             {
                 AppDomain.Unload(host);
             }
+        }
+
+        [Fact]
+        public void PageIdFindsThePageAddedWithIt()
+        {
+            var pages = NewPages();
+
+            Assert.Equal(new IPage[] { pages[0], pages[2] }, new[] { PageHandler.GetPageById(1), PageHandler.GetPageById(3) });
+        }
+
+        [Theory]
+        [InlineData(2, 2, 1)]
+        [InlineData(1, 0, 1)]
+        [InlineData(1, 2, 1)]
+        public void RemovingAPageKeepsCurrentOnAPageStillListed(int current, int removed, int stays)
+        {
+            var pages = NewPages(current);
+
+            PageHandler.RemovePage(pages[removed]);
+
+            Assert.Same(pages[stays], PageHandler.Current());
+        }
+
+        /// <summary>
+        /// A fresh page list of three pages with the given one current; the pages' controllers are
+        /// made without their constructor (their buttons need WPF).
+        /// </summary>
+        private static IPage[] NewPages(int current = 0)
+        {
+            typeof(PageHandler).GetField("_views", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+            typeof(PageHandler).GetField("_index", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, current);
+            var pages = new IPage[] { new Page<int>(), new Page<string>(), new Page<bool>() };
+            foreach (var page in pages)
+                PageHandler.Add(page);
+            return pages;
+        }
+
+        private sealed class Page<T> : IPage
+        {
+            public InstallPageController InstallPageController { get; set; } = (InstallPageController)FormatterServices.GetUninitializedObject(typeof(InstallPageController));
+
+            public BaseViewModel ViewModel { get; set; }
         }
 
         [Fact]
