@@ -39,10 +39,14 @@ namespace Ralsaza.Common.Setup.Views
                 // Printing starts only when the user confirms the dialog.
                 if (pd.ShowDialog() == W.DialogResult.OK)
                 {
+                    this._printedLength = 0;
                     pDoc.Print();
                 }
             };
         }
+
+        // How much of the licence text the pages printed so far hold.
+        private int _printedLength;
 
         public InstallPageController InstallPageController { get; set; } = new InstallPageController(false);
 
@@ -65,14 +69,21 @@ namespace Ralsaza.Common.Setup.Views
 
         private void printDoc_PrintPage(object sender, PrintPageEventArgs e)
         {
-            D.Font printFont = new D.Font("Times New Roman", 14, D.FontStyle.Regular);
-            D.Brush drawBrush = new D.SolidBrush(D.Color.Black);
+            using (D.Font printFont = new D.Font("Times New Roman", 14, D.FontStyle.Regular))
+            using (D.Brush drawBrush = new D.SolidBrush(D.Color.Black))
+            {
+                D.PointF pointF = new D.PointF(10, 10);
 
-            D.PointF pointF = new D.PointF(10, 10);
-
-            // The rectangle starts at 20,20 and is 40 smaller in each dimension, which leaves a
-            // 20-unit margin on every side. For example, an 850×1100 clip gives an 810×1060 area.
-            e.Graphics.DrawString(this.LicensText.Text, printFont, drawBrush, new D.Rectangle(20, 20, (int)(e.Graphics.VisibleClipBounds.Width - float.Parse("40")), (int)(e.Graphics.VisibleClipBounds.Height - float.Parse("40"))));
+                // The rectangle starts at 20,20 and is 40 smaller in each dimension, which leaves a
+                // 20-unit margin on every side. For example, an 850×1100 clip gives an 810×1060 area.
+                var area = new D.Rectangle(20, 20, (int)(e.Graphics.VisibleClipBounds.Width - float.Parse("40")), (int)(e.Graphics.VisibleClipBounds.Height - float.Parse("40")));
+                // Each page prints the text that the pages before it did not hold.
+                string text = this.LicensText.Text.Substring(this._printedLength);
+                e.Graphics.MeasureString(text, printFont, area.Size, D.StringFormat.GenericDefault, out int fitted, out int lines);
+                e.Graphics.DrawString(text, printFont, drawBrush, area, D.StringFormat.GenericDefault);
+                this._printedLength += fitted;
+                e.HasMorePages = this._printedLength < this.LicensText.Text.Length;
+            }
         }
     }
 }
