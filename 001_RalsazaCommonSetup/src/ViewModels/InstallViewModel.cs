@@ -210,7 +210,7 @@ namespace Ralsaza.Common.Setup.ViewModels
             // rest of the apply.
             if (e.Status != 0)
             {
-                _errorMessage = TranslationSource.Instance["Ralsaza.Common.Setup.Strings.ErrorMessages.UnknownError"];
+                ErrorMessage = TranslationSource.Instance["Ralsaza.Common.Setup.Strings.ErrorMessages.UnknownError"];
                 e.Result = Result.Cancel;
             }
         }
