@@ -43,7 +43,7 @@ namespace Ralsaza.Common.Setup.Wix
         string groupName = $"{_typeNameSpace}.Strings.{_groupName}.StepTitle";
         string strGroupName = (TranslationSource.Instance[ groupName ]).Replace("@packageName", PackageName);
 
-        if (strGroupName.EndsWith(".GroupName"))
+        if (strGroupName.EndsWith(".StepTitle"))
           return "GroupName";
 
         return strGroupName;
