@@ -32,7 +32,7 @@ namespace Ralsaza.Common.Setup.Controller
 			{
 				// Takes the physical path of the first virtual directory of the first application
 				// of that site. The fixed path is used only when the site lookup yields null.
-				return serverManager.Sites["Default Web Site"]?.Applications[0].VirtualDirectories[0].PhysicalPath ?? "C:\\inetpub\\wwwroots";
+				return serverManager.Sites["Default Web Site"]?.Applications[0].VirtualDirectories[0].PhysicalPath ?? "C:\\inetpub\\wwwroot";
 			}
 		}
 
