@@ -46,24 +46,30 @@ namespace Ralsaza.Common.Setup
             // Get a temp directory path
             string unbindDirectory = Path.Combine(Path.GetTempPath(),Path.GetRandomFileName());
 
-            // Extract all contents from the bundle using Unbinder
-            this.ExtractComponentInstallersFromBundle(this._bundlePath,unbindDirectory);
+            try
+            {
+                // Extract all contents from the bundle using Unbinder
+                this.ExtractComponentInstallersFromBundle(this._bundlePath,unbindDirectory);
             
-            // Loop through our msi collection and extract and install the MSI
-            foreach (var (msiName,targetFolder) in _msiAndFeaturesToInstall.Keys)
-            {
-                var featureSet= _msiAndFeaturesToInstall[(msiName,targetFolder)];
-                this.InstallPackage(unbindDirectory,msiName, featureSet, targetFolder);
+                // Loop through our msi collection and extract and install the MSI
+                foreach (var (msiName,targetFolder) in _msiAndFeaturesToInstall.Keys)
+                {
+                    var featureSet= _msiAndFeaturesToInstall[(msiName,targetFolder)];
+                    this.InstallPackage(unbindDirectory,msiName, featureSet, targetFolder);
                 
+                }
             }
-            // Clean up extracted files folder
-            if (Directory.Exists(unbindDirectory))
+            finally
             {
-                var dir = new DirectoryInfo(unbindDirectory);
-                // Extracted files can carry the read-only attribute, which makes Directory.Delete
-                // fail, so it is cleared first.
-                this.ClearReadOnly(dir);
-                Directory.Delete(unbindDirectory, true);
+                // Clean up extracted files folder, also when unbinding or an install threw
+                if (Directory.Exists(unbindDirectory))
+                {
+                    var dir = new DirectoryInfo(unbindDirectory);
+                    // Extracted files can carry the read-only attribute, which makes Directory.Delete
+                    // fail, so it is cleared first.
+                    this.ClearReadOnly(dir);
+                    Directory.Delete(unbindDirectory, true);
+                }
             }
 
             return true;
