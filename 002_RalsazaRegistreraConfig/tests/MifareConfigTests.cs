@@ -162,6 +162,20 @@ namespace Ralsaza.RegistreraConfig.Tests
             }
         }
 
+        [Fact]
+        public void DialogMadeFromTheVersionAloneSendsItsUidEditor()
+        {
+            using (var fake = new FakeReader("B1"))
+            using (var dlg = new Views.Forms.B1.MifareConfig("B1"))
+            {
+                dlg.Show();
+                Find<TextBox>(dlg, "tbName").Text = "gate";
+                Find<Button>(dlg, "btnSendReg").PerformClick();
+                var held = Held("B1", 1);
+                Assert.Equal(("GATE", ConfigType.UId), (held.Name, held.CType));
+            }
+        }
+
         [Theory]
         [InlineData("A6", "CEM", true)]
         [InlineData("A6", "CMF", true)]

@@ -41,13 +41,15 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
         /// <summary>
         /// This overload sets the name length limit from the version: listed older versions allow
-        /// 10 characters and hide the DESFire option, all others allow 15 and show it.
+        /// 10 characters and hide the DESFire option, all others allow 15 and show it. It starts
+        /// with the UID editor, as a slot without a stored type does.
         /// </summary>
         public MifareConfig(string registreraVersion) : base()
         {
             InitializeComponent();
             rbTypeDMDes.Hide();
             _version = registreraVersion;
+            SetCurrentControl(new ConfigControlUid(string.Compare(_version, "A1") >= 0));
 
             // DoormanDF i versionerna A1-A7 samt B0 har max tecken 10
             var macTenChar = new List<string> { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "B0" };
