@@ -177,6 +177,27 @@ namespace Ralsaza.RegistreraConfig.Tests
         }
 
         [Theory]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A3.ConfigControlUid))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A3.ConfigControlSector))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A3.ConfigControlMad))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A6.ConfigControlUid))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A6.ConfigControlSector))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A6.ConfigControlMad))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.B1.ConfigControlUid))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.B1.ConfigControlSector))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.B1.ConfigControlMad))]
+        public void HexOutputChosenInAnEditorOnAHiddenParentIsKept(Type editorType)
+        {
+            using (var hidden = new Panel { Visible = false })
+            {
+                var editor = (Views.UserControls.MifareConfigurationControls.MifareConfigurationBaseControl)Activator.CreateInstance(editorType, new object[] { true });
+                hidden.Controls.Add(editor);
+                Field<OutputFormatControl>(editor, "outputFormatControl1").Hex = true;
+                Assert.True(editor.MifareConfiguration.HexadecimalOutput);
+            }
+        }
+
+        [Theory]
         [InlineData("A6", "CEM", true)]
         [InlineData("A6", "CMF", true)]
         [InlineData("B1", "CEM", true)]

@@ -17,6 +17,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// Private _configuration reference.
         /// </summary>
         private MifareConfiguration _configuration = null;
+        private readonly bool _hexOutputSupported;
 
         private KeyControl keyControl;
         private DataField fieldFuncCluster;
@@ -52,7 +53,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             InitializeComponent();
 
             // Output format only supported by A3 reader
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
             // The handler is called once by hand here because it is not attached until the next
             // lines. This call brings the four part tabs in line with the designer's initial Hex
             // value of false.
@@ -103,9 +104,9 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
                 _configuration.CType = ConfigType.Mad;
                 _configuration.OutputLength = fieldLength.Byte;
-                // Hex output is stored as true only while the format control is visible. A Hex
-                // value loaded into a hidden control is written back as false.
-                _configuration.HexadecimalOutput = outputFormatControl1.Visible && outputFormatControl1.Hex ? true : false;  // Security check.
+                // Hex output is stored as true only when the reader supports it. A Hex value loaded
+                // into the control of a reader without it is written back as false.
+                _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex ? true : false;  // Security check.
                 
                 _configuration.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
                 _configuration.Key = new Key(keyControl.Bytes);

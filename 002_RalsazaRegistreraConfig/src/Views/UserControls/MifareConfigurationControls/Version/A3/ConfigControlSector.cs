@@ -17,6 +17,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// Private _configuration reference.
         /// </summary>
         private IMifareConfiguration _configuration = null;
+        private readonly bool _hexOutputSupported;
 
         private KeyControl keyControl;
         private TabControl tabControl1;
@@ -47,7 +48,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             LoadStrings();
 
             // Output format only supported by A3 reader
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
             // The handler is called once by hand here because it is not attached until the next
             // lines. This call applies the designer's initial Hex value of false to the four part
             // tabs.
@@ -137,7 +138,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
             _configuration.CType = ConfigType.Sector;
             _configuration.OutputLength = this.fieldLength.Byte;
-            _configuration.HexadecimalOutput = outputFormatControl1.Visible && outputFormatControl1.Hex ? true : false; // Security check.
+            _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex ? true : false; // Security check.
            
             _configuration.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
 

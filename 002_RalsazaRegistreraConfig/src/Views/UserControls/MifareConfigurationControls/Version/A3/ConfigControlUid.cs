@@ -15,6 +15,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
     internal class ConfigControlUid : MifareConfigurationBaseControl
     {
         private IMifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
         private CheckBox checkBox1;
         private DataField fieldLength;
         private OutputFormatControl outputFormatControl1;
@@ -27,7 +28,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
             // When hex output is unsupported the format control is hidden, and the getter then
             // always reports decimal output.
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
         }
 
         public override IMifareConfiguration MifareConfiguration
@@ -45,8 +46,8 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 // caller gets the live state, not a snapshot.
                 _configuration.CType = ConfigType.UId;
                 _configuration.ReversedOrder = checkBox1.Checked;
-                // A hidden format control is ignored even if its Hex flag was set by the setter.
-                _configuration.HexadecimalOutput = outputFormatControl1.Visible && outputFormatControl1.Hex;
+                // An unsupported format is ignored even if its Hex flag was set by the setter.
+                _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
                 _configuration.OutputLength = fieldLength.Byte;
                 return _configuration;
             }

@@ -15,6 +15,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
     internal class ConfigControlMad : MifareConfigurationBaseControl
     {
         private MifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
         private KeyControl keyControl;
         private DataField fieldFuncCluster;
         private DataField fieldAppCode;
@@ -38,7 +39,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         public ConfigControlMad(bool hexOutputsupported)
         {
             InitializeComponent();
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
             // Run the handler once before subscribing so the data block options match the initial
             // Hex state without waiting for a change event.
             OnOutputFormatChanged(outputFormatControl1, EventArgs.Empty);
@@ -351,7 +352,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 IMifareConfiguration config = _configuration;
                 config.CType = ConfigType.Mad;
                 config.OutputLength = fieldLength.Byte;
-                config.HexadecimalOutput = (outputFormatControl1.Visible && outputFormatControl1.Hex);
+                config.HexadecimalOutput = (_hexOutputSupported && outputFormatControl1.Hex);
                 config.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
                 // A new Key is built from the control's bytes on every read; the designer seeds
                 // the first key byte as null.

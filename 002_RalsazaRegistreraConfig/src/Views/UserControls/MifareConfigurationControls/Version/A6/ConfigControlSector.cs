@@ -15,6 +15,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
     internal class ConfigControlSector : MifareConfigurationBaseControl
     {
         private IMifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
 
         private KeyControl keyControl;
         private TabControl tabControl1;
@@ -37,7 +38,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             InitializeComponent();
             LoadStrings();
 
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
             // Runs the handler once before subscribing so the part options already match the
             // initial hex state. Hex starts false from the designer, so the options start visible.
             OnOutputFormatChanged(outputFormatControl1, EventArgs.Empty);
@@ -110,9 +111,9 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             mifareConfig.CType = ConfigType.Sector;
 
             mifareConfig.OutputLength = fieldLength.Byte;
-            // Hex output is saved only while the hex option is visible, so a hidden toggle never
-            // turns it on.
-            _configuration.HexadecimalOutput = outputFormatControl1.Visible && outputFormatControl1.Hex;
+            // Hex output is saved only when the reader supports it, so the toggle of a reader
+            // without it never turns it on.
+            _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
             mifareConfig.KeyType = (keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB);
 
             var keyByteArray = keyControl.Bytes;

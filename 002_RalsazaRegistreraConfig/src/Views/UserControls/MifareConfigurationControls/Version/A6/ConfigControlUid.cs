@@ -14,6 +14,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
     internal class ConfigControlUid : MifareConfigurationBaseControl
     {
         private IMifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
 
         private System.Windows.Forms.CheckBox cbReversed;
         private DataField fieldLength;
@@ -25,7 +26,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         {
             InitializeComponent();
             LoadStrings();
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
         }
 
         public override IMifareConfiguration MifareConfiguration
@@ -41,8 +42,8 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
                 _configuration.CType = ConfigType.UId;
                 _configuration.ReversedOrder = cbReversed.Checked;
-                // Hex is saved only while the hex option is visible.
-                _configuration.HexadecimalOutput = outputFormatControl1.Visible && outputFormatControl1.Hex;
+                // Hex is saved only when the reader supports it.
+                _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
                 // Length is saved even while full id has disabled the field.
                 _configuration.OutputLength = fieldLength.Byte;
                 _configuration.FullId = cbFullId.Checked ? (byte)1 : (byte)0;

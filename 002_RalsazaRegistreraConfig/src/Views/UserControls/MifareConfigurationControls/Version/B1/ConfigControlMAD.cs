@@ -14,6 +14,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// The configuration object backing this user control.
         /// </summary>
         private MifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
 
         /// <summary>
         /// Constructs a ConfigControlMad instance.
@@ -21,7 +22,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// <param name="hexOutputsupported">True if hexadecimal is supported; otherwise false.</param>
         public ConfigControlMad(bool hexOutputsupported) {
             InitializeComponent();
-            outputFormatControl1.Visible = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
             // Applies the initial Hex state to the data block tabs once, because the handler
             // subscribed below only reacts to later changes.
             this.OnOutputFormatChanged(this.outputFormatControl1, EventArgs.Empty);
@@ -67,9 +68,9 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
                 mifareConfiguration.OutputLength = this.fieldLength.Byte;
 
-                // Hexadecimal output is reported only while the format control is visible; a
-                // hidden control yields false even when Hex is true.
-                mifareConfiguration.HexadecimalOutput = this.outputFormatControl1.Visible && outputFormatControl1.Hex;
+                // Hexadecimal output is reported only when the reader supports it; otherwise
+                // false even when Hex is true.
+                mifareConfiguration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
                 mifareConfiguration.KeyType = this.keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
                 mifareConfiguration.Key = new Key(this.keyControl.Bytes);
 

@@ -13,6 +13,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// The backing MifareConfiguration object.
         /// </summary>
         private IMifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
 
         /// <summary>
         /// Constructs a new ConfigControlSector instance.
@@ -21,7 +22,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         public ConfigControlSector(bool hexOutputsupported) {
             InitializeComponent();
             LoadStrings();
-            this.outputFormatControl1.Visible = hexOutputsupported;
+            this.outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
             // Applies the initial Hex state once, because the handler subscribed below only reacts
             // to later changes.
             this.OnOutputFormatChanged(this.outputFormatControl1, EventArgs.Empty);
@@ -103,9 +104,9 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             // The type is forced to Sector on every read.
             config.CType = ConfigType.Sector;
             config.OutputLength = fieldLength.Byte;
-            // config and _configuration are the same object. Hex is reported only while the format
-            // control is visible.
-            _configuration.HexadecimalOutput = this.outputFormatControl1.Visible && outputFormatControl1.Hex;
+            // config and _configuration are the same object. Hex is reported only when the reader
+            // supports it.
+            _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
             config.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
 
             var keyBytes = keyControl.Bytes;

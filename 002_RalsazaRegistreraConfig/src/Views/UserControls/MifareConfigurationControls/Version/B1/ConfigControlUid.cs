@@ -15,6 +15,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
     internal class ConfigControlUid : MifareConfigurationBaseControl
     {
         private IMifareConfiguration _configuration;
+        private readonly bool _hexOutputSupported;
         private CheckBox cbReversed;
         private DataField fieldLength;
         private OutputFormatControl outputFormatControl1;
@@ -26,9 +27,9 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         {
             InitializeComponent();
             LoadStrings();
-            // Hiding the format control also forces decimal output, since the getter only reports
-            // hex when the control is visible.
-            outputFormatControl1.Visible = hexOutputsupported;
+            // An unsupported format also forces decimal output, since the getter only reports
+            // hex when it is supported.
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
         }
 
         /// <summary>
@@ -127,7 +128,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 // the returned object always mirrors the current UI state.
                 _configuration.CType = ConfigType.UId;
                 _configuration.ReversedOrder = cbReversed.Checked;
-                _configuration.HexadecimalOutput = outputFormatControl1.Visible && outputFormatControl1.Hex;
+                _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
                 _configuration.OutputLength = fieldLength.Byte;
                 // FullId is stored as a byte flag: 1 when checked, 0 otherwise.
                 _configuration.FullId = cbFullId.Checked ? (byte) 1 : (byte) 0;
