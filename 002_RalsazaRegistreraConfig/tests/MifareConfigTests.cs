@@ -197,6 +197,13 @@ namespace Ralsaza.RegistreraConfig.Tests
             }
         }
 
+        [Fact]
+        public void FirstTrailerAccessChoiceDoesNotClaimWritableAccessBits()
+        {
+            using (var keys = new KeyDataControl())
+                Assert.DoesNotContain("write access bits", Find<RadioButton>(keys, "rbB3_0").Text.ToLower());
+        }
+
         [Theory]
         [InlineData("A6", "CEM", true)]
         [InlineData("A6", "CMF", true)]

@@ -313,7 +313,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls
             this.rbB3_0.Size = new System.Drawing.Size(351, 17);
             this.rbB3_0.TabIndex = 22;
             this.rbB3_0.TabStop = true;
-            this.rbB3_0.Text = "With Key A: Write Key A. Read, write Access bits. Read, write Key B.";
+            this.rbB3_0.Text = "With Key A: Write Key A. Read access bits. Read, write Key B.";
             this.rbB3_0.UseVisualStyleBackColor = true;
             // 
             // hbKeyA
