@@ -25,7 +25,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls
         }
         /// <summary>
         /// Pasted or assigned text bypasses OnKeyPress, so invalid characters are found here. They
-        /// are collected first, then every occurrence is replaced. Each Text assignment raises this
+        /// are collected first, then every occurrence is removed. Each Text assignment raises this
         /// handler again.
         /// </summary>
         private void HexByteTextBox_TextChanged(object sender, EventArgs e)
@@ -44,7 +44,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls
             for (int i = 0; i < s.Length; i++)
             {
                 char c = s[i];
-                Text = Text.Replace(c, (char)8);
+                Text = Text.Replace(c.ToString(), string.Empty);
             }
         }
         /// <summary>
