@@ -479,18 +479,10 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                     var rb = c as RadioButton;
                     if (rb != null && rb.Tag != null)
                     {
-                        // A button is added once for each listed version that allows it, so the
-                        // result holds duplicates of one button.
-                        foreach (var version in versionsToHideRadioButton)
+                        // A button is added once, unless it is hidden for a listed version.
+                        if (!versionsToHideRadioButton.Contains(registeraVersion) || rb.Text != "DOORMAN DE")
                         {
-                            if (registeraVersion == version && rb.Text != "DOORMAN DE")
-                            {
-                                radioButtons.Add(rb);
-                            }
-                            else if (registeraVersion != version)
-                            {
-                                radioButtons.Add(rb);
-                            }
+                            radioButtons.Add(rb);
                         }
                     }
                 }
