@@ -139,6 +139,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
             {
                 localCopy = (MifareConfiguration)_currentContol.MifareConfiguration;
                 splitContainer1.Panel1.Controls.Remove(_currentContol);
+                _currentContol.Dispose();
             }
 
             splitContainer1.Panel1.Controls.Add(newControl);

@@ -212,6 +212,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
                 // already entered survive a type switch.
                 config = (MifareConfiguration)_currentContol.MifareConfiguration;
                 splitContainer1.Panel1.Controls.Remove(_currentContol);
+                _currentContol.Dispose();
             }
             splitContainer1.Panel1.Controls.Add(newControl);
             newControl.Dock = DockStyle.Fill;
