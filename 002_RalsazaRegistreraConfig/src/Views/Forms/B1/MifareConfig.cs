@@ -176,22 +176,19 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
             // edits.
             bool isVersionA1OrAbove = RegistreraConfiguratorB1.GetInstance(false).RegistreraVersion.CompareTo("A1") >= 0;
 
-            // Choosing any non-DESFire type clears the saved DESFire flag for this slot; the
-            // DESFire branch does not set it, that only happens on a successful click of Send.
+            // The saved DESFire flag for this slot is set or cleared only on a click of Send, so
+            // a dialog that is cancelled leaves it as it was.
             if (rb == rbTypeUid && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlUid)))
             {
                 SetCurrentControl(new ConfigControlUid(isVersionA1OrAbove));
-                NotDoormanDF();
             }
             else if (rb == rbTypeSector && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlSector)))
             {
                 SetCurrentControl(new ConfigControlSector(isVersionA1OrAbove));
-                NotDoormanDF();
             }
             else if (rb == rbTypeMad && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlMad)))
             {
                 SetCurrentControl(new ConfigControlMad(isVersionA1OrAbove));
-                NotDoormanDF();
             }
             else if (rb == rbTypeDMDes && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlDoormanDF)))
             {
@@ -260,6 +257,10 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
                 Settings.Default.DoormanDFChecked = true;
                 Settings.Default.Save();
+            }
+            else
+            {
+                NotDoormanDF();
             }
 
             // The form is disabled while sending so the user cannot send twice or change the type;
