@@ -162,6 +162,48 @@ namespace Ralsaza.RegistreraConfig.Tests
             }
         }
 
+        [Fact]
+        public void DialogMadeFromTheVersionAloneSendsItsUidEditor()
+        {
+            using (var fake = new FakeReader("B1"))
+            using (var dlg = new Views.Forms.B1.MifareConfig("B1"))
+            {
+                dlg.Show();
+                Find<TextBox>(dlg, "tbName").Text = "gate";
+                Find<Button>(dlg, "btnSendReg").PerformClick();
+                var held = Held("B1", 1);
+                Assert.Equal(("GATE", ConfigType.UId), (held.Name, held.CType));
+            }
+        }
+
+        [Theory]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A3.ConfigControlUid))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A3.ConfigControlSector))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A3.ConfigControlMad))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A6.ConfigControlUid))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A6.ConfigControlSector))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.A6.ConfigControlMad))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.B1.ConfigControlUid))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.B1.ConfigControlSector))]
+        [InlineData(typeof(Views.UserControls.MifareConfigurationControls.Version.B1.ConfigControlMad))]
+        public void HexOutputChosenInAnEditorOnAHiddenParentIsKept(Type editorType)
+        {
+            using (var hidden = new Panel { Visible = false })
+            {
+                var editor = (Views.UserControls.MifareConfigurationControls.MifareConfigurationBaseControl)Activator.CreateInstance(editorType, new object[] { true });
+                hidden.Controls.Add(editor);
+                Field<OutputFormatControl>(editor, "outputFormatControl1").Hex = true;
+                Assert.True(editor.MifareConfiguration.HexadecimalOutput);
+            }
+        }
+
+        [Fact]
+        public void FirstTrailerAccessChoiceDoesNotClaimWritableAccessBits()
+        {
+            using (var keys = new KeyDataControl())
+                Assert.DoesNotContain("write access bits", Find<RadioButton>(keys, "rbB3_0").Text.ToLower());
+        }
+
         [Theory]
         [InlineData("A6", "CEM", true)]
         [InlineData("A6", "CMF", true)]

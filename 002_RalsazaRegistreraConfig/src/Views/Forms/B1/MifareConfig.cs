@@ -41,13 +41,15 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
         /// <summary>
         /// This overload sets the name length limit from the version: listed older versions allow
-        /// 10 characters and hide the DESFire option, all others allow 15 and show it.
+        /// 10 characters and hide the DESFire option, all others allow 15 and show it. It starts
+        /// with the UID editor, as a slot without a stored type does.
         /// </summary>
         public MifareConfig(string registreraVersion) : base()
         {
             InitializeComponent();
             rbTypeDMDes.Hide();
             _version = registreraVersion;
+            SetCurrentControl(new ConfigControlUid(string.Compare(_version, "A1") >= 0));
 
             // DoormanDF i versionerna A1-A7 samt B0 har max tecken 10
             var macTenChar = new List<string> { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "B0" };
@@ -174,22 +176,19 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
             // edits.
             bool isVersionA1OrAbove = RegistreraConfiguratorB1.GetInstance(false).RegistreraVersion.CompareTo("A1") >= 0;
 
-            // Choosing any non-DESFire type clears the saved DESFire flag for this slot; the
-            // DESFire branch does not set it, that only happens on a successful click of Send.
+            // The saved DESFire flag for this slot is set or cleared only on a click of Send, so
+            // a dialog that is cancelled leaves it as it was.
             if (rb == rbTypeUid && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlUid)))
             {
                 SetCurrentControl(new ConfigControlUid(isVersionA1OrAbove));
-                NotDoormanDF();
             }
             else if (rb == rbTypeSector && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlSector)))
             {
                 SetCurrentControl(new ConfigControlSector(isVersionA1OrAbove));
-                NotDoormanDF();
             }
             else if (rb == rbTypeMad && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlMad)))
             {
                 SetCurrentControl(new ConfigControlMad(isVersionA1OrAbove));
-                NotDoormanDF();
             }
             else if (rb == rbTypeDMDes && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlDoormanDF)))
             {
@@ -210,6 +209,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
                 // already entered survive a type switch.
                 config = (MifareConfiguration)_currentContol.MifareConfiguration;
                 splitContainer1.Panel1.Controls.Remove(_currentContol);
+                _currentContol.Dispose();
             }
             splitContainer1.Panel1.Controls.Add(newControl);
             newControl.Dock = DockStyle.Fill;
@@ -257,6 +257,10 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
                 Settings.Default.DoormanDFChecked = true;
                 Settings.Default.Save();
+            }
+            else
+            {
+                NotDoormanDF();
             }
 
             // The form is disabled while sending so the user cannot send twice or change the type;
