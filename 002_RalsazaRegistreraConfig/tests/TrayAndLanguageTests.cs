@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using Ralsaza.RegistreraConfig.Factories;
 using Ralsaza.RegistreraConfig.Resources;
 using Ralsaza.RegistreraConfig.Version.B1;
 using Ralsaza.RegistreraConfig.Views;
