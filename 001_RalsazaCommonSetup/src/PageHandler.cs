@@ -173,10 +173,7 @@ namespace Ralsaza.Common.Setup
         {
             if(PageExists(page))
             {
-                // A page removed before the current one, or any page removed while the last is
-                // current, moves the current position back by one.
-                int index = GetPageIdex(page);
-                if (index > -1 && (index < _index || _index == _views.Count - 1) && _index > 0) _index--;
+                MoveBackForRemoval(GetPageIdex(page));
                 _views.Remove(page);
                 _pageData.PageCount = _views.Count;
             }
@@ -186,10 +183,17 @@ namespace Ralsaza.Common.Setup
             if(_views == null)return;
             // Removes every page of type T, unlike RemovePage(page), which removes one instance;
             // _index is moved back as in RemovePage(page).
-            int index = _views.ToList().FindIndex(p => p.GetType() == typeof(T));
-            if (index > -1 && (index < _index || _index == _views.Count - 1) && _index > 0) _index--;
+            MoveBackForRemoval(_views.ToList().FindIndex(p => p.GetType() == typeof(T)));
             _views = _views.Where(p => p.GetType() != typeof(T)).ToList();
             _pageData.PageCount= _views.Count;
+        }
+        /// <summary>
+        /// A page removed before the current one, or any page removed while the last is current,
+        /// moves the current position back by one.
+        /// </summary>
+        private static void MoveBackForRemoval(int index)
+        {
+            if (index > -1 && (index < _index || _index == _views.Count - 1) && _index > 0) _index--;
         }
         public sealed class WixParametersComparer : IEqualityComparer<WixParameters>
         {
