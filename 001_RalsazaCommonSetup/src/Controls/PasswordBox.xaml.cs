@@ -2,7 +2,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
-namespace Ralsaza.Common.Setup.Controlls
+namespace Ralsaza.Common.Setup.Controls
 {
 	public partial class PasswordBox : UserControl
 	{
