@@ -611,7 +611,7 @@ namespace Ralsaza.Common.Setup
                 new OkModalWindow(
                     translationSource["Ralsaza.Common.Setup.Strings.Install.OlderVersionAlreadyInstalledTitle"],
                     translationSource["Ralsaza.Common.Setup.Strings.Install.OlderVersionAlreadyInstalledBody"],
-                    MessageImgage.Warning)
+                    MessageImage.Warning)
                 {
                     Owner = view,
                     WindowStartupLocation = WindowStartupLocation.CenterOwner

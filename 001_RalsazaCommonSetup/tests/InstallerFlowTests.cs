@@ -125,13 +125,13 @@ namespace Ralsaza.Common.Setup.Tests
         [Fact]
         public void EveryMessageImageHasItsIcon()
         {
-            var assembly = typeof(MessageImgage).Assembly;
+            var assembly = typeof(MessageImage).Assembly;
             using (var resources = new ResourceReader(assembly.GetManifestResourceStream("Ralsaza.Common.Setup.g.resources")))
             {
                 var names = resources.Cast<DictionaryEntry>().Select(e => (string)e.Key).ToList();
-                foreach (MessageImgage image in Enum.GetValues(typeof(MessageImgage)))
+                foreach (MessageImage image in Enum.GetValues(typeof(MessageImage)))
                 {
-                    if (image != MessageImgage.None)
+                    if (image != MessageImage.None)
                         Assert.Contains("resources/" + image.ToString().ToLowerInvariant() + ".ico", names);
                 }
             }

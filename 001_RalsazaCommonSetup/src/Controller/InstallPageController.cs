@@ -309,7 +309,7 @@ namespace Ralsaza.Common.Setup.Controller
                 case ButtonType.AbortButton:
                     // The dialog is modal and owned by the button's window, so the wizard stays
                     // blocked until the user answers.
-                    var dialog = new YesNoModalWindow(WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.Install.Cancel"], WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.Install.DoYouLikeToCancelTheInstall"], MessageImgage.Question)
+                    var dialog = new YesNoModalWindow(WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.Install.Cancel"], WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.Install.DoYouLikeToCancelTheInstall"], MessageImage.Question)
                     { Owner = Window.GetWindow((Control)e.Control), };
                     dialog.ShowDialog();
                     // The whole wizard window closes only on "yes". Any other answer leaves the

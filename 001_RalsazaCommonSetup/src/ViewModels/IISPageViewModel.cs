@@ -63,7 +63,7 @@ namespace Ralsaza.Common.Setup.ViewModels
                 Views.ModalViews.OkModalWindow.handleExitMessage(
                     "NotAdministratorCaption",
                     "NotAdministratorMessage",
-                    "OkModalWindow", Views.ModalViews.MessageImgage.Error);
+                    "OkModalWindow", Views.ModalViews.MessageImage.Error);
             }
 
             if (!CheckForIIS())
@@ -71,7 +71,7 @@ namespace Ralsaza.Common.Setup.ViewModels
                 Views.ModalViews.OkModalWindow.handleExitMessage(
                     "IISNotInstalledrCaption",
                     "IISNotInstalledMessage",
-                    "OkModalWindow", Views.ModalViews.MessageImgage.Info);
+                    "OkModalWindow", Views.ModalViews.MessageImage.Info);
             }
 
             if (!CheckASPNet45Installed())
@@ -79,7 +79,7 @@ namespace Ralsaza.Common.Setup.ViewModels
                 Views.ModalViews.OkModalWindow.handleExitMessage(
                     "AspNET45NotInstalledrCaption",
                     "AspNET45NotInstallMessage",
-                    "OkModalWindow", Views.ModalViews.MessageImgage.Info);
+                    "OkModalWindow", Views.ModalViews.MessageImage.Info);
             }
 
             // LoadIISData fills the pool, site and folder lists. The IIS panel is then shown and

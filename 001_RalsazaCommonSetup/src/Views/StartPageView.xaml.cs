@@ -34,7 +34,7 @@ namespace Ralsaza.Common.Setup.Views
             if (DIHelper.Container.GetInstance<OperationStatus>().DetectedCodes.Any(o => o.Value.Item3 == Enumerations.Operation.MajorDowngrade || o.Value.Item3 == Enumerations.Operation.MinorDowngrade || o.Value.Item3 == Enumerations.Operation.BuildDowngrade || o.Value.Item3 == Enumerations.Operation.RevisionDowngrade))
             {
                 var localization = WpfLocalization.TranslationSource.Instance;
-                var okModal = new OkModalWindow(localization["Ralsaza.Common.Setup.Strings.ErrorMessages.CanNotDowngradeTitle"], localization["Ralsaza.Common.Setup.Strings.ErrorMessages.CanNotDowngradeMessage"], MessageImgage.Warning);
+                var okModal = new OkModalWindow(localization["Ralsaza.Common.Setup.Strings.ErrorMessages.CanNotDowngradeTitle"], localization["Ralsaza.Common.Setup.Strings.ErrorMessages.CanNotDowngradeMessage"], MessageImage.Warning);
                 // The warning is modal and centred on the main window. That window is closed only
                 // after the user dismisses it, which ends the setup.
                 Window win = Window.GetWindow(this);

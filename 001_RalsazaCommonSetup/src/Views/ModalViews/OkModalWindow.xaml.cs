@@ -17,7 +17,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
         /// neither handler, such as Alt+F4, leaves it false.
         /// </summary>
         public bool isYes { get; private set; }
-        private MessageImgage _messageImgage;
+        private MessageImage _messageImage;
 
         public OkModalWindow()
         {
@@ -29,11 +29,11 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
         /// </summary>
         /// <param name="title">Title of window</param>
         /// <param name="message">Message of window</param>
-        /// <param name="messageImgage">Type of image</param>
-        public OkModalWindow(string title, string message, MessageImgage messageImgage = MessageImgage.Question)
+        /// <param name="messageImage">Type of image</param>
+        public OkModalWindow(string title, string message, MessageImage messageImage = MessageImage.Question)
         {
             InitializeComponent();
-            _messageImgage = messageImgage;
+            _messageImage = messageImage;
             txtMessage.Text = message;
             TitleText.Text = title;
         }
@@ -44,9 +44,9 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
         /// <param name="titleKey"></param>
         /// <param name="messageKey"></param>
         /// <param name="languageInstans"></param>
-        /// <param name="messageImgage"></param>
+        /// <param name="messageImage"></param>
         public static void handleExitMessage(string titleKey, string messageKey,
-            string languageInstans = "OkModalWindow", MessageImgage messageImgage = MessageImgage.Error)
+            string languageInstans = "OkModalWindow", MessageImage messageImage = MessageImage.Error)
         {
             // Keys are built as "Ralsaza.Common.Setup.Strings.{languageInstans}.{key}". For
             // example, titleKey "Title" with the default gives
@@ -55,7 +55,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
 
             new OkModalWindow(stringProvider["Ralsaza.Common.Setup.Strings." + languageInstans + "." + titleKey],
                               stringProvider["Ralsaza.Common.Setup.Strings." + languageInstans + "." + messageKey],
-                              messageImgage)
+                              messageImage)
             {
                 // No Owner is set, so the window gets a taskbar entry and is centred on the screen
                 // rather than on another window.
@@ -77,7 +77,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            if (_messageImgage == MessageImgage.None)
+            if (_messageImage == MessageImage.None)
             {
                 // Hidden rather than Collapsed, so the 32x32 image slot keeps its space and the
                 // layout stays the same.
@@ -90,7 +90,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
             myBitmapImage.BeginInit();
             // The enum name becomes the file name, e.g. Error gives Resources/Error.ico. Every
             // value other than None needs a matching .ico built into this assembly as a Resource.
-            myBitmapImage.UriSource = new Uri(String.Format("pack://application:,,,/Ralsaza.Common.Setup;component/Resources/{0}.ico", _messageImgage));
+            myBitmapImage.UriSource = new Uri(String.Format("pack://application:,,,/Ralsaza.Common.Setup;component/Resources/{0}.ico", _messageImage));
             myBitmapImage.EndInit();
             imgType.Source = myBitmapImage;
         }

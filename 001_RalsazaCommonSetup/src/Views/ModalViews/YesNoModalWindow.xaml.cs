@@ -22,18 +22,18 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
             private set;
         }
 
-        private MessageImgage _messageImgage;
+        private MessageImage _messageImage;
 
         /// <summary>
         /// Initialize message window by title message and image type
         /// </summary>
         /// <param name="title">Title of window</param>
         /// <param name="message">Message of window</param>
-        /// <param name="messageImgage">Type of image</param>
-        public YesNoModalWindow(string title, string message, MessageImgage messageImgage = MessageImgage.Question)
+        /// <param name="messageImage">Type of image</param>
+        public YesNoModalWindow(string title, string message, MessageImage messageImage = MessageImage.Question)
         {
             InitializeComponent();
-            _messageImgage = messageImgage;
+            _messageImage = messageImage;
             txtMessage.Text = message;
 
             // Set title of window
@@ -46,9 +46,9 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
         /// <param name="titleKey"></param>
         /// <param name="messageKey"></param>
         /// <param name="languageInstans"></param>
-        /// <param name="messageImgage"></param>
+        /// <param name="messageImage"></param>
         public static void handleExitMessage(string titleKey, string messageKey,
-            String languageInstans = "YesNoModalWindow", MessageImgage messageImgage = MessageImgage.Error)
+            String languageInstans = "YesNoModalWindow", MessageImage messageImage = MessageImage.Error)
         {
             // Same key format as OkModalWindow, with "YesNoModalWindow" as the default middle
             // part.
@@ -56,7 +56,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
 
             YesNoModalWindow yesNoModalWindow = new YesNoModalWindow(stringProvider["Ralsaza.Common.Setup.Strings." + languageInstans + "." + titleKey],
                               stringProvider["Ralsaza.Common.Setup.Strings." + languageInstans + "." + messageKey],
-                              messageImgage)
+                              messageImage)
             {
                 ShowInTaskbar = true,
                 ShowActivated = true,
@@ -89,7 +89,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
 
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
-            if (_messageImgage == MessageImgage.None)
+            if (_messageImage == MessageImage.None)
             {
                 // Hidden keeps the 32x32 slot in the layout.
                 imgType.Visibility = Visibility.Hidden;
@@ -101,7 +101,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
             myBitmapImage.BeginInit();
             // The enum name is the .ico file name, so each value other than None needs a matching
             // Resource file.
-            myBitmapImage.UriSource = new Uri(String.Format("pack://application:,,,/Ralsaza.Common.Setup;component/Resources/{0}.ico", _messageImgage));
+            myBitmapImage.UriSource = new Uri(String.Format("pack://application:,,,/Ralsaza.Common.Setup;component/Resources/{0}.ico", _messageImage));
             myBitmapImage.EndInit();
 
             // Set image and icon

@@ -3,7 +3,7 @@ namespace Ralsaza.Common.Setup.Views.ModalViews
     /// <summary>
     /// Chooses the icon shown in modal message windows. The cancel confirmation uses Question.
     /// </summary>
-    public enum MessageImgage
+    public enum MessageImage
     {
         /// <summary>None
         /// 
