@@ -19,7 +19,7 @@ namespace Ralsaza.Common.Setup.Controls
 		/// <summary>
 		/// This field is never assigned, so it holds default(Visibility), which is Visible.
 		/// </summary>
-		private readonly Visibility _visibile;
+		private readonly Visibility _visible;
 		private readonly Visibility _collapsed = Visibility.Collapsed;
 
 		private bool _isShow;
@@ -43,39 +43,39 @@ namespace Ralsaza.Common.Setup.Controls
 		/// Acts only when IsMonetary is true. Each click flips between the plain TextBox and the
 		/// masked PasswordBox, and swaps the eye icons to match.
 		/// </summary>
-		private void btnSwow_Click(object sender, RoutedEventArgs e)
+		private void btnShow_Click(object sender, RoutedEventArgs e)
 		{
 			if (IsMonetary)
 			{
 				_isShow = !_isShow;
 
-				tbxPassword.Visibility = _isShow ? _visibile : _collapsed;
-				tbxPasswordhide.Visibility = _isShow ? _collapsed : _visibile;
-				OpenEye.Visibility = _isShow ? _collapsed : _visibile;
-				CloseEye.Visibility = _isShow ? _visibile : _collapsed;
+				tbxPassword.Visibility = _isShow ? _visible : _collapsed;
+				tbxPasswordhide.Visibility = _isShow ? _collapsed : _visible;
+				OpenEye.Visibility = _isShow ? _collapsed : _visible;
+				CloseEye.Visibility = _isShow ? _visible : _collapsed;
 			}
 		}
 		/// <summary>
 		/// These handlers use preview events because Button marks the bubbling left-button events
 		/// as handled. They do nothing when IsMonetary is true.
 		/// </summary>
-		private void btnSwow_MouseDown(object sender, MouseButtonEventArgs e)
+		private void btnShow_MouseDown(object sender, MouseButtonEventArgs e)
 		{
 			if (!IsMonetary)
 			{
-				tbxPassword.Visibility = _visibile;
+				tbxPassword.Visibility = _visible;
 				tbxPasswordhide.Visibility = _collapsed;
 				OpenEye.Visibility = _collapsed;
-				CloseEye.Visibility = _visibile;
+				CloseEye.Visibility = _visible;
 			}
 		}
-		private void btnSwow_MouseUp(object sender, MouseButtonEventArgs e)
+		private void btnShow_MouseUp(object sender, MouseButtonEventArgs e)
 		{
 			if (!IsMonetary)
 			{
 				tbxPassword.Visibility = _collapsed;
-				tbxPasswordhide.Visibility = _visibile;
-				OpenEye.Visibility = _visibile;
+				tbxPasswordhide.Visibility = _visible;
+				OpenEye.Visibility = _visible;
 				CloseEye.Visibility = _collapsed;
 			}
 		}
