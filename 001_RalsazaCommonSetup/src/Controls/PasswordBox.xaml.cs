@@ -10,8 +10,8 @@ namespace Ralsaza.Common.Setup.Controls
 		/// Selects the reveal mode. True makes each click toggle the text. False shows the text
 		/// only while the button is held down.
 		/// </summary>
-		public static readonly DependencyProperty IsMonetaryProperty = DependencyProperty.Register(
-				"IsMonetary", typeof(bool), typeof(PasswordBox), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+		public static readonly DependencyProperty ToggleOnClickProperty = DependencyProperty.Register(
+				"ToggleOnClick", typeof(bool), typeof(PasswordBox), new FrameworkPropertyMetadata(false, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
 		public static readonly DependencyProperty PasswordProperty = DependencyProperty.Register(
 				   "Password", typeof(string), typeof(PasswordBox), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
@@ -29,10 +29,10 @@ namespace Ralsaza.Common.Setup.Controls
 			InitializeComponent();
 		}
 
-		public bool IsMonetary
+		public bool ToggleOnClick
 		{
-			get { return (bool)GetValue(IsMonetaryProperty); }
-			set { SetValue(IsMonetaryProperty, value); }
+			get { return (bool)GetValue(ToggleOnClickProperty); }
+			set { SetValue(ToggleOnClickProperty, value); }
 		}
 		public string Password
 		{
@@ -40,12 +40,12 @@ namespace Ralsaza.Common.Setup.Controls
 			set { SetValue(PasswordProperty, value); }
 		}
 		/// <summary>
-		/// Acts only when IsMonetary is true. Each click flips between the plain TextBox and the
+		/// Acts only when ToggleOnClick is true. Each click flips between the plain TextBox and the
 		/// masked PasswordBox, and swaps the eye icons to match.
 		/// </summary>
 		private void btnShow_Click(object sender, RoutedEventArgs e)
 		{
-			if (IsMonetary)
+			if (ToggleOnClick)
 			{
 				_isShow = !_isShow;
 
@@ -57,11 +57,11 @@ namespace Ralsaza.Common.Setup.Controls
 		}
 		/// <summary>
 		/// These handlers use preview events because Button marks the bubbling left-button events
-		/// as handled. They do nothing when IsMonetary is true.
+		/// as handled. They do nothing when ToggleOnClick is true.
 		/// </summary>
 		private void btnShow_MouseDown(object sender, MouseButtonEventArgs e)
 		{
-			if (!IsMonetary)
+			if (!ToggleOnClick)
 			{
 				tbxPassword.Visibility = _visible;
 				tbxPasswordhide.Visibility = _collapsed;
@@ -71,7 +71,7 @@ namespace Ralsaza.Common.Setup.Controls
 		}
 		private void btnShow_MouseUp(object sender, MouseButtonEventArgs e)
 		{
-			if (!IsMonetary)
+			if (!ToggleOnClick)
 			{
 				tbxPassword.Visibility = _collapsed;
 				tbxPasswordhide.Visibility = _visible;
