@@ -27,8 +27,8 @@ namespace Ralsaza.Common.Setup.ViewModels
         private string _packageId = "";
         private string _packageOrContainerId = "";
         private string _payloadId = "";
-        private long _pogress;
-        private int _pogressPercentage;
+        private long _progress;
+        private int _progressPercentage;
         private int _packageCount;
         private int _overallPercentage;
         private RequestState _requested;
@@ -243,13 +243,13 @@ namespace Ralsaza.Common.Setup.ViewModels
         {
             get
             {
-                return _pogress;
+                return _progress;
             }
             set
             {
-                if (_pogress != value)
+                if (_progress != value)
                 {
-                    _pogress = value;
+                    _progress = value;
                     this.PropertyIsChanged("Progress");
                 }
             }
@@ -259,13 +259,13 @@ namespace Ralsaza.Common.Setup.ViewModels
         {
             get
             {
-                return _pogressPercentage;
+                return _progressPercentage;
             }
             set
             {
-                if (_pogressPercentage != value)
+                if (_progressPercentage != value)
                 {
-                    _pogressPercentage = value;
+                    _progressPercentage = value;
                     this.PropertyIsChanged("ProgressPercentage");
                 }
             }

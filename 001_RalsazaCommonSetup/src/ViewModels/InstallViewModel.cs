@@ -31,7 +31,7 @@ namespace Ralsaza.Common.Setup.ViewModels
         private int _overallPercentage;
         private string _packageOrContainerId;
         private object _pageContent;
-        private int _pogressPercentage;
+        private int _progressPercentage;
         private InstallState _state;
 
         private bool _suspendInstallation;
@@ -105,13 +105,13 @@ namespace Ralsaza.Common.Setup.ViewModels
 
         public int ProgressPercentage
         {
-            get => _pogressPercentage;
+            get => _progressPercentage;
 
             set
             {
-                if (_pogressPercentage != value)
+                if (_progressPercentage != value)
                 {
-                    _pogressPercentage = value;
+                    _progressPercentage = value;
                     PropertyIsChanged(nameof(ProgressPercentage));
                 }
             }
