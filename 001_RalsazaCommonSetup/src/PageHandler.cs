@@ -61,7 +61,7 @@ namespace Ralsaza.Common.Setup
             if (_views == null) { _views = new List<IPage>(); }
             // Inserts right after the current page; if there is no current page, Current returns
             // null and IndexOf gives -1, so the page goes first.
-            int index = GetPageIdex(Current()) ;
+            int index = GetPageIndex(Current()) ;
             if (index < _views.Count()) {
                 _views.Insert(index + 1, page);            
             }
@@ -79,7 +79,7 @@ namespace Ralsaza.Common.Setup
             // Does nothing if no page of type T is registered yet.
             IPage? pageType = (IPage?)GetPageByType<T>();
             if(pageType is null) return;
-            var index = GetPageIdex(pageType);
+            var index = GetPageIndex(pageType);
             if (index < _views.Count())
             {
                 _views.Insert(index + 1, page);
@@ -115,14 +115,14 @@ namespace Ralsaza.Common.Setup
         {
             return (T?)_views?.FirstOrDefault(p => p.GetType() == typeof(T));
         }
-        public static int GetPageIdex(IPage page)
+        public static int GetPageIndex(IPage page)
         {
             // -1 when the page is absent or no pages exist.
             return _views?.IndexOf(page) ?? -1;
         }
         public static IEnumerable<WixParameters> GetWixProperties(bool removeDoNotUse=true)
         {
-            List<WixParameters> wixProperies = new List<WixParameters>();
+            List<WixParameters> wixProperties = new List<WixParameters>();
             foreach(var page in _views)
             {
                 if (page.ViewModel != null)
@@ -131,21 +131,21 @@ namespace Ralsaza.Common.Setup
                     // Gathers every public WixParameters property of each page's view model.
                     page.ViewModel.GetType().GetProperties().Where(p => p.PropertyType== typeof(WixParameters)).ToList().ForEach(p =>
                     {
-                        wixProperies.Add((WixParameters)p.GetValue(page.ViewModel));
+                        wixProperties.Add((WixParameters)p.GetValue(page.ViewModel));
                     });
                     // A property named GetWixProperties, when present, must return a List of
                     // WixParameters, or the cast throws.
                     PropertyInfo? methodProperty = page.ViewModel.GetType().GetProperty("GetWixProperties");
                     if(methodProperty != null)
                     {
-                        wixProperies.AddRange((List<WixParameters>)methodProperty.GetValue(page.ViewModel));
+                        wixProperties.AddRange((List<WixParameters>)methodProperty.GetValue(page.ViewModel));
                     }
                 }
             }
             // Duplicates are dropped by group name, name and value; by default entries flagged
             // DoNotUse are removed first.
-            if (removeDoNotUse) return wixProperies.Where(p => !p.DoNotUse).Distinct(new WixParametersComparer());
-            return wixProperies.Distinct(new WixParametersComparer());
+            if (removeDoNotUse) return wixProperties.Where(p => !p.DoNotUse).Distinct(new WixParametersComparer());
+            return wixProperties.Distinct(new WixParametersComparer());
         }
         public static void Next()
         {
@@ -173,7 +173,7 @@ namespace Ralsaza.Common.Setup
         {
             if(PageExists(page))
             {
-                MoveBackForRemoval(GetPageIdex(page));
+                MoveBackForRemoval(GetPageIndex(page));
                 _views.Remove(page);
                 _pageData.PageCount = _views.Count;
             }
