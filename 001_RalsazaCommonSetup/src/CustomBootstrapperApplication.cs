@@ -36,7 +36,7 @@ namespace Ralsaza.Common.Setup
 
         public static bool AlwaysDoInstallation { get; set; }
 
-        public static List<string> ExludedPackages { get; set; } = new List<string>();
+        public static List<string> ExcludedPackages { get; set; } = new List<string>();
 
         public IDictionary<string, PackageInfo> Packages { get; set; } = new Dictionary<string, PackageInfo>();
 
@@ -557,7 +557,7 @@ namespace Ralsaza.Common.Setup
             // Excluded packages and Unknown states are skipped so that they never decide State.
             // The first package that passes sets State, and the handler then unsubscribes, so
             // later packages are ignored.
-            if (ExludedPackages.Any(p => p == e.PackageId) || e.State == PackageState.Unknown)
+            if (ExcludedPackages.Any(p => p == e.PackageId) || e.State == PackageState.Unknown)
             {
                 return;
             }
