@@ -52,10 +52,10 @@ namespace Ralsaza.Common.Setup.Helpers
 
         public void HandleArgument(string currArgument, string engineVar, string defaultValue)
         {
-            var command = _command.GetCommandLineArgs();
-            if (command.Any(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1))
+            var arguments = _command.GetCommandLineArgs();
+            if (arguments.Any(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1))
             {
-                var arg = command.First(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1).Split(new[] {'='}, 2);
+                var arg = arguments.First(s => s.IndexOf("--" + currArgument, StringComparison.CurrentCultureIgnoreCase) > -1).Split(new[] {'='}, 2);
                 switch (arg.Length)
                 {
                     case 2:
