@@ -217,8 +217,6 @@ namespace Ralsaza.Common.Setup.Controller
                     this.CalculateStringFontLength(this._stepTitle);
                     return this._stepTitle;
                 }
-                
-                WpfLocalization.TranslationSource .ReplaceProperties("hdhddh");
 
                 // If the key has no translation, the size is still measured on the returned text.
                 // Only after measuring is that text replaced by "".
@@ -366,7 +364,6 @@ namespace Ralsaza.Common.Setup.Controller
 
         private void IpPlanPackageBegin(object sender, PlanPackageBeginEventArgs e)
         {
-            var vm = DIHelper.Container.GetInstance<InstallViewModel>().BootstrapperApplicationModel;
             DIHelper.Container.GetInstance<Engine>().Log(LogLevel.Standard, "!!PlanPackageBegin " + e.PackageId);
             // Only listed package IDs keep or change their state. Every other package is forced to
             // None and left untouched.
@@ -404,7 +401,6 @@ namespace Ralsaza.Common.Setup.Controller
 
         private void UpdatePlanPackageBegin(object sender, PlanPackageBeginEventArgs e)
         {
-            var vm = DIHelper.Container.GetInstance<InstallViewModel>().BootstrapperApplicationModel;
             DIHelper.Container.GetInstance<Engine>().Log(LogLevel.Standard, "!!UpdatePlanPackageBegin " + e.PackageId);
             if (this.PackageIds.Any(p => p == e.PackageId))    //if we find any packages which define UpgradeCode
             {
