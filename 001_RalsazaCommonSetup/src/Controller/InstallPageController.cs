@@ -308,11 +308,11 @@ namespace Ralsaza.Common.Setup.Controller
                     // The dialog is modal and owned by the button's window, so the wizard stays
                     // blocked until the user answers.
                     var dialog = new YesNoModalWindow(WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.Install.Cancel"], WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.Install.DoYouLikeToCancelTheInstall"], MessageImage.Question)
-                    { Owner = Window.GetWindow((Control)e.Control), };
+                    { Owner = Window.GetWindow(e.Control), };
                     dialog.ShowDialog();
                     // The whole wizard window closes only on "yes". Any other answer leaves the
                     // page as it was.
-                    if (dialog.isYes) Window.GetWindow((Button)e.Control).Close();
+                    if (dialog.isYes) Window.GetWindow(e.Control).Close();
                     break;
 
                 case ButtonType.PreviousButton:
