@@ -27,7 +27,7 @@ namespace Ralsaza.Common.Setup.Views
         /// Checks if the product has mayor or minor downgrades
         /// .. because then I will not proceed and show a warning about it and exit
         /// </summary>
-        private void CheckIfMayorOrMinororDowngrades()
+        private void CheckIfMajorOrMinorDowngrades()
         {
             // Any detected entry marked as a downgrade at any level (major, minor, build or
             // revision) blocks setup.
@@ -47,7 +47,7 @@ namespace Ralsaza.Common.Setup.Views
 
         private void loadedOnce(object sender, RoutedEventArgs e)
         {
-            this.CheckIfMayorOrMinororDowngrades();
+            this.CheckIfMajorOrMinorDowngrades();
             this.Loaded -= this.loadedOnce;
         }
 
