@@ -9,7 +9,7 @@ namespace Ralsaza.Common.Setup.ViewModels
     {
         #region Private members
 
-        private readonly string _installParraName;
+        private readonly string _installParamName;
         private readonly string _packageName;
 
         private string _directoryPath = SettingsDefault.DirectoryPath;
@@ -24,9 +24,9 @@ namespace Ralsaza.Common.Setup.ViewModels
         /// When no default path is given, the package name goes under the common default folder,
         /// e.g. a default of C:\Apps and package Foo gives C:\Apps\Foo.
         /// </summary>
-        public DestinationFolderPageViewModel(string installParraName, string packageName, string defaultDirectoryPath)
+        public DestinationFolderPageViewModel(string installParamName, string packageName, string defaultDirectoryPath)
         {
-            _installParraName = installParraName;
+            _installParamName = installParamName;
             _packageName = packageName;
             DirectoryPath = defaultDirectoryPath ?? Path.Combine(SettingsDefault.DirectoryPath, _packageName);
         }
@@ -45,7 +45,7 @@ namespace Ralsaza.Common.Setup.ViewModels
             }
         }
 
-        public string InstallParraName => _installParraName;
+        public string InstallParamName => _installParamName;
 
         public string PackageName => _packageName;
 
@@ -64,7 +64,7 @@ namespace Ralsaza.Common.Setup.ViewModels
             {
                 _wixDirectoryPath.Value = DirectoryPath;
                 _wixDirectoryPath.PackageName = PackageName;
-                _wixDirectoryPath.Name = InstallParraName;
+                _wixDirectoryPath.Name = InstallParamName;
                 return _wixDirectoryPath;
             }
         }

@@ -12,10 +12,10 @@ namespace Ralsaza.Common.Setup.Views
         /// The view builds its own view model from the three arguments. DataContext is assigned
         /// only after it exists, so the DirectoryPath binding has a source.
         /// </summary>
-        public DestinationFolderPageView(string installParraName, string packageName, string defaultDirectoryPath)
+        public DestinationFolderPageView(string installParamName, string packageName, string defaultDirectoryPath)
         {
             InitializeComponent();
-            this.ViewModel = new DestinationFolderPageViewModel(installParraName, packageName, defaultDirectoryPath);
+            this.ViewModel = new DestinationFolderPageViewModel(installParamName, packageName, defaultDirectoryPath);
             this.DataContext = this.ViewModel;
             // The localized title holds an "@packageName" placeholder that is replaced with the
             // package name. Text without the placeholder is shown unchanged.
