@@ -28,7 +28,7 @@ namespace Ralsaza.Common.Setup.ViewModels
         private string _directoryPath = SettingsDefault.IISPage_DirectoryPath;
         private bool _existingAppPool;
         private Visibility _iisVisibility;
-        private bool _isNextAvailible;
+        private bool _isNextAvailable;
         private string _logPath = TranslationSource.ReplaceProperties(SettingsDefault.Log_Path);
         private bool _newAppPool;
         private Visibility _noIisVisibility;
@@ -150,13 +150,13 @@ namespace Ralsaza.Common.Setup.ViewModels
             }
         }
 
-        public bool IsNextAvailible
+        public bool IsNextAvailable
         {
-            get => _isNextAvailible;
+            get => _isNextAvailable;
             set
             {
-                _isNextAvailible = value;
-                PropertyIsChanged(nameof(IsNextAvailible));
+                _isNextAvailable = value;
+                PropertyIsChanged(nameof(IsNextAvailable));
             }
         }
 
