@@ -9,7 +9,6 @@ namespace Ralsaza.Common.Setup.Views
     using Helpers;
     using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
     using ViewModels;
-    using D = WpfLocalization;
 
     public partial class ReadyToInstallView : UserControl, IPage
     {
@@ -19,7 +18,7 @@ namespace Ralsaza.Common.Setup.Views
             this.DataContext = this.ViewModel;
             this.InstallPageController.InstallStep = LaunchAction.Install;
             // The Next button's Name carries the localized "Install" caption for this step.
-            this.InstallPageController.NextButton.Name = D.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.ReadyToInstall.Install"];
+            this.InstallPageController.NextButton.Name = WpfLocalization.TranslationSource.Instance["Ralsaza.Common.Setup.Strings.ReadyToInstall.Install"];
             this.InstallPageController.NextButton.Visibility = Visibility.Visible;
             // Next is handled here by NextButton_Click, which starts the installation.
             this.InstallPageController.NextButton.ManualHandleButtonEvent = true;
