@@ -3,7 +3,6 @@ using Ralsaza.Common.Setup.Helpers;
 using Ralsaza.Common.Setup.Views;
 using Microsoft.Tools.WindowsInstallerXml.Bootstrapper;
 using System;
-using System.Reflection;
 
 namespace SetupBA
 {
@@ -17,8 +16,6 @@ namespace SetupBA
         {
             try
             {
-                string name = Assembly.GetExecutingAssembly().FullName;
-
                 // These settings are assigned before base.Run so the shared flow and page
                 // registration read the product values.
                 Ralsaza.Common.Setup.Helpers.Settings.ApplicationName = "Registrera";
