@@ -248,14 +248,14 @@ namespace Ralsaza.RegistreraConfig.Tests
 
         [Theory]
         [InlineData(typeof(TimeoutResponseException))]
-        [InlineData(typeof(WrongInparamterException))]
+        [InlineData(typeof(WrongInparameterException))]
         [InlineData(typeof(InvalidConfigurationDataException))]
         public void NakStatusBecomesItsException(Type expected)
         {
             using (new FakeReader("B1"))
             {
                 PacketBase packet = expected == typeof(TimeoutResponseException) ? new Protocol.Base.Configuration2Card()
-                    : expected == typeof(WrongInparamterException) ? (PacketBase)new Protocol.B1.ReadMifareConfigurationRequestPacket(9)
+                    : expected == typeof(WrongInparameterException) ? (PacketBase)new Protocol.B1.ReadMifareConfigurationRequestPacket(9)
                     : new Protocol.B1.Configuration2RegPacket(Version.B1.MifareConfigurationNumber.First,
                         new Version.B1.MifareConfiguration { CType = ConfigType.Sector, Sector = 0, Key = new Key(1, 2, 3, 4, 5, 6) });
                 Assert.Throws(expected, () => new RegistreraCommunicator().Communicate(packet));

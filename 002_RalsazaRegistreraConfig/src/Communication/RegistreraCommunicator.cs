@@ -103,7 +103,7 @@ namespace Ralsaza.RegistreraConfig.Communication
                         case ResponseType.WrongBootCode:
                             throw new WrongBootCodeException();                            
                         case ResponseType.WrongInparameter:
-                            throw new WrongInparamterException();                            
+                            throw new WrongInparameterException();                            
                         default:
                             throw new UnknownNackException();
                     }
@@ -112,7 +112,7 @@ namespace Ralsaza.RegistreraConfig.Communication
                     // another request.
                     if (data.Type != returnPacket[1])
                     {
-                        throw new Protocol.Exceptions.UnexcpectedReportTypeException();
+                        throw new Protocol.Exceptions.UnexpectedReportTypeException();
                     }
 
                     var packageLength = returnPacket.Length - ResonseHeaderLength - ChecksumLength;

@@ -9,13 +9,13 @@ namespace Ralsaza.RegistreraConfig.Protocol.Exceptions
     /// it separately.
     /// </summary>
     [Serializable]
-    public class UnexcpectedReportTypeException : Exception
+    public class UnexpectedReportTypeException : Exception
     {
-        public UnexcpectedReportTypeException() : base(ExceptionStrings.UnexcpectedReportType)
+        public UnexpectedReportTypeException() : base(ExceptionStrings.UnexcpectedReportType)
         {
         }
 
-        protected UnexcpectedReportTypeException(SerializationInfo info, StreamingContext context) : base(info, context) {}
+        protected UnexpectedReportTypeException(SerializationInfo info, StreamingContext context) : base(info, context) {}
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context) {
             base.GetObjectData(info, context);

@@ -5,9 +5,9 @@ namespace Ralsaza.RegistreraConfig.Protocol.Exceptions.NakExceptions
     /// <summary>
     /// Raised when the reader rejects a parameter.
     /// </summary>
-    class WrongInparamterException : NakException
+    class WrongInparameterException : NakException
     {
-        public WrongInparamterException() : base(ExceptionStrings.WrongInparameter)
+        public WrongInparameterException() : base(ExceptionStrings.WrongInparameter)
         {
         }
     }
