@@ -28,7 +28,7 @@ namespace Ralsaza.RegistreraConfig.Communication
             NoAccess = 0x03,
             InvalidReportType = 0x04,
             InvalidConfigurationData = 0x05,
-            WrongnumberOfByte = 0x06,
+            WrongNumberOfBytes = 0x06,
             WrongBootCode = 0x07,
             WrongInparameter = 0x08
         }
@@ -38,27 +38,27 @@ namespace Ralsaza.RegistreraConfig.Communication
         /// 2-byte checksum.
         /// </summary>
         private const Int32 ChecksumLength = 0x02;
-        private const Int32 ResonseHeaderLength = 0x02;
+        private const Int32 ResponseHeaderLength = 0x02;
 
         public event EventHandler DeviceNotFound;
         public event EventHandler OldDevice;
-        public event EventHandler PacketSentSecussefully;
+        public event EventHandler PacketSentSuccessfully;
 
 
         /// <summary>
         /// Returns only the payload. For example, a 64-byte report gives a 60-byte payload (64 - 2
         /// header - 2 checksum).
         /// </summary>
-        public byte[] Communicate(Protocol.PacketBase data)
+        public byte[] Communicate(Protocol.PacketBase packet)
         {
             try
             {
                 using (var registrera = new AtUsbHid(RegistreraVendorId, RegistreraProductId, Program.DebugLogging))
                 {
-                    registrera.WriteData(data.CreateByteArray());
+                    registrera.WriteData(packet.CreateByteArray());
 
                     //notify that the packet has been written.
-                    OnPacketSentSecussefully();
+                    OnPacketSentSuccessfully();
 
 
                     //wait for completion
@@ -98,7 +98,7 @@ namespace Ralsaza.RegistreraConfig.Communication
                             throw new InvalidReportTypeException();                            
                         case ResponseType.InvalidConfigurationData:
                             throw new InvalidConfigurationDataException();                            
-                        case ResponseType.WrongnumberOfByte:
+                        case ResponseType.WrongNumberOfBytes:
                             throw new WrongNumberOfBytesException();                            
                         case ResponseType.WrongBootCode:
                             throw new WrongBootCodeException();                            
@@ -110,16 +110,16 @@ namespace Ralsaza.RegistreraConfig.Communication
 
                     // The device echoes the report type. A mismatch means this reply belongs to
                     // another request.
-                    if (data.Type != returnPacket[1])
+                    if (packet.Type != returnPacket[1])
                     {
                         throw new Protocol.Exceptions.UnexpectedReportTypeException();
                     }
 
-                    var packageLength = returnPacket.Length - ResonseHeaderLength - ChecksumLength;
+                    var packageLength = returnPacket.Length - ResponseHeaderLength - ChecksumLength;
                     var returnData = new Byte[packageLength];
                     for (Int32 i = 0; i < packageLength; i++)
                     {
-                        returnData[i] = returnPacket[i + ResonseHeaderLength];
+                        returnData[i] = returnPacket[i + ResponseHeaderLength];
                     }
                     return returnData;
                 }
@@ -150,9 +150,9 @@ namespace Ralsaza.RegistreraConfig.Communication
             OldDevice?.Invoke(this, EventArgs.Empty);
         }
 
-        protected virtual void OnPacketSentSecussefully()
+        protected virtual void OnPacketSentSuccessfully()
         {
-            PacketSentSecussefully?.Invoke(this, EventArgs.Empty);
+            PacketSentSuccessfully?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>
@@ -171,8 +171,8 @@ namespace Ralsaza.RegistreraConfig.Communication
             foreach (ManagementBaseObject device in collection)
             using (device)
             {
-                string d = device.ToString();
-                if ((d.IndexOf("VID_10C4") != -1) && (d.IndexOf("PID_82C5") != -1))
+                string deviceString = device.ToString();
+                if ((deviceString.IndexOf("VID_10C4") != -1) && (deviceString.IndexOf("PID_82C5") != -1))
                     throw new OldDeviceException();
             }
         }

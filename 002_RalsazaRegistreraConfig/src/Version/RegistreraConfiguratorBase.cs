@@ -107,7 +107,7 @@ namespace Ralsaza.RegistreraConfig.Version
 			_oldDevice = true;
 		}
 
-		private void Communicator_PacketSentSecussefully(object sender, EventArgs e)
+		private void Communicator_PacketSentSuccessfully(object sender, EventArgs e)
 		{
 			_contactWithRegistrera = true;
 		}
@@ -119,7 +119,7 @@ namespace Ralsaza.RegistreraConfig.Version
 		protected RegistreraConfiguratorBase()
 		{
 			//subscribe to the communication events from the communicator.
-			communicator.PacketSentSecussefully += Communicator_PacketSentSecussefully;
+			communicator.PacketSentSuccessfully += Communicator_PacketSentSuccessfully;
 			communicator.DeviceNotFound += Communicator_DeviceNotFound;
 			communicator.OldDevice += Communicator_OldDevice;
 		}
