@@ -144,8 +144,8 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
         public bool HexadecimalOutput
         {
-            get => IsFlagSet(Options.HexadeciamlOuput);
-            set => SetFlagValue(Options.HexadeciamlOuput, value);
+            get => IsFlagSet(Options.HexadecimalOutput);
+            set => SetFlagValue(Options.HexadecimalOutput, value);
         }
 
         /// <summary>

@@ -9,6 +9,6 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
     internal enum Options : byte
     {
         ReversedOrder = 0x01,
-        HexadeciamlOuput = 0x02,
+        HexadecimalOutput = 0x02,
     }
 }

@@ -16,7 +16,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
         private readonly byte _firmwareVersion;
         private byte _emConfiguration;
-        private byte _LineEndingMode;
+        private byte _lineEndingMode;
         private byte _mifareConfiguration;
         private byte _radioActive;
 
@@ -38,7 +38,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
         public byte FirmwareVersion => _firmwareVersion;
 
-        public byte LineEndingMode => _LineEndingMode;
+        public byte LineEndingMode => _lineEndingMode;
 
         public byte MifareConfiguration => _mifareConfiguration;
 
@@ -53,7 +53,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
             _emConfiguration = data[emByte];
             _mifareConfiguration = data[mifareByte];
-            _LineEndingMode = data[lineEndingByte];
+            _lineEndingMode = data[lineEndingByte];
             _radioActive = data[radioByte];
         }
     }
