@@ -93,17 +93,17 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
         /// </summary>
         private string ExtractName(byte[] data, int nameStartByte, int nameStopByte)
         {
-            StringEncoder e = new StringEncoder();
-            StringBuilder m = new StringBuilder();
+            StringEncoder encoder = new StringEncoder();
+            StringBuilder name = new StringBuilder();
             int x = nameStartByte;
 
             while (x <= nameStopByte && data[x] != 0)
             {
-                m.Append(e.GetCharFromByte(data[x]));
+                name.Append(encoder.GetCharFromByte(data[x]));
                 x++;
             }
 
-            return m.ToString().Trim();
+            return name.ToString().Trim();
         }
     }
 }

@@ -16,13 +16,13 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             byte em, 
             byte mifare, 
             byte radio, 
-            byte lb,
+            byte lineBreak,
             byte functionMode)
         {
             _em = em;
             _mifare = mifare;
             _radio = radio;
-            _lineBreak = lb;
+            _lineBreak = lineBreak;
             _functionMode = functionMode;
         }
 
