@@ -12,7 +12,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             _mode = mode;
         }
 
-        public override byte Type => 12;
+        public override byte Type => (byte)ReportType.SetMode;
 
         protected override byte GetByte(int position)
         {

@@ -26,7 +26,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             _functionMode = functionMode;
         }
 
-        public override byte Type => 13;
+        public override byte Type => (byte)ReportType.SetInfo;
 
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
     {
         public override byte Type
         {
-            get { return 0x01; }
+            get { return (byte)ReportType.Cfg2Card; }
         }
 
         protected override byte GetByte(int position)

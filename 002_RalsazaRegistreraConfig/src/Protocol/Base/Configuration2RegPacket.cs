@@ -326,6 +326,6 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
             }
         }
 
-        public override byte Type => 0;
+        public override byte Type => (byte)ReportType.Cfg2Reg;
     }
 }

@@ -5,7 +5,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
     /// </summary>
     internal class ReadInfoRequestPacket : PacketBase
     {
-        public override byte Type => 4;
+        public override byte Type => (byte)ReportType.ReadInfo;
 
         protected override byte GetByte(int position)
         {

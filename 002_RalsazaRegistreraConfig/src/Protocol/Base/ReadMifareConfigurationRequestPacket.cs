@@ -12,7 +12,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
             _configuration = configuration;
         }
 
-        public override byte Type => 9;
+        public override byte Type => (byte)ReportType.ReadMfCfg;
 
         protected override byte GetByte(int position)
         {

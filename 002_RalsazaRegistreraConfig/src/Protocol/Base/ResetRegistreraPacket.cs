@@ -5,7 +5,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
     /// </summary>
     internal class ResetRegistreraPacket : PacketBase
     {
-        public override byte Type => 8;
+        public override byte Type => (byte)ReportType.Set2Default;
 
         protected override byte GetByte(int position)
         {

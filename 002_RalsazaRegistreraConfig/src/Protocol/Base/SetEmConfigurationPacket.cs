@@ -14,7 +14,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
         public byte Configuration => _configuration;
 
-        public override byte Type => 5;
+        public override byte Type => (byte)ReportType.SetEmCfg;
 
         protected override byte GetByte(int position)
         {

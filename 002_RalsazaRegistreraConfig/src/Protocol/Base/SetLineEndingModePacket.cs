@@ -12,7 +12,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
             _mode = mode;
         }
 
-        public override byte Type => 10;
+        public override byte Type => (byte)ReportType.SetLineEnd;
 
         protected override byte GetByte(int position)
         {

@@ -15,7 +15,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
         public byte RequestedConfiguration => _requestedConfiguration;
 
-        public override byte Type => 7;
+        public override byte Type => (byte)ReportType.SetRfCfg;
 
         protected override byte GetByte(int position)
         {
