@@ -42,7 +42,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A3
             CType = (ConfigType) data[TypeByte];
             // Bit 0x02 of the flag byte is hexadecimal output for every type; bit 0x01 is read as
             // reversed order only for UId and DOORMANDF.
-            HexadecimalOutput = (data[FlagByte] & 0x02) != 0;
+            HexadecimalOutput = (data[FlagByte] & (byte)Base.Options.HexadecimalOutput) != 0;
 
             // The key type and the four block ranges are read only for Sector and Mad, so other
             // types keep their defaults.
@@ -66,11 +66,11 @@ namespace Ralsaza.RegistreraConfig.Protocol.A3
 
             if (CType == ConfigType.UId)
             {
-                ReversedOrder = (data[FlagByte] & 0x01) != 0;
+                ReversedOrder = (data[FlagByte] & (byte)Base.Options.ReversedOrder) != 0;
             }
             if (CType == ConfigType.DOORMANDF)
             {
-                ReversedOrder = (data[FlagByte] & 0x01) != 0;
+                ReversedOrder = (data[FlagByte] & (byte)Base.Options.ReversedOrder) != 0;
             }
             if (CType == ConfigType.Mad)
             {

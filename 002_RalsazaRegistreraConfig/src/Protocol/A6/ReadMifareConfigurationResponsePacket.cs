@@ -42,7 +42,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             }
 
             CType = (ConfigType)data[TypeByte];
-            HexadecimalOutput = (data[FlagByte] & 2) != 0;
+            HexadecimalOutput = (data[FlagByte] & (byte)Base.Options.HexadecimalOutput) != 0;
 
             if (CType == ConfigType.Sector || CType == ConfigType.Mad)
             {
@@ -65,7 +65,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             // Only UID restores reversed order here; DOORMANDF types keep the default value.
             if (CType == ConfigType.UId)
             {
-                ReversedOrder = (data[FlagByte] & 1) != 0;
+                ReversedOrder = (data[FlagByte] & (byte)Base.Options.ReversedOrder) != 0;
             }
 
             if (CType == ConfigType.Mad)

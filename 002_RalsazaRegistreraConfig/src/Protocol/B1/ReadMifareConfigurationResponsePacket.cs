@@ -47,7 +47,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.B1
 
             CType = (ConfigType)data[TypeByte];
             // Bit 2 of the flag byte means hexadecimal output, and bit 1 means reversed order.
-            HexadecimalOutput = (data[FlagByte] & 2) != 0;
+            HexadecimalOutput = (data[FlagByte] & (byte)Base.Options.HexadecimalOutput) != 0;
 
             if (CType == ConfigType.Sector || CType == ConfigType.Mad)
             {
@@ -71,12 +71,12 @@ namespace Ralsaza.RegistreraConfig.Protocol.B1
 
             if (CType == ConfigType.UId)
             {
-                ReversedOrder = (data[FlagByte] & 1) != 0;
+                ReversedOrder = (data[FlagByte] & (byte)Base.Options.ReversedOrder) != 0;
             }
 
             if(CType == ConfigType.DOORMANDF)
             {
-                ReversedOrder = (data[FlagByte] & 1) != 0;
+                ReversedOrder = (data[FlagByte] & (byte)Base.Options.ReversedOrder) != 0;
             }
 
             if (CType == ConfigType.Mad)
