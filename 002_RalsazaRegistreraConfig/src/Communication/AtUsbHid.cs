@@ -18,8 +18,8 @@ namespace Ralsaza.RegistreraConfig.Communication
         private const Int32 DeviceNotFoundError = unchecked((Int32)0xE0000001);
         private const Int32 NoCapabilityError = unchecked((Int32)0xE0000002);
 
-        private readonly Int32 _InputBufferSize;
-        private readonly Int32 _OutputBufferSize;
+        private readonly Int32 _inputBufferSize;
+        private readonly Int32 _outputBufferSize;
 
         private readonly Boolean _debugLog;
 
@@ -34,21 +34,21 @@ namespace Ralsaza.RegistreraConfig.Communication
             {
                 // Must be read directly after the failed P/Invoke call, which is why the import
                 // sets SetLastError.
-                var er = Marshal.GetLastWin32Error();
-                switch (er)
+                var errorCode = Marshal.GetLastWin32Error();
+                switch (errorCode)
                 {
                     case DeviceNotFoundError:
                         throw new DeviceNotFoundException();
                     case NoCapabilityError:
                         throw new NoCapabilityException();
                     default:
-                        var e = new Win32Exception(er);
+                        var e = new Win32Exception(errorCode);
                         throw new Win32Exception(ExceptionStrings.UnknownErrorLookingForDevice + e.Message, e);
                 }
             }
             // Report lengths are queried once per open and bound every later read and write.
-            _OutputBufferSize = getOutputReportLength();
-            _InputBufferSize = getInputReportLength();
+            _outputBufferSize = getOutputReportLength();
+            _inputBufferSize = getInputReportLength();
         }
 
         public void Dispose()
@@ -63,7 +63,7 @@ namespace Ralsaza.RegistreraConfig.Communication
             // The native write takes only a pointer to the first byte, so a buffer longer than the
             // output report must be rejected here. An empty buffer throws IndexOutOfRangeException
             // at buf[0].
-            if (buf.Length > _OutputBufferSize)
+            if (buf.Length > _outputBufferSize)
             {
                 throw new BufferException(ExceptionStrings.BufferExceeded);
             }
@@ -79,7 +79,7 @@ namespace Ralsaza.RegistreraConfig.Communication
         {
             // The buffer is always a full input report. The caller gets the whole report,
             // including padding.
-            var buffer = new Byte[_InputBufferSize];
+            var buffer = new Byte[_inputBufferSize];
 
             if (readData(ref buffer[0]) == false) //input/output from dll
             {
