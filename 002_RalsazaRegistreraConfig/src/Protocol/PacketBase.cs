@@ -49,7 +49,7 @@ namespace Ralsaza.RegistreraConfig.Protocol
                 cs += buf[i];
             }
 
-            buf[OutPutBufferSize - 2] = (Byte) ((cs & ChecksumBeforeLastByte) >> ChecksumBitShift); 
+            buf[OutPutBufferSize - CheckSumSize] = (Byte) ((cs & ChecksumBeforeLastByte) >> ChecksumBitShift); 
             buf[OutPutBufferSize - 1] = (Byte) (cs & ChecksumLastByte); 
 
             return buf;
