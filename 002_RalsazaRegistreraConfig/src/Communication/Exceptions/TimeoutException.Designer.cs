@@ -1,2 +1,0 @@
-namespace Ralsaza.RegistreraConfig.Communication.Exceptions {
-}
