@@ -42,7 +42,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             }
 
             CType = (ConfigType)data[TypeByte];
-            HexadecimalOutput = (data[FlagByte] & 2) != 0;
+            HexadecimalOutput = (data[FlagByte] & (byte)Base.Options.HexadecimalOutput) != 0;
 
             if (CType == ConfigType.Sector || CType == ConfigType.Mad)
             {
@@ -65,7 +65,7 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
             // Only UID restores reversed order here; DOORMANDF types keep the default value.
             if (CType == ConfigType.UId)
             {
-                ReversedOrder = (data[FlagByte] & 1) != 0;
+                ReversedOrder = (data[FlagByte] & (byte)Base.Options.ReversedOrder) != 0;
             }
 
             if (CType == ConfigType.Mad)
@@ -93,17 +93,17 @@ namespace Ralsaza.RegistreraConfig.Protocol.A6
         /// </summary>
         private string ExtractName(byte[] data, int nameStartByte, int nameStopByte)
         {
-            StringEncoder e = new StringEncoder();
-            StringBuilder m = new StringBuilder();
+            StringEncoder encoder = new StringEncoder();
+            StringBuilder name = new StringBuilder();
             int x = nameStartByte;
 
             while (x <= nameStopByte && data[x] != 0)
             {
-                m.Append(e.GetCharFromByte(data[x]));
+                name.Append(encoder.GetCharFromByte(data[x]));
                 x++;
             }
 
-            return m.ToString().Trim();
+            return name.ToString().Trim();
         }
     }
 }

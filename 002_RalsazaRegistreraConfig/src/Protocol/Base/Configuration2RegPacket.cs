@@ -144,8 +144,8 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
 
         public bool HexadecimalOutput
         {
-            get => IsFlagSet(Options.HexadeciamlOuput);
-            set => SetFlagValue(Options.HexadeciamlOuput, value);
+            get => IsFlagSet(Options.HexadecimalOutput);
+            set => SetFlagValue(Options.HexadecimalOutput, value);
         }
 
         /// <summary>
@@ -326,6 +326,6 @@ namespace Ralsaza.RegistreraConfig.Protocol.Base
             }
         }
 
-        public override byte Type => 0;
+        public override byte Type => (byte)ReportType.Cfg2Reg;
     }
 }
