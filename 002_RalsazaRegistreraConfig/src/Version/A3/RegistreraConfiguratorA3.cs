@@ -230,10 +230,10 @@ namespace Ralsaza.RegistreraConfig.Version.A3
         list.Add((radioConfig.Id, this.GetCurrentRadioConfigurationId));
       }
 
-      var lignEndConfig = typeof(LineEndingMode).GetCustomAttribute<EnumAttribute>();
-      if (lignEndConfig != null)
+      var lineEndConfig = typeof(LineEndingMode).GetCustomAttribute<EnumAttribute>();
+      if (lineEndConfig != null)
       {
-        list.Add((lignEndConfig.Id, this.GetCurrentLineEndingConfigurationId));
+        list.Add((lineEndConfig.Id, this.GetCurrentLineEndingConfigurationId));
       }
 
       return list;
