@@ -301,8 +301,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
     public MifareConfiguration GetMifareConfiguration(MifareConfigurationNumber configuration)
     {
       // Returns null for a slot that has not been read.
-      _currentMifareConfigurations.TryGetValue(configuration, out var mifLaes);
-      return mifLaes;
+      _currentMifareConfigurations.TryGetValue(configuration, out var mifareConfiguration);
+      return mifareConfiguration;
     }
 
     public IList<NameId> GetMifareConfiguration()
@@ -489,8 +489,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
           throw new NotSupportedException($"This MifareSlot isn't supported");
       }
 
-      var mifLas = new MifareConfig(this, configurationNumber);
-      mifLas.ShowDialog();
+      var dialog = new MifareConfig(this, configurationNumber);
+      dialog.ShowDialog();
     }
 
     /// <summary>
