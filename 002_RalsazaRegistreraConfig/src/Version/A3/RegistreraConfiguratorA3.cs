@@ -626,8 +626,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
     {
       var infoPacket         = new ReadMifareConfigurationRequestPacket(mifareConfiguration);
       var resArray           = communicator.Communicate(infoPacket);
-      var readMifareResponse = new ReadMifareConfigurationResponsePacket(resArray);
-      return readMifareResponse;
+      return new ReadMifareConfigurationResponsePacket(resArray);
     }
 
     private void SetConfigCommon(PacketBase packet)

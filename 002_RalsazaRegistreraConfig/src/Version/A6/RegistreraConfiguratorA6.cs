@@ -431,8 +431,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    ReadMifareConfigurationResponsePacket response = ReadMifareConfiguration(MifareConfigurationNumber.Copy);
    // Only key, key type, sector and block come from the reader. The last three constructor values
    // are always zero here.
-   var actualCopyConfiguration = new CopyMfDataBase(response.Key, response.KeyType, response.Sector, response.Block, 0, 0, 0);
-   return actualCopyConfiguration;
+   return new CopyMfDataBase(response.Key, response.KeyType, response.Sector, response.Block, 0, 0, 0);
   }
 
   public IList<NameId> GetRadioConfiguration()
