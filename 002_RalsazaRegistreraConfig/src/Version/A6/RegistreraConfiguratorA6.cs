@@ -177,63 +177,63 @@ namespace Ralsaza.RegistreraConfig.Version.A6
      // from 0.
      Name = ConfigurationNames.NotInUse,
      Id = "NOT",
-     ConfigValue = 255,
+     ConfigValue = (byte)EmConfiguration.NotInUse,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Ralsaza,
      Id = "APT",
-     ConfigValue = 0,
+     ConfigValue = (byte)EmConfiguration.Ralsaza,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Dec,
      Id = "DEC",
-     ConfigValue = 1,
+     ConfigValue = (byte)EmConfiguration.FullIdDec,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Bewator8,
      Id = "B08",
-     ConfigValue = 2,
+     ConfigValue = (byte)EmConfiguration.Bewator8,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Bewator13,
      Id = "B13",
-     ConfigValue = 3,
+     ConfigValue = (byte)EmConfiguration.Bewator13,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Bewator16,
      Id = "B16",
-     ConfigValue = 4,
+     ConfigValue = (byte)EmConfiguration.Bewator16,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Rco,
      Id = "RCO",
-     ConfigValue = 5,
+     ConfigValue = (byte)EmConfiguration.Rco,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Assa,
      Id = "ASA",
-     ConfigValue = 6,
+     ConfigValue = (byte)EmConfiguration.Assa,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Hex,
      Id = "HEX",
-     ConfigValue = 7,
+     ConfigValue = (byte)EmConfiguration.FullIdHex,
      ConfigType = typeof(EmConfiguration)
     },
    };
@@ -318,7 +318,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.Mode_Standard,
      Id = "STD",
-     ConfigValue = 0,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.NotInUse,
      ConfigType = typeof(RegistreraFunctionMode)
     },
 
@@ -326,21 +326,21 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.Mode_Combi,
      Id = "CMB",
-     ConfigValue = 1,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CombiMode1,
      ConfigType = typeof(RegistreraFunctionMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Mode_CopyEM,
      Id = "CEM",
-     ConfigValue = 2,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyEm,
      ConfigType = typeof(RegistreraFunctionMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Mode_CopyMF,
      Id = "CMF",
-     ConfigValue = 3,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyMifare,
      ConfigType = typeof(RegistreraFunctionMode)
     }
    };
@@ -355,21 +355,21 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.FollowCaps,
      Id = "CAP",
-     ConfigValue = 0,
+     ConfigValue = (byte)LineEndingMode.FollowCapsLock,
      ConfigType = typeof(LineEndingMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Always,
      Id = "ALW",
-     ConfigValue = 1,
+     ConfigValue = (byte)LineEndingMode.Always,
      ConfigType = typeof(LineEndingMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Never,
      Id = "NEV",
-     ConfigValue = 2,
+     ConfigValue = (byte)LineEndingMode.Never,
      ConfigType = typeof(LineEndingMode)
     }
    };
@@ -390,7 +390,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
   {
    // Slot entries are filled by MultiReadInfo. A slot stored as null gets its fixed resource name
    // instead of the name read from the reader.
-   var mifConf1 = _currentMifareConfigurations[0];
+   var mifConf1 = _currentMifareConfigurations[MifareConfigurationNumber.First];
    var mifConf2 = _currentMifareConfigurations[MifareConfigurationNumber.Second];
    var mifConf3 = _currentMifareConfigurations[MifareConfigurationNumber.Third];
    return new List<NameId>
@@ -399,28 +399,28 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.NotInUse,
      Id = "NOT",
-     ConfigValue = 255,
+     ConfigValue = (byte)MifareConfigurationNumber.NotInUse,
      ConfigType = typeof(MifareConfigurationNumber)
     },
     new NameId
     {
      Name = mifConf1 != null ? mifConf1.Name : ConfigurationNames.Mf_First,
      Id = "FIR",
-     ConfigValue = 0,
+     ConfigValue = (byte)MifareConfigurationNumber.First,
      ConfigType = typeof(MifareConfigurationNumber)
     },
     new NameId
     {
      Name = mifConf2 != null ? mifConf2.Name : ConfigurationNames.Mf_Second,
      Id = "SEC",
-     ConfigValue = 1,
+     ConfigValue = (byte)MifareConfigurationNumber.Second,
      ConfigType = typeof(MifareConfigurationNumber)
     },
     new NameId
     {
      Name = mifConf3 != null ? mifConf3.Name : ConfigurationNames.Mf_Third,
      Id = "THI",
-     ConfigValue = 2,
+     ConfigValue = (byte)MifareConfigurationNumber.Third,
      ConfigType = typeof(MifareConfigurationNumber)
     }
    };
@@ -442,14 +442,14 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.NotInUse,
      Id = "NOT",
-     ConfigValue = 255,
+     ConfigValue = (byte)RadioConfiguration.NotInUse,
      ConfigType = typeof(RadioConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.InUse,
      Id = "USE",
-     ConfigValue = 0,
+     ConfigValue = (byte)RadioConfiguration.InUse,
      ConfigType = typeof(RadioConfiguration)
     }
    };
@@ -725,7 +725,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    }
    if (readMifareFirst)
    {
-    _currentMifareConfigurations[0] = mifarePacket1;
+    _currentMifareConfigurations[MifareConfigurationNumber.First] = mifarePacket1;
    }
 
    if (readMifareSecond)
