@@ -138,8 +138,8 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    try
    {
     //Write new and full conf from reg to card
-    Configuration2Card conf2regPack = new Configuration2Card();
-    communicator.Communicate(conf2regPack);
+    Configuration2Card conf2cardPack = new Configuration2Card();
+    communicator.Communicate(conf2cardPack);
    }
    catch (Exception ex)
    {
@@ -484,7 +484,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
   public void SetConfigCommon(IList<NameId> configuration)
   {
    // Set default values
-   byte? emConfiguration = null, mifareConfigurationNumber = null, radioEnabled = null, lineEndingMode = null, registeredFunctionMode = null;
+   byte? emConfiguration = null, mifareConfigurationNumber = null, radioEnabled = null, lineEndingMode = null, registreraFunctionMode = null;
 
    // Null entries are skipped. If two entries share a ConfigType, the later one wins.
    foreach (var config in configuration)
@@ -493,17 +493,17 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      continue;
     }
-    if (config.ConfigType == typeof(RegistreraFunctionMode)) { registeredFunctionMode = config.ConfigValue; }
+    if (config.ConfigType == typeof(RegistreraFunctionMode)) { registreraFunctionMode = config.ConfigValue; }
     if (config.ConfigType == typeof(EmConfiguration)) { emConfiguration = config.ConfigValue; }
     if (config.ConfigType == typeof(MifareConfigurationNumber)) { mifareConfigurationNumber = config.ConfigValue; }
     if (config.ConfigType == typeof(RadioConfiguration)) { radioEnabled = config.ConfigValue; }
     if (config.ConfigType == typeof(LineEndingMode)) { lineEndingMode = config.ConfigValue; }
    }
    // Must run before the .Value calls below, which would throw on any setting still left null.
-   SetParams(ref emConfiguration, ref mifareConfigurationNumber, ref radioEnabled, ref lineEndingMode, ref registeredFunctionMode);
+   SetParams(ref emConfiguration, ref mifareConfigurationNumber, ref radioEnabled, ref lineEndingMode, ref registreraFunctionMode);
 
    //Write new config to registra
-   SetConfigCommon(new SetInfoPacket(emConfiguration.Value, mifareConfigurationNumber.Value, radioEnabled.Value, lineEndingMode.Value, registeredFunctionMode.Value));
+   SetConfigCommon(new SetInfoPacket(emConfiguration.Value, mifareConfigurationNumber.Value, radioEnabled.Value, lineEndingMode.Value, registreraFunctionMode.Value));
   }
 
   public void SetCurrentEmConfigurationId(string value)
