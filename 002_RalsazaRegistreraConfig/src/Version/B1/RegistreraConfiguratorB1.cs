@@ -545,22 +545,22 @@ namespace Ralsaza.RegistreraConfig.Version.B1
             byte? radio = null;
             byte? lineend = null;
             byte? regmode = null;
-            foreach (var id in configuration)
+            foreach (var config in configuration)
             {
-                if (id == null)
+                if (config == null)
                 {
                     continue;
                 }
 
-                if (id.ConfigType == typeof(RegistreraFunctionMode)) regmode = id.ConfigValue;
+                if (config.ConfigType == typeof(RegistreraFunctionMode)) regmode = config.ConfigValue;
 
-                if (id.ConfigType == typeof(EmConfiguration)) em = id.ConfigValue;
+                if (config.ConfigType == typeof(EmConfiguration)) em = config.ConfigValue;
 
-                if (id.ConfigType == typeof(MifareConfigurationNumber)) mifare = id.ConfigValue;
+                if (config.ConfigType == typeof(MifareConfigurationNumber)) mifare = config.ConfigValue;
 
-                if (id.ConfigType == typeof(RadioConfiguration)) radio = id.ConfigValue;
+                if (config.ConfigType == typeof(RadioConfiguration)) radio = config.ConfigValue;
 
-                if (id.ConfigType == typeof(LineEndingMode)) lineend = id.ConfigValue;
+                if (config.ConfigType == typeof(LineEndingMode)) lineend = config.ConfigValue;
             }
 
             SetParams(ref em, ref mifare, ref radio, ref lineend, ref regmode);
