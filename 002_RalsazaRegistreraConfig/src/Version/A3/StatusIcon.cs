@@ -128,15 +128,15 @@ namespace Ralsaza.RegistreraConfig.Version.A3
         /// The Tag holds the configuration type; Subitem_Click uses it to pick the setter, and each
         /// setter then matches the sender by reference.
         /// </summary>
-        private MenuItem AddSubMenuItem(MenuItem menuItemEm, string name, ConfigurationType cfgType)
+        private MenuItem AddSubMenuItem(MenuItem parentMenuItem, string name, ConfigurationType cfgType)
         {
-            var i = new MenuItem(name)
+            var subItem = new MenuItem(name)
                         {RadioCheck = true, Tag = cfgType};
 
-            menuItemEm.MenuItems.Add(i);
-            i.Click += Subitem_Click;
+            parentMenuItem.MenuItems.Add(subItem);
+            subItem.Click += Subitem_Click;
             
-            return i;
+            return subItem;
         }
 
         /// <summary>

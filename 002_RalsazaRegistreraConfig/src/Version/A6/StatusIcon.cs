@@ -127,12 +127,12 @@ namespace Ralsaza.RegistreraConfig.Version.A6
         /// Subitem_Click reads that Tag to route the click, so each item created here must carry
         /// the right type.
         /// </summary>
-        private MenuItem AddSubMenuItem(MenuItem menuItemEm, string name, ConfigurationType cfgType)
+        private MenuItem AddSubMenuItem(MenuItem parentMenuItem, string name, ConfigurationType cfgType)
         {
             var subItem = new MenuItem(name);
             subItem.RadioCheck = true;
             subItem.Tag = cfgType;
-            menuItemEm.MenuItems.Add(subItem);
+            parentMenuItem.MenuItems.Add(subItem);
             subItem.Click += Subitem_Click;
             return subItem;
         }

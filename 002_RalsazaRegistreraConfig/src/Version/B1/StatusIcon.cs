@@ -116,10 +116,10 @@ namespace Ralsaza.RegistreraConfig.Version.B1
         /// The Tag holds the ConfigurationType so Subitem_Click can route the click without
         /// comparing against every field; RadioCheck only changes how the check mark looks.
         /// </summary>
-        private MenuItem AddSubMenuItem(MenuItem menuItemEm, String name, ConfigurationType cfgType)
+        private MenuItem AddSubMenuItem(MenuItem parentMenuItem, String name, ConfigurationType cfgType)
         {
             var mi = new MenuItem(name) { RadioCheck = true, Tag = cfgType };
-            menuItemEm.MenuItems.Add(mi);
+            parentMenuItem.MenuItems.Add(mi);
             mi.Click += Subitem_Click;
 
             return mi;
