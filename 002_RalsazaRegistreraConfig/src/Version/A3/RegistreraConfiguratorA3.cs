@@ -506,7 +506,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
         var packet = new Configuration2RegPacket(configurationNumber, mifareConfiguration);
         communicator.Communicate(packet);
         infoPacket                                           = this.ReadMifareConfiguration(configurationNumber);
-        _currentMifareConfigurations[configurationNumber] = (MifareConfiguration)infoPacket;
+        _currentMifareConfigurations[configurationNumber] = infoPacket;
         onCompleteFunction();
       }
       catch (Exception exception)
@@ -597,17 +597,17 @@ namespace Ralsaza.RegistreraConfig.Version.A3
 
       if (readMifareFirst)
       {
-        _currentMifareConfigurations[MifareConfigurationNumber.First] = (MifareConfiguration)mifare1;
+        _currentMifareConfigurations[MifareConfigurationNumber.First] = mifare1;
       }
 
       if (readMifareSecond)
       {
-        _currentMifareConfigurations[MifareConfigurationNumber.Second] = (MifareConfiguration)mifare2;
+        _currentMifareConfigurations[MifareConfigurationNumber.Second] = mifare2;
       }
 
       if (readMifareThird)
       {
-        _currentMifareConfigurations[MifareConfigurationNumber.Third] = (MifareConfiguration)mifare3;
+        _currentMifareConfigurations[MifareConfigurationNumber.Third] = mifare3;
       }
 
       _communicationInProgress = false;
