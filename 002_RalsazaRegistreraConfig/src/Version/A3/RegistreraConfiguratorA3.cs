@@ -230,10 +230,10 @@ namespace Ralsaza.RegistreraConfig.Version.A3
         list.Add((radioConfig.Id, this.GetCurrentRadioConfigurationId));
       }
 
-      var lignEndConfig = typeof(LineEndingMode).GetCustomAttribute<EnumAttribute>();
-      if (lignEndConfig != null)
+      var lineEndConfig = typeof(LineEndingMode).GetCustomAttribute<EnumAttribute>();
+      if (lineEndConfig != null)
       {
-        list.Add((lignEndConfig.Id, this.GetCurrentLineEndingConfigurationId));
+        list.Add((lineEndConfig.Id, this.GetCurrentLineEndingConfigurationId));
       }
 
       return list;
@@ -301,8 +301,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
     public MifareConfiguration GetMifareConfiguration(MifareConfigurationNumber configuration)
     {
       // Returns null for a slot that has not been read.
-      _currentMifareConfigurations.TryGetValue(configuration, out var mifLaes);
-      return mifLaes;
+      _currentMifareConfigurations.TryGetValue(configuration, out var mifareConfiguration);
+      return mifareConfiguration;
     }
 
     public IList<NameId> GetMifareConfiguration()
@@ -489,8 +489,8 @@ namespace Ralsaza.RegistreraConfig.Version.A3
           throw new NotSupportedException($"This MifareSlot isn't supported");
       }
 
-      var mifLas = new MifareConfig(this, configurationNumber);
-      mifLas.ShowDialog();
+      var dialog = new MifareConfig(this, configurationNumber);
+      dialog.ShowDialog();
     }
 
     /// <summary>
@@ -506,7 +506,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
         var packet = new Configuration2RegPacket(configurationNumber, mifareConfiguration);
         communicator.Communicate(packet);
         infoPacket                                           = this.ReadMifareConfiguration(configurationNumber);
-        _currentMifareConfigurations[configurationNumber] = (MifareConfiguration)infoPacket;
+        _currentMifareConfigurations[configurationNumber] = infoPacket;
         onCompleteFunction();
       }
       catch (Exception exception)
@@ -597,17 +597,17 @@ namespace Ralsaza.RegistreraConfig.Version.A3
 
       if (readMifareFirst)
       {
-        _currentMifareConfigurations[MifareConfigurationNumber.First] = (MifareConfiguration)mifare1;
+        _currentMifareConfigurations[MifareConfigurationNumber.First] = mifare1;
       }
 
       if (readMifareSecond)
       {
-        _currentMifareConfigurations[MifareConfigurationNumber.Second] = (MifareConfiguration)mifare2;
+        _currentMifareConfigurations[MifareConfigurationNumber.Second] = mifare2;
       }
 
       if (readMifareThird)
       {
-        _currentMifareConfigurations[MifareConfigurationNumber.Third] = (MifareConfiguration)mifare3;
+        _currentMifareConfigurations[MifareConfigurationNumber.Third] = mifare3;
       }
 
       _communicationInProgress = false;
@@ -626,8 +626,7 @@ namespace Ralsaza.RegistreraConfig.Version.A3
     {
       var infoPacket         = new ReadMifareConfigurationRequestPacket(mifareConfiguration);
       var resArray           = communicator.Communicate(infoPacket);
-      var readMifareResponse = new ReadMifareConfigurationResponsePacket(resArray);
-      return readMifareResponse;
+      return new ReadMifareConfigurationResponsePacket(resArray);
     }
 
     private void SetConfigCommon(PacketBase packet)

@@ -138,8 +138,8 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    try
    {
     //Write new and full conf from reg to card
-    Configuration2Card conf2regPack = new Configuration2Card();
-    communicator.Communicate(conf2regPack);
+    Configuration2Card conf2cardPack = new Configuration2Card();
+    communicator.Communicate(conf2cardPack);
    }
    catch (Exception ex)
    {
@@ -177,63 +177,63 @@ namespace Ralsaza.RegistreraConfig.Version.A6
      // from 0.
      Name = ConfigurationNames.NotInUse,
      Id = "NOT",
-     ConfigValue = 255,
+     ConfigValue = (byte)EmConfiguration.NotInUse,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Ralsaza,
      Id = "APT",
-     ConfigValue = 0,
+     ConfigValue = (byte)EmConfiguration.Ralsaza,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Dec,
      Id = "DEC",
-     ConfigValue = 1,
+     ConfigValue = (byte)EmConfiguration.FullIdDec,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Bewator8,
      Id = "B08",
-     ConfigValue = 2,
+     ConfigValue = (byte)EmConfiguration.Bewator8,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Bewator13,
      Id = "B13",
-     ConfigValue = 3,
+     ConfigValue = (byte)EmConfiguration.Bewator13,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Bewator16,
      Id = "B16",
-     ConfigValue = 4,
+     ConfigValue = (byte)EmConfiguration.Bewator16,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Rco,
      Id = "RCO",
-     ConfigValue = 5,
+     ConfigValue = (byte)EmConfiguration.Rco,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Assa,
      Id = "ASA",
-     ConfigValue = 6,
+     ConfigValue = (byte)EmConfiguration.Assa,
      ConfigType = typeof(EmConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.Em_Hex,
      Id = "HEX",
-     ConfigValue = 7,
+     ConfigValue = (byte)EmConfiguration.FullIdHex,
      ConfigType = typeof(EmConfiguration)
     },
    };
@@ -318,7 +318,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.Mode_Standard,
      Id = "STD",
-     ConfigValue = 0,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.NotInUse,
      ConfigType = typeof(RegistreraFunctionMode)
     },
 
@@ -326,21 +326,21 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.Mode_Combi,
      Id = "CMB",
-     ConfigValue = 1,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CombiMode1,
      ConfigType = typeof(RegistreraFunctionMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Mode_CopyEM,
      Id = "CEM",
-     ConfigValue = 2,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyEm,
      ConfigType = typeof(RegistreraFunctionMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Mode_CopyMF,
      Id = "CMF",
-     ConfigValue = 3,
+     ConfigValue = (byte)Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyMifare,
      ConfigType = typeof(RegistreraFunctionMode)
     }
    };
@@ -355,21 +355,21 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.FollowCaps,
      Id = "CAP",
-     ConfigValue = 0,
+     ConfigValue = (byte)LineEndingMode.FollowCapsLock,
      ConfigType = typeof(LineEndingMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Always,
      Id = "ALW",
-     ConfigValue = 1,
+     ConfigValue = (byte)LineEndingMode.Always,
      ConfigType = typeof(LineEndingMode)
     },
     new NameId
     {
      Name = ConfigurationNames.Never,
      Id = "NEV",
-     ConfigValue = 2,
+     ConfigValue = (byte)LineEndingMode.Never,
      ConfigType = typeof(LineEndingMode)
     }
    };
@@ -390,7 +390,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
   {
    // Slot entries are filled by MultiReadInfo. A slot stored as null gets its fixed resource name
    // instead of the name read from the reader.
-   var mifConf1 = _currentMifareConfigurations[0];
+   var mifConf1 = _currentMifareConfigurations[MifareConfigurationNumber.First];
    var mifConf2 = _currentMifareConfigurations[MifareConfigurationNumber.Second];
    var mifConf3 = _currentMifareConfigurations[MifareConfigurationNumber.Third];
    return new List<NameId>
@@ -399,28 +399,28 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.NotInUse,
      Id = "NOT",
-     ConfigValue = 255,
+     ConfigValue = (byte)MifareConfigurationNumber.NotInUse,
      ConfigType = typeof(MifareConfigurationNumber)
     },
     new NameId
     {
      Name = mifConf1 != null ? mifConf1.Name : ConfigurationNames.Mf_First,
      Id = "FIR",
-     ConfigValue = 0,
+     ConfigValue = (byte)MifareConfigurationNumber.First,
      ConfigType = typeof(MifareConfigurationNumber)
     },
     new NameId
     {
      Name = mifConf2 != null ? mifConf2.Name : ConfigurationNames.Mf_Second,
      Id = "SEC",
-     ConfigValue = 1,
+     ConfigValue = (byte)MifareConfigurationNumber.Second,
      ConfigType = typeof(MifareConfigurationNumber)
     },
     new NameId
     {
      Name = mifConf3 != null ? mifConf3.Name : ConfigurationNames.Mf_Third,
      Id = "THI",
-     ConfigValue = 2,
+     ConfigValue = (byte)MifareConfigurationNumber.Third,
      ConfigType = typeof(MifareConfigurationNumber)
     }
    };
@@ -431,8 +431,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    ReadMifareConfigurationResponsePacket response = ReadMifareConfiguration(MifareConfigurationNumber.Copy);
    // Only key, key type, sector and block come from the reader. The last three constructor values
    // are always zero here.
-   var actualCopyConfiguration = new CopyMfDataBase(response.Key, response.KeyType, response.Sector, response.Block, 0, 0, 0);
-   return actualCopyConfiguration;
+   return new CopyMfDataBase(response.Key, response.KeyType, response.Sector, response.Block, 0, 0, 0);
   }
 
   public IList<NameId> GetRadioConfiguration()
@@ -443,14 +442,14 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      Name = ConfigurationNames.NotInUse,
      Id = "NOT",
-     ConfigValue = 255,
+     ConfigValue = (byte)RadioConfiguration.NotInUse,
      ConfigType = typeof(RadioConfiguration)
     },
     new NameId
     {
      Name = ConfigurationNames.InUse,
      Id = "USE",
-     ConfigValue = 0,
+     ConfigValue = (byte)RadioConfiguration.InUse,
      ConfigType = typeof(RadioConfiguration)
     }
    };
@@ -485,7 +484,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
   public void SetConfigCommon(IList<NameId> configuration)
   {
    // Set default values
-   byte? emConfiguration = null, mifareConfigurationNumber = null, radioEnabled = null, lineEndingMode = null, registeredFunctionMode = null;
+   byte? emConfiguration = null, mifareConfigurationNumber = null, radioEnabled = null, lineEndingMode = null, registreraFunctionMode = null;
 
    // Null entries are skipped. If two entries share a ConfigType, the later one wins.
    foreach (var config in configuration)
@@ -494,17 +493,17 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     {
      continue;
     }
-    if (config.ConfigType == typeof(RegistreraFunctionMode)) { registeredFunctionMode = config.ConfigValue; }
+    if (config.ConfigType == typeof(RegistreraFunctionMode)) { registreraFunctionMode = config.ConfigValue; }
     if (config.ConfigType == typeof(EmConfiguration)) { emConfiguration = config.ConfigValue; }
     if (config.ConfigType == typeof(MifareConfigurationNumber)) { mifareConfigurationNumber = config.ConfigValue; }
     if (config.ConfigType == typeof(RadioConfiguration)) { radioEnabled = config.ConfigValue; }
     if (config.ConfigType == typeof(LineEndingMode)) { lineEndingMode = config.ConfigValue; }
    }
    // Must run before the .Value calls below, which would throw on any setting still left null.
-   SetParams(ref emConfiguration, ref mifareConfigurationNumber, ref radioEnabled, ref lineEndingMode, ref registeredFunctionMode);
+   SetParams(ref emConfiguration, ref mifareConfigurationNumber, ref radioEnabled, ref lineEndingMode, ref registreraFunctionMode);
 
    //Write new config to registra
-   SetConfigCommon(new SetInfoPacket(emConfiguration.Value, mifareConfigurationNumber.Value, radioEnabled.Value, lineEndingMode.Value, registeredFunctionMode.Value));
+   SetConfigCommon(new SetInfoPacket(emConfiguration.Value, mifareConfigurationNumber.Value, radioEnabled.Value, lineEndingMode.Value, registreraFunctionMode.Value));
   }
 
   public void SetCurrentEmConfigurationId(string value)
@@ -726,7 +725,7 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    }
    if (readMifareFirst)
    {
-    _currentMifareConfigurations[0] = mifarePacket1;
+    _currentMifareConfigurations[MifareConfigurationNumber.First] = mifarePacket1;
    }
 
    if (readMifareSecond)
