@@ -71,7 +71,7 @@ namespace Ralsaza.RegistreraConfig.Views
             // The previous flag value is saved and restored instead of being set to false. That
             // way, a call made while an outer caller has already suppressed change handling keeps
             // the suppression in place.
-            bool tmp = InternalChangeState.DontReactToChanges;
+            bool wasSuppressed = InternalChangeState.DontReactToChanges;
             InternalChangeState.DontReactToChanges = true;
             try
             {
@@ -80,28 +80,28 @@ namespace Ralsaza.RegistreraConfig.Views
             }
             finally
             {
-                InternalChangeState.DontReactToChanges = tmp;
+                InternalChangeState.DontReactToChanges = wasSuppressed;
             }
         }
 
         internal void UpdateFunctionModeComboBox()
         {
-            bool tmp = InternalChangeState.DontReactToChanges;
+            bool wasSuppressed = InternalChangeState.DontReactToChanges;
             InternalChangeState.DontReactToChanges = true;
             try
             {
                 // Assigning DataSource and SelectedValue raises SelectedIndexChanged. The
                 // suppression flag stops those events from rebuilding the panel while the list is
                 // refilled.
-                var l = new BindingList<NameId>(_registreraConfigurator.GetFunctionModes());
-                cboFunctionMode.DataSource = l;
+                var functionModes = new BindingList<NameId>(_registreraConfigurator.GetFunctionModes());
+                cboFunctionMode.DataSource = functionModes;
                 cboFunctionMode.DisplayMember = "Name";
                 cboFunctionMode.ValueMember = "Id";
                 cboFunctionMode.SelectedValue = _registreraConfigurator.RegistreraFunctionMode;
             }
             finally
             {
-                InternalChangeState.DontReactToChanges = tmp;
+                InternalChangeState.DontReactToChanges = wasSuppressed;
             }
         }
 
@@ -134,16 +134,16 @@ namespace Ralsaza.RegistreraConfig.Views
             foundNew = false;
             foundOld = false;
             System.Management.ManagementObjectCollection busDevices;
-            using (var s = new System.Management.ManagementObjectSearcher("Select * From Win32_USBControllerDevice"))
+            using (var searcher = new System.Management.ManagementObjectSearcher("Select * From Win32_USBControllerDevice"))
             {
-                busDevices = s.Get();
+                busDevices = searcher.Get();
             }
 
             using (busDevices)
-            foreach (System.Management.ManagementBaseObject obj in busDevices)
-            using (obj)
+            foreach (System.Management.ManagementBaseObject busDevice in busDevices)
+            using (busDevice)
             {
-                string dependentString = obj.ToString();
+                string dependentString = busDevice.ToString();
                 if (dependentString.IndexOf("VID_10C4") != -1 &&
                     dependentString.IndexOf("PID_82C5") != -1)
                 {
@@ -304,14 +304,14 @@ namespace Ralsaza.RegistreraConfig.Views
             // The culture is written to the application's config file and takes effect only on the
             // next start, as the message tells the user.
             Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            var reg = configuration.AppSettings.Settings;
-            if (reg["Culture"] == null)
+            var appSettings = configuration.AppSettings.Settings;
+            if (appSettings["Culture"] == null)
             {
-                reg.Add("Culture", "en-US");
+                appSettings.Add("Culture", "en-US");
             }
             else
             {
-                reg["Culture"].Value = "en-US";
+                appSettings["Culture"].Value = "en-US";
             }
             configuration.Save();
 
@@ -677,10 +677,10 @@ namespace Ralsaza.RegistreraConfig.Views
             SetStatusText(string.Format(Resources.StatusMessages.ChangingConfig, _registreraConfigurator.RegistreraVersion));
             // Lets the status text paint before the blocking send.
             Application.DoEvents();
-            var cpxPnl = _activePanel as Views.Panels.ICopyPanel;
-            if (cpxPnl != null)
+            var copyPanel = _activePanel as Views.Panels.ICopyPanel;
+            if (copyPanel != null)
             {
-                HandleCopyPanel(cpxPnl);
+                HandleCopyPanel(copyPanel);
             }
             else
             {                
@@ -705,10 +705,10 @@ namespace Ralsaza.RegistreraConfig.Views
             btnConfigure.Enabled = InternalChangeState.IsChanged || _activePanel is Views.Panels.ICopyPanel;
             if (pnl != null)
             {
-                var cpxPnl = pnl as ICopyPanel;
-                if (cpxPnl != null)
+                var copyPanel = pnl as ICopyPanel;
+                if (copyPanel != null)
                 {
-                    cpxPnl.DataChanged += CopyDataChanged;
+                    copyPanel.DataChanged += CopyDataChanged;
                 }
                 pnl.Show(pnlDock, _registreraConfigurator, true);
             }
@@ -717,14 +717,14 @@ namespace Ralsaza.RegistreraConfig.Views
         private void SwedishToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Configuration configuration = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            var reg = configuration.AppSettings.Settings;
-            if (reg["Culture"] == null)
+            var appSettings = configuration.AppSettings.Settings;
+            if (appSettings["Culture"] == null)
             {
-                reg.Add("Culture", "sv-SE");
+                appSettings.Add("Culture", "sv-SE");
             }
             else
             {
-                reg["Culture"].Value = "sv-SE";
+                appSettings["Culture"].Value = "sv-SE";
             }
             configuration.Save();
 
@@ -762,10 +762,10 @@ namespace Ralsaza.RegistreraConfig.Views
            
 
             btnConfigure.Text = Resources.MainViewStrings.Send;
-            var name = new MifareConfigurationNameCreator();
-            var config1 = name.CreateName(_registreraConfigurator, MifareConfigurationNumber.First);
-            var config2 = name.CreateName(_registreraConfigurator, MifareConfigurationNumber.Second);
-            var config3 = name.CreateName(_registreraConfigurator, MifareConfigurationNumber.Third);
+            var nameCreator = new MifareConfigurationNameCreator();
+            var config1 = nameCreator.CreateName(_registreraConfigurator, MifareConfigurationNumber.First);
+            var config2 = nameCreator.CreateName(_registreraConfigurator, MifareConfigurationNumber.Second);
+            var config3 = nameCreator.CreateName(_registreraConfigurator, MifareConfigurationNumber.Third);
             
             
             // CheckVersion runs again here so the fourth menu item follows the version of the
@@ -773,10 +773,10 @@ namespace Ralsaza.RegistreraConfig.Views
             CheckVersion();
             if (_oldVersion == false)
             {
-                var name4 = new Version.B1.MifareConfigurationNameCreator();
+                var nameCreatorB1 = new Version.B1.MifareConfigurationNameCreator();
                 // When the version is not old, this cast requires the configurator to be a
                 // RegistreraConfiguratorB1.
-                var config4 = name4.CreateName((Version.B1.RegistreraConfiguratorB1)_registreraConfigurator, Version.B1.MifareConfigurationNumber.Forth);
+                var config4 = nameCreatorB1.CreateName((Version.B1.RegistreraConfiguratorB1)_registreraConfigurator, Version.B1.MifareConfigurationNumber.Forth);
                 fourToolStripMenuItem.Text = config4;
                 fourToolStripMenuItem.Visible = true;
             }
