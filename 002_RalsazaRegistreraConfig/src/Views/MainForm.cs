@@ -415,8 +415,7 @@ namespace Ralsaza.RegistreraConfig.Views
                 // GetInstance(true) forces a fresh instance. The second call passes false so it
                 // reads the version from that same instance. An empty string means there is no
                 // contact.
-                var version = RegistreraConfiguratorA3.GetInstance(forceNew).ContactWithRegistrera ? RegistreraConfiguratorA3.GetInstance(false).RegistreraVersion : string.Empty;
-                return version;
+                return RegistreraConfiguratorA3.GetInstance(forceNew).ContactWithRegistrera ? RegistreraConfiguratorA3.GetInstance(false).RegistreraVersion : string.Empty;
             }
             catch (OldDeviceException)
             {
@@ -515,8 +514,7 @@ namespace Ralsaza.RegistreraConfig.Views
             btnConfigure.Text = Resources.MainViewStrings.Send;
             lblConfigCard.Text = Resources.MainViewStrings.SetCardOnDevice;
             lblCreateConfigCard.Text = Resources.MainViewStrings.CreateConfCard;
-            var aboutText = string.Format("{0} {1}...", Resources.MainViewStrings.MenuAbout, Resources.GeneralStrings.ApplicationName);
-            aboutProgrammetToolStripMenuItem.Text = aboutText;
+            aboutProgrammetToolStripMenuItem.Text = string.Format("{0} {1}...", Resources.MainViewStrings.MenuAbout, Resources.GeneralStrings.ApplicationName);
         }
 
         private void LockDownOnException()
