@@ -36,7 +36,7 @@ namespace Ralsaza.RegistreraConfig.Views
             this.twoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.threeToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.fourToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.createMifarekonfigurtionskortToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.createMifarekonfigurationskortToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.resetRegistreraToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.LanguageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -77,7 +77,7 @@ namespace Ralsaza.RegistreraConfig.Views
             // 
             this.konfigureraToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.changeMifarekonfigureringToolStripMenuItem,
-            this.createMifarekonfigurtionskortToolStripMenuItem,
+            this.createMifarekonfigurationskortToolStripMenuItem,
             this.resetRegistreraToolStripMenuItem});
             this.konfigureraToolStripMenuItem.Name = "konfigureraToolStripMenuItem";
             this.konfigureraToolStripMenuItem.Size = new System.Drawing.Size(72, 24);
@@ -120,12 +120,12 @@ namespace Ralsaza.RegistreraConfig.Views
             this.fourToolStripMenuItem.Text = "Four...";
             this.fourToolStripMenuItem.Click+= new System.EventHandler(this.FourToolStripMenuItem_Click);
             // 
-            // createMifarekonfigurtionskortToolStripMenuItem
+            // createMifarekonfigurationskortToolStripMenuItem
             // 
-            this.createMifarekonfigurtionskortToolStripMenuItem.Name = "createMifarekonfigurtionskortToolStripMenuItem";
-            this.createMifarekonfigurtionskortToolStripMenuItem.Size = new System.Drawing.Size(298, 26);
-            this.createMifarekonfigurtionskortToolStripMenuItem.Text = "Skapa Mifare-konfigurtionskort";
-            this.createMifarekonfigurtionskortToolStripMenuItem.Click += new System.EventHandler(this.CreateConfigCardToolStripMenuItem_Click);
+            this.createMifarekonfigurationskortToolStripMenuItem.Name = "createMifarekonfigurationskortToolStripMenuItem";
+            this.createMifarekonfigurationskortToolStripMenuItem.Size = new System.Drawing.Size(298, 26);
+            this.createMifarekonfigurationskortToolStripMenuItem.Text = "Skapa Mifare-konfigurtionskort";
+            this.createMifarekonfigurationskortToolStripMenuItem.Click += new System.EventHandler(this.CreateConfigCardToolStripMenuItem_Click);
             // 
             // resetRegistreraToolStripMenuItem
             // 
@@ -360,7 +360,7 @@ namespace Ralsaza.RegistreraConfig.Views
     private ToolStripMenuItem SwedishToolStripMenuItem;
     private Label lblConfigCardConfigName;
     private Label lblCreateConfigCard;
-    public  ToolStripMenuItem createMifarekonfigurtionskortToolStripMenuItem;
+    public  ToolStripMenuItem createMifarekonfigurationskortToolStripMenuItem;
     public ToolStripMenuItem fourToolStripMenuItem;
     Panels.Version.B1.CopyMfMode _copyMfMode;
   }

@@ -295,7 +295,7 @@ namespace Ralsaza.RegistreraConfig.Views
 
         public void EnableDisableMenus()
         {
-            createMifarekonfigurtionskortToolStripMenuItem.Enabled = _registreraConfigurator.GetCurrentMifareConfigurationId !=
+            createMifarekonfigurationskortToolStripMenuItem.Enabled = _registreraConfigurator.GetCurrentMifareConfigurationId !=
                                                                      MifareConfigurationNumber.NotInUse.GetId();
         }
 
@@ -502,7 +502,7 @@ namespace Ralsaza.RegistreraConfig.Views
             Text = Resources.GeneralStrings.ApplicationName;            
             changeMifarekonfigureringToolStripMenuItem.Text = Resources.MainViewStrings.MenuModifyMifare;
             konfigureraToolStripMenuItem.Text = Resources.MainViewStrings.MenuTool;
-            createMifarekonfigurtionskortToolStripMenuItem.Text =
+            createMifarekonfigurationskortToolStripMenuItem.Text =
                 Resources.MainViewStrings.MenuCreateConfCard;
             resetRegistreraToolStripMenuItem.Text = Resources.MainViewStrings.MenuReset;
             helpMenuItem.Text = Resources.MainViewStrings.MenuHelp;
@@ -783,7 +783,7 @@ namespace Ralsaza.RegistreraConfig.Views
             twoToolStripMenuItem.Text = config2;
             threeToolStripMenuItem.Text = config3;
             var currName = _registreraConfigurator?.GetCurrentMifareConfigurationName;
-            createMifarekonfigurtionskortToolStripMenuItem.Text = string.IsNullOrEmpty(currName)
+            createMifarekonfigurationskortToolStripMenuItem.Text = string.IsNullOrEmpty(currName)
                 ? Resources.MainViewStrings.MenuCreateConfCard
                 : Resources.MainViewStrings.MenuCreateConfCard + " (" + currName + ")";
             // Shows the current Mifare configuration name, or an empty string when there is none

@@ -231,7 +231,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
             // matches the active configuration and on the stored DoormanDF settings.
             NameId selectedNameId = GetSelected("Mifare");
             string activeMifareConfiguration = GetActiveMifareConfiguration();
-            var btnToSwitch = Program.MainForm.createMifarekonfigurtionskortToolStripMenuItem;
+            var btnToSwitch = Program.MainForm.createMifarekonfigurationskortToolStripMenuItem;
 
             // Name of the selection is compared with the active value, which is the radio button's
             // tag text.
