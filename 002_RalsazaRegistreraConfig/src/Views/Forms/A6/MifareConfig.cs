@@ -20,7 +20,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
     {
         private readonly ExceptionSwallower _swallower;
         private readonly MifareConfigurationNumber _configurationNumber;
-        private MifareConfigurationBaseControl _currentContol;
+        private MifareConfigurationBaseControl _currentControl;
 
         private System.Windows.Forms.Label lblConfigName;
         public System.Windows.Forms.TextBox tbName;
@@ -41,7 +41,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
 
         /// <summary>
         /// The order matters here. Checking a type button raises RbType_CheckedChanged, which
-        /// creates _currentContol, so the configuration can only be assigned after the switch.
+        /// creates _currentControl, so the configuration can only be assigned after the switch.
         /// </summary>
         public MifareConfig(RegistreraConfiguratorA6 configurator ,MifareConfigurationNumber configurationNumber)
         {
@@ -60,7 +60,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
             tbName.Text = config.Name;
 
             // Any unknown type falls back to UID, so exactly one button is checked and
-            // _currentContol is never null at the assignment below.
+            // _currentControl is never null at the assignment below.
             switch (config.CType)
             {
                 case ConfigType.Sector:
@@ -77,7 +77,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
                     break;
             }
 
-            _currentContol.MifareConfiguration = config;
+            _currentControl.MifareConfiguration = config;
             _swallower = new ExceptionSwallower(this);
 	    }
 
@@ -112,15 +112,15 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
             // The used-keys display is shown only when the reader version sorts at or above "A1"
             // in string order.
             bool showUsedKeys = RegistreraConfiguratorA6.GetInstance(false).RegistreraVersion.CompareTo("A1") >= 0;
-            if (Sender == rbTypeUid && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlUid)))
+            if (Sender == rbTypeUid && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlUid)))
             {
                 SetCurrentControl(new ConfigControlUid(showUsedKeys));
             }
-            else if (Sender == rbTypeSector && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlSector)))
+            else if (Sender == rbTypeSector && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlSector)))
             {
                 SetCurrentControl(new ConfigControlSector(showUsedKeys));
             }
-            else if (Sender == rbTypeMad && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlMad)))
+            else if (Sender == rbTypeMad && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlMad)))
             {
                 SetCurrentControl(new ConfigControlMad(showUsedKeys));
             }
@@ -135,21 +135,21 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
         {
             MifareConfiguration localCopy = null;
             
-            if (_currentContol != null)
+            if (_currentControl != null)
             {
-                localCopy = (MifareConfiguration)_currentContol.MifareConfiguration;
-                splitContainer1.Panel1.Controls.Remove(_currentContol);
-                _currentContol.Dispose();
+                localCopy = (MifareConfiguration)_currentControl.MifareConfiguration;
+                splitContainer1.Panel1.Controls.Remove(_currentControl);
+                _currentControl.Dispose();
             }
 
             splitContainer1.Panel1.Controls.Add(newControl);
             newControl.Dock = DockStyle.Fill;
-            _currentContol =  newControl;
+            _currentControl =  newControl;
 
             if (localCopy != null)
             {
                 // Use the same configuration
-                _currentContol.MifareConfiguration = localCopy;
+                _currentControl.MifareConfiguration = localCopy;
             }
         }
 
@@ -158,7 +158,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A6
         /// </summary>
         private void BtnSendReg_Click(object sender, EventArgs e)
         {
-            var Config = (MifareConfiguration)_currentContol.MifareConfiguration;
+            var Config = (MifareConfiguration)_currentControl.MifareConfiguration;
             Config.Name = tbName.Text;
 
             // The form stays disabled until one of the callbacks runs. The OK callback closes the

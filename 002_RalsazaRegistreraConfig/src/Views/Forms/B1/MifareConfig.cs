@@ -20,7 +20,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
         private readonly ExceptionSwallower _swallower;
         private readonly MifareConfigurationNumber _configurationNumber;
-        private MifareConfigurationBaseControl _currentContol;
+        private MifareConfigurationBaseControl _currentControl;
         /// <summary>
         /// Static, so every instance of this form shares one radio button, and InitializeComponent
         /// replaces it on each construction.
@@ -110,9 +110,9 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
                     rbTypeUid.Checked = true;
                     break;
             }
-            // _currentContol is set as a side effect of checking a radio button above; every
+            // _currentControl is set as a side effect of checking a radio button above; every
             // ConfigType path checks one, so it is non-null here.
-            _currentContol.MifareConfiguration = configuration;
+            _currentControl.MifareConfiguration = configuration;
             _swallower = new ExceptionSwallower(this);
         }
 
@@ -178,19 +178,19 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
             // The saved DESFire flag for this slot is set or cleared only on a click of Send, so
             // a dialog that is cancelled leaves it as it was.
-            if (rb == rbTypeUid && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlUid)))
+            if (rb == rbTypeUid && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlUid)))
             {
                 SetCurrentControl(new ConfigControlUid(isVersionA1OrAbove));
             }
-            else if (rb == rbTypeSector && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlSector)))
+            else if (rb == rbTypeSector && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlSector)))
             {
                 SetCurrentControl(new ConfigControlSector(isVersionA1OrAbove));
             }
-            else if (rb == rbTypeMad && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlMad)))
+            else if (rb == rbTypeMad && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlMad)))
             {
                 SetCurrentControl(new ConfigControlMad(isVersionA1OrAbove));
             }
-            else if (rb == rbTypeDMDes && (_currentContol == null || _currentContol.GetType() != typeof(ConfigControlDoormanDF)))
+            else if (rb == rbTypeDMDes && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlDoormanDF)))
             {
                 SetCurrentControl(new ConfigControlDoormanDF(isVersionA1OrAbove));
             }
@@ -203,21 +203,21 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
         private void SetCurrentControl(MifareConfigurationBaseControl newControl)
         {
             MifareConfiguration config = null;
-            if (_currentContol != null)
+            if (_currentControl != null)
             {
                 // The old control's configuration is read before it is removed so the values
                 // already entered survive a type switch.
-                config = (MifareConfiguration)_currentContol.MifareConfiguration;
-                splitContainer1.Panel1.Controls.Remove(_currentContol);
-                _currentContol.Dispose();
+                config = (MifareConfiguration)_currentControl.MifareConfiguration;
+                splitContainer1.Panel1.Controls.Remove(_currentControl);
+                _currentControl.Dispose();
             }
             splitContainer1.Panel1.Controls.Add(newControl);
             newControl.Dock = DockStyle.Fill;
-            _currentContol = newControl;
+            _currentControl = newControl;
 
             // Keep the configuration if already done some work.
             if (config != null)
-                _currentContol.MifareConfiguration = config;
+                _currentControl.MifareConfiguration = config;
         }
 
         // Register clicked - send the new configuration
@@ -225,7 +225,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
         {
             // The name box is copied into the editor's configuration at send time, overriding any
             // earlier name.
-            var configuration = (MifareConfiguration)_currentContol.MifareConfiguration;
+            var configuration = (MifareConfiguration)_currentControl.MifareConfiguration;
             configuration.Name = tbName.Text;
 
             // For DoormanDF, vi vill ha en checkbox per mifarekonfiguration, så därför 4st.

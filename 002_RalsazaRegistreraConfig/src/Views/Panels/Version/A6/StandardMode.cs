@@ -37,7 +37,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
             InitializeComponent();
         }
 
-        MifareConfigurationBaseControl _currentContol;
+        MifareConfigurationBaseControl _currentControl;
 
         /// <summary>
         /// Rebuilds the Mifare group with defaults before the base checks the current selection, so

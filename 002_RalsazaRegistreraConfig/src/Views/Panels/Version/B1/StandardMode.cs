@@ -12,7 +12,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
 {
     public partial class StandardMode : FunctionModeBase
     {
-        private MifareConfigurationBaseControl _currentContol;
+        private MifareConfigurationBaseControl _currentControl;
 
         /// <summary>
         /// Standard mode panel with four radio groups: EM4200, Mifare, radio and line ending.
