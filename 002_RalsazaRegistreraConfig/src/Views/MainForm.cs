@@ -359,7 +359,7 @@ namespace Ralsaza.RegistreraConfig.Views
                 if (_registreraConfigurator != null && !_registreraConfigurator.IsEventHandlerRegistered())
                     _registreraConfigurator.StateChanged += RegistreraConfigurationUpdated;
                  var mifareConfigB = new MifareConfig(_version);
-                mifareConfigB.RegisteraVersion = _version;
+                mifareConfigB.RegistreraVersion = _version;
                 mifareConfigB.Hide();
                  this.Hide();
                 

@@ -16,7 +16,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 {
     internal class MifareConfig : Form
     {
-        public string RegisteraVersion { get; set; }
+        public string RegistreraVersion { get; set; }
 
         private readonly ExceptionSwallower _swallower;
         private readonly MifareConfigurationNumber _configurationNumber;
@@ -34,7 +34,7 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
 
         private void MifareConfig_Load(object sender, EventArgs e)
         {
-            _version = RegisteraVersion;
+            _version = RegistreraVersion;
         }
 
 

@@ -28,7 +28,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
         protected IList<(string, string)> _EnumToIdList;
         protected IRegistreraConfigurator _registreraConfigurator;
 
-        public string registeraVersion;
+        public string registreraVersion;
 
         private IContainer components = null;
 
@@ -470,7 +470,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
             var radioButtons = new List<RadioButton>();
             // For these versions buttons labelled "DOORMAN DE" are left out.
             var versionsToHideRadioButton = new List<string>() { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "B0" };
-            registeraVersion = _registreraConfigurator != null ? _registreraConfigurator.RegistreraVersion : string.Empty;
+            registreraVersion = _registreraConfigurator != null ? _registreraConfigurator.RegistreraVersion : string.Empty;
 
             if (gb != null)
             {
@@ -480,7 +480,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                     if (rb != null && rb.Tag != null)
                     {
                         // A button is added once, unless it is hidden for a listed version.
-                        if (!versionsToHideRadioButton.Contains(registeraVersion) || rb.Text != "DOORMAN DE")
+                        if (!versionsToHideRadioButton.Contains(registreraVersion) || rb.Text != "DOORMAN DE")
                         {
                             radioButtons.Add(rb);
                         }
