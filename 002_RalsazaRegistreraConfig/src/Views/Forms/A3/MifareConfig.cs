@@ -125,9 +125,9 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A3
         /// </summary>
         private void RbType_CheckedChanged(object sender, EventArgs e)
         {
-            var Sender = sender as RadioButton;
+            var radioButton = sender as RadioButton;
 
-            if (Sender == null || !Sender.Checked)
+            if (radioButton == null || !radioButton.Checked)
             {
                 return;
             }
@@ -135,15 +135,15 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A3
             // The used-keys display is shown only when the reader version sorts at or above "A1"
             // in string order.
             bool showUsedKeys = RegistreraConfiguratorA3.GetInstance(false).RegistreraVersion.CompareTo("A1") >= 0;
-            if (Sender == rbTypeUid && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlUid)))
+            if (radioButton == rbTypeUid && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlUid)))
             {
                 SetCurrentControl(new ConfigControlUid(showUsedKeys));
             }
-            else if (Sender == rbTypeSector && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlSector)))
+            else if (radioButton == rbTypeSector && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlSector)))
             {
                 SetCurrentControl(new ConfigControlSector(showUsedKeys));
             }
-            else if (Sender == rbTypeMad && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlMad)))
+            else if (radioButton == rbTypeMad && (_currentControl == null || _currentControl.GetType() != typeof(ConfigControlMad)))
             {
                 SetCurrentControl(new ConfigControlMad(showUsedKeys));
             }
@@ -181,14 +181,14 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.A3
         /// </summary>
         private void BtnSendReg_Click(object sender, EventArgs e)
         {
-            var Config = (MifareConfiguration)_currentControl.MifareConfiguration;
-            Config.Name = tbName.Text;
+            var config = (MifareConfiguration)_currentControl.MifareConfiguration;
+            config.Name = tbName.Text;
 
             // The form stays disabled until one of the callbacks runs. The OK callback closes the
             // dialog with OK; the fail callback re-enables it.
             Enabled = false; // If call doesn't finish we won't be able to exit!
             statusLabel.Text = StatusMessages.SendingMifareConfiguration;
-            ((RegistreraConfiguratorA3)RegistreraConfiguratorA3.GetInstance(false)).SendMifareConfiguration(_configurationNumber, Config,
+            ((RegistreraConfiguratorA3)RegistreraConfiguratorA3.GetInstance(false)).SendMifareConfiguration(_configurationNumber, config,
                 ()=>
                 {
                     // OK

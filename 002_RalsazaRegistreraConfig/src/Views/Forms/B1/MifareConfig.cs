@@ -52,10 +52,10 @@ namespace Ralsaza.RegistreraConfig.Views.Forms.B1
             SetCurrentControl(new ConfigControlUid(string.Compare(_version, "A1") >= 0));
 
             // DoormanDF i versionerna A1-A7 samt B0 har max tecken 10
-            var macTenChar = new List<string> { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "B0" };
+            var maxTenChars = new List<string> { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "B0" };
             // An exact list match is used, so any version not listed, including null, gets the
             // 15-character limit.
-            if (macTenChar.Contains(_version))
+            if (maxTenChars.Contains(_version))
             {
                 tbName.MaxLength = 10;
                 lblMaxInfo.Text = "Max 10 tecken";
