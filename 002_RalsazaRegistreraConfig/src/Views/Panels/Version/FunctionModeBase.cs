@@ -337,7 +337,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                     Location = new Point(BETWEEN, TOP + (i * RBHEIGHT) + (i * BETWEEN)),
                     Size = new Size(255, 24),
                 };
-                rb.CheckedChanged += Rb_Click;
+                rb.CheckedChanged += Rb_CheckedChanged;
                 // Setting Checked raises CheckedChanged, which the handler attached just above
                 // receives.
                 if (nid?.Id == defaultCheck)
@@ -347,7 +347,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
             }
         }
 
-        protected virtual void Rb_Click(object sender, EventArgs e)
+        protected virtual void Rb_CheckedChanged(object sender, EventArgs e)
         {
             // Selection changes are reported only while InternalChangeState is not suppressing
             // them.

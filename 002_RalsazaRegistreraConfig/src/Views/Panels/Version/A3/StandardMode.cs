@@ -135,9 +135,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A3
         /// Re-evaluates the lock state after each radio click, so picking "in use" disables EM and
         /// Mifare at once.
         /// </summary>
-        override protected void Rb_Click(Object sender, EventArgs e)
+        override protected void Rb_CheckedChanged(Object sender, EventArgs e)
         {
-            base.Rb_Click(sender, e);
+            base.Rb_CheckedChanged(sender, e);
             EnableDisableBasedOnRadio();
         }
 

@@ -83,9 +83,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
       EnableDisableBasedOnRadio();
     }
 
-    protected override void Rb_Click(object sender, System.EventArgs e)
+    protected override void Rb_CheckedChanged(object sender, System.EventArgs e)
     {
-      base.Rb_Click(sender, e);
+      base.Rb_CheckedChanged(sender, e);
       EnableDisableBasedOnRadio();
     }
 

@@ -114,9 +114,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
         /// After the base handles a click, the dependent groups and the main menus are
         /// re-evaluated, so a change to the radio choice takes effect at once.
         /// </summary>
-        override protected void Rb_Click(Object sender, EventArgs e)
+        override protected void Rb_CheckedChanged(Object sender, EventArgs e)
         {
-            base.Rb_Click(sender, e);
+            base.Rb_CheckedChanged(sender, e);
             EnableDisableBasedOnRadio();
             EnableDisableBasedOnUsed();
         }

@@ -102,9 +102,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
             ReloadTexts(true);
         }
 
-        protected override void Rb_Click(object sender, System.EventArgs e)
+        protected override void Rb_CheckedChanged(object sender, System.EventArgs e)
         {
-            base.Rb_Click(sender, e);
+            base.Rb_CheckedChanged(sender, e);
             // Runs after the base handler so the radio box state applies once the change has been
             // reported.
             EnableDisableBasedOnRadio();

@@ -92,9 +92,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
         /// After each click the base handler runs first, so GetSelected sees the new choice. The
         /// group enabled state is then derived from it.
         /// </summary>
-        protected override void Rb_Click(object sender, EventArgs e)
+        protected override void Rb_CheckedChanged(object sender, EventArgs e)
         {
-            base.Rb_Click(sender, e);
+            base.Rb_CheckedChanged(sender, e);
             EnableDisableBasedOnRadio();
             EnableDisableBasedOnDoormanDF();
 
