@@ -186,7 +186,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 var rb = c as RadioButton;
                 if (rb != null && rb.Tag != null)
                 {
-                    var nid = (NameId)(c as RadioButton).Tag;
+                    var nid = (NameId)rb.Tag;
                     if (nid.Id.Equals(id, StringComparison.CurrentCultureIgnoreCase)) return rb;
                 }
             }
@@ -417,8 +417,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 var gb = c as GroupBox;
                 if (gb != null)
                 {
-                    var rgb = GetGroupBox(id, gb.Controls);
-                    if (rgb != null) return rgb;
+                    var nestedGb = GetGroupBox(id, gb.Controls);
+                    if (nestedGb != null) return nestedGb;
                     if (gb.Tag != null && gb.Tag.ToString().Equals(id, StringComparison.CurrentCultureIgnoreCase))
                     {
                         return gb;
@@ -435,8 +435,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 var gb = c as GroupBox;
                 if (gb != null)
                 {
-                    var rgb = GetGroupBox(id, gb.Controls);
-                    if (rgb != null) return rgb;
+                    var nestedGb = GetGroupBox(id, gb.Controls);
+                    if (nestedGb != null) return nestedGb;
                     if (gb.Tag != null && gb.Tag.ToString().Equals(id, StringComparison.CurrentCultureIgnoreCase))
                     {
                         return gb;
@@ -455,12 +455,11 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 {
                     GetListOfGroupBox(gb.Controls, ref strings);
                 }
-                var gbTag = c as GroupBox;
                 // Tag ids are added once each, children before parents; a Tag that is not a string
                 // is added as null.
-                if (gbTag != null && gbTag.Tag != null && !strings.Contains(gbTag.Tag.ToString()))
+                if (gb != null && gb.Tag != null && !strings.Contains(gb.Tag.ToString()))
                 {
-                    strings.Add(gbTag.Tag as string);
+                    strings.Add(gb.Tag as string);
                 }
             }
         }
