@@ -117,9 +117,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A3
         /// </summary>
         protected void EnableDisableBasedOnRadio()
         {
-            var Selected = GetSelected("Radio");
+            var selectedRadio = GetSelected("Radio");
 
-            if (Selected != null && Selected.Id == RadioConfiguration.InUse.GetId())
+            if (selectedRadio != null && selectedRadio.Id == RadioConfiguration.InUse.GetId())
             {
                 this.gbEm.Enabled = false;
                 this.gbMifare.Enabled = false;

@@ -103,10 +103,10 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
 
     private void EnableDisableBasedOnRadio()
     {
-      NameId rb = GetSelected("Radio");
+      NameId selectedRadio = GetSelected("Radio");
       // When radio is in use, the EM and Mifare choices are locked. With nothing selected, both
       // stay enabled.
-      if (rb != null && rb.Id == RadioConfiguration.InUse.GetId())
+      if (selectedRadio != null && selectedRadio.Id == RadioConfiguration.InUse.GetId())
       {
         gbEm.Enabled = false;
         gbMifare.Enabled = false;

@@ -159,8 +159,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
     /// </summary>
     private byte GetEmConfig()
     {
-      NameId rb = GetSelected("Em");
-      return rb.ConfigValue;
+      NameId emNameId = GetSelected("Em");
+      return emNameId.ConfigValue;
     }
 
 

@@ -170,8 +170,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
     /// </summary>
     private byte GetMfConfig()
     {
-      NameId rb = GetSelected("Mifare");
-      return rb.ConfigValue;
+      NameId mfNameId = GetSelected("Mifare");
+      return mfNameId.ConfigValue;
     }
 
     private void KeyControl1_DataChanged(object sender, EventArgs e)

@@ -139,8 +139,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
         /// </summary>
         private void EnableDisableBasedOnRadio()
         {
-            var Selected = GetSelected("Radio");
-            if (Selected != null && Selected.Id == RadioConfiguration.InUse.GetId())
+            var selectedRadio = GetSelected("Radio");
+            if (selectedRadio != null && selectedRadio.Id == RadioConfiguration.InUse.GetId())
             {
                 this.gbEm.Enabled = false;
                 this.gbMifare.Enabled = false;
