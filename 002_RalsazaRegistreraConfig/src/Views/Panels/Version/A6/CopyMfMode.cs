@@ -95,7 +95,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
       // typed again.
       keyControl1.Bytes[0] = null;
       // A stored key type of 0 means key A; any other value means key B.
-      keyControl1.KeyAChecked = copyConfig.KeyType == 0;
+      keyControl1.KeyAChecked = copyConfig.KeyType == (byte)KeyType.KeyA;
       keyControl1.Clear();
 
       if (!_IsPopulated)

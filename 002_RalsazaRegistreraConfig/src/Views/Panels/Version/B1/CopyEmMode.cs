@@ -3,6 +3,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralsaza.RegistreraConfig.Protocol;
+using Ralsaza.RegistreraConfig.Protocol.B1;
 using Ralsaza.RegistreraConfig.Resources;
 using Ralsaza.RegistreraConfig.Version;
 using Ralsaza.RegistreraConfig.Version.Interface;
@@ -84,7 +85,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
                                   , keyControl1.KeyAChecked ? KeyType.KeyA : KeyType.KeyB
                                   , fieldSector.Byte
                                   , fieldBlock.Byte
-                                  , 1
+                                  , (byte)FunctionModeChange.ChangeToCopyEm
                                   , GetConfigurationMode()
                                   , GetEmConfig()
                                   );
@@ -188,17 +189,17 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
         {
             if (gbCheck.Checked && cbOutData.Checked)
             {
-                return 0x02;
+                return (byte)ConfigurationMode.ConfigAndFunctionModeAndEmChange;
             }
             else if (gbCheck.Checked && !cbOutData.Checked)
             {
-                return 0x01;
+                return (byte)ConfigurationMode.ConfigurationAndFunctionModeChange;
             }
             else if (!gbCheck.Checked && cbOutData.Checked)
             {
-                return 0x04;
+                return (byte)ConfigurationMode.FunctionModeAndEmChange;
             }
-            else return 0x06;
+            else return (byte)ConfigurationMode.FunctionModeChange;
 
         }
 

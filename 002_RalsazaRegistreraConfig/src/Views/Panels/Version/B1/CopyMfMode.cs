@@ -4,6 +4,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing;
 using System.Windows.Forms;
 using Ralsaza.RegistreraConfig.Protocol;
+using Ralsaza.RegistreraConfig.Protocol.B1;
 using Ralsaza.RegistreraConfig.Resources;
 using Ralsaza.RegistreraConfig.Version;
 using Ralsaza.RegistreraConfig.Version.Interface;
@@ -77,7 +78,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
                                   , keyControl1.KeyAChecked ? KeyType.KeyA : KeyType.KeyB
                                   , fieldSector.Byte
                                   , fieldBlock.Byte
-                                  , 2
+                                  , (byte)FunctionModeChange.ChangeToCopyMf
                                   , GetConfigurationMode()
                                   , GetMfConfig()
                                   );
@@ -195,17 +196,17 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.B1
         {
             if (gbCheck.Checked && cbOutData.Checked)
             {
-                return 0x03;
+                return (byte)ConfigurationMode.ConfigAndFunctionModeAndMfChange;
             }
             else if (gbCheck.Checked && !cbOutData.Checked)
             {
-                return 0x01;
+                return (byte)ConfigurationMode.ConfigurationAndFunctionModeChange;
             }
             else if (!gbCheck.Checked && cbOutData.Checked)
             {
-                return 0x05;
+                return (byte)ConfigurationMode.FunctionModeAndMfChange;
             }
-            else return 0x06;
+            else return (byte)ConfigurationMode.FunctionModeChange;
 
         }
 
