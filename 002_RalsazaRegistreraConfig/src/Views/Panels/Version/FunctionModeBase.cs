@@ -28,7 +28,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
         protected IList<(string, string)> _EnumToIdList;
         protected IRegistreraConfigurator _registreraConfigurator;
 
-        public string registeraVersion;
+        public string registreraVersion;
 
         private IContainer components = null;
 
@@ -186,7 +186,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 var rb = c as RadioButton;
                 if (rb != null && rb.Tag != null)
                 {
-                    var nid = (NameId)(c as RadioButton).Tag;
+                    var nid = (NameId)rb.Tag;
                     if (nid.Id.Equals(id, StringComparison.CurrentCultureIgnoreCase)) return rb;
                 }
             }
@@ -231,7 +231,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
             // matches the active configuration and on the stored DoormanDF settings.
             NameId selectedNameId = GetSelected("Mifare");
             string activeMifareConfiguration = GetActiveMifareConfiguration();
-            var btnToSwitch = Program.MainForm.createMifarekonfigurtionskortToolStripMenuItem;
+            var btnToSwitch = Program.MainForm.createMifarekonfigurationskortToolStripMenuItem;
 
             // Name of the selection is compared with the active value, which is the radio button's
             // tag text.
@@ -337,7 +337,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                     Location = new Point(BETWEEN, TOP + (i * RBHEIGHT) + (i * BETWEEN)),
                     Size = new Size(255, 24),
                 };
-                rb.CheckedChanged += Rb_Click;
+                rb.CheckedChanged += Rb_CheckedChanged;
                 // Setting Checked raises CheckedChanged, which the handler attached just above
                 // receives.
                 if (nid?.Id == defaultCheck)
@@ -347,7 +347,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
             }
         }
 
-        protected virtual void Rb_Click(object sender, EventArgs e)
+        protected virtual void Rb_CheckedChanged(object sender, EventArgs e)
         {
             // Selection changes are reported only while InternalChangeState is not suppressing
             // them.
@@ -417,8 +417,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 var gb = c as GroupBox;
                 if (gb != null)
                 {
-                    var rgb = GetGroupBox(id, gb.Controls);
-                    if (rgb != null) return rgb;
+                    var nestedGb = GetGroupBox(id, gb.Controls);
+                    if (nestedGb != null) return nestedGb;
                     if (gb.Tag != null && gb.Tag.ToString().Equals(id, StringComparison.CurrentCultureIgnoreCase))
                     {
                         return gb;
@@ -435,8 +435,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 var gb = c as GroupBox;
                 if (gb != null)
                 {
-                    var rgb = GetGroupBox(id, gb.Controls);
-                    if (rgb != null) return rgb;
+                    var nestedGb = GetGroupBox(id, gb.Controls);
+                    if (nestedGb != null) return nestedGb;
                     if (gb.Tag != null && gb.Tag.ToString().Equals(id, StringComparison.CurrentCultureIgnoreCase))
                     {
                         return gb;
@@ -455,12 +455,11 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                 {
                     GetListOfGroupBox(gb.Controls, ref strings);
                 }
-                var gbTag = c as GroupBox;
                 // Tag ids are added once each, children before parents; a Tag that is not a string
                 // is added as null.
-                if (gbTag != null && gbTag.Tag != null && !strings.Contains(gbTag.Tag.ToString()))
+                if (gb != null && gb.Tag != null && !strings.Contains(gb.Tag.ToString()))
                 {
-                    strings.Add(gbTag.Tag as string);
+                    strings.Add(gb.Tag as string);
                 }
             }
         }
@@ -470,7 +469,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
             var radioButtons = new List<RadioButton>();
             // For these versions buttons labelled "DOORMAN DE" are left out.
             var versionsToHideRadioButton = new List<string>() { "A1", "A2", "A3", "A4", "A5", "A6", "A7", "B0" };
-            registeraVersion = _registreraConfigurator != null ? _registreraConfigurator.RegistreraVersion : string.Empty;
+            registreraVersion = _registreraConfigurator != null ? _registreraConfigurator.RegistreraVersion : string.Empty;
 
             if (gb != null)
             {
@@ -480,7 +479,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version
                     if (rb != null && rb.Tag != null)
                     {
                         // A button is added once, unless it is hidden for a listed version.
-                        if (!versionsToHideRadioButton.Contains(registeraVersion) || rb.Text != "DOORMAN DE")
+                        if (!versionsToHideRadioButton.Contains(registreraVersion) || rb.Text != "DOORMAN DE")
                         {
                             radioButtons.Add(rb);
                         }

@@ -37,7 +37,7 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
             InitializeComponent();
         }
 
-        MifareConfigurationBaseControl _currentContol;
+        MifareConfigurationBaseControl _currentControl;
 
         /// <summary>
         /// Rebuilds the Mifare group with defaults before the base checks the current selection, so
@@ -114,9 +114,9 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
         /// After the base handles a click, the dependent groups and the main menus are
         /// re-evaluated, so a change to the radio choice takes effect at once.
         /// </summary>
-        override protected void Rb_Click(Object sender, EventArgs e)
+        override protected void Rb_CheckedChanged(Object sender, EventArgs e)
         {
-            base.Rb_Click(sender, e);
+            base.Rb_CheckedChanged(sender, e);
             EnableDisableBasedOnRadio();
             EnableDisableBasedOnUsed();
         }
@@ -139,8 +139,8 @@ namespace Ralsaza.RegistreraConfig.Views.Panels.Version.A6
         /// </summary>
         private void EnableDisableBasedOnRadio()
         {
-            var Selected = GetSelected("Radio");
-            if (Selected != null && Selected.Id == RadioConfiguration.InUse.GetId())
+            var selectedRadio = GetSelected("Radio");
+            if (selectedRadio != null && selectedRadio.Id == RadioConfiguration.InUse.GetId())
             {
                 this.gbEm.Enabled = false;
                 this.gbMifare.Enabled = false;
