@@ -436,15 +436,15 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private void OnOutputFormatChanged(object sender, EventArgs e)
         {
             // hide format and length options for data blocks if hex output is shown
-            bool hide = !outputFormatControl1.Hex;
-            dataBlockControl1.LengthOptionVisible = hide;
-            dataBlockControl1.FormatOptionVisible = hide;
-            dataBlockControl2.LengthOptionVisible = hide;
-            dataBlockControl2.FormatOptionVisible = hide;
-            dataBlockControl3.LengthOptionVisible = hide;
-            dataBlockControl3.FormatOptionVisible = hide;
-            dataBlockControl4.LengthOptionVisible = hide;
-            dataBlockControl4.FormatOptionVisible = hide;
+            bool showOptions = !outputFormatControl1.Hex;
+            dataBlockControl1.LengthOptionVisible = showOptions;
+            dataBlockControl1.FormatOptionVisible = showOptions;
+            dataBlockControl2.LengthOptionVisible = showOptions;
+            dataBlockControl2.FormatOptionVisible = showOptions;
+            dataBlockControl3.LengthOptionVisible = showOptions;
+            dataBlockControl3.FormatOptionVisible = showOptions;
+            dataBlockControl4.LengthOptionVisible = showOptions;
+            dataBlockControl4.FormatOptionVisible = showOptions;
         }
     }
 }
