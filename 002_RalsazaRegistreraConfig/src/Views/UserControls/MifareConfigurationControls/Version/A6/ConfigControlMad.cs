@@ -349,27 +349,26 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 }
                 // The same cached instance is updated and returned on every read, so callers
                 // holding an earlier result see later edits too.
-                IMifareConfiguration config = _configuration;
-                config.CType = ConfigType.Mad;
-                config.OutputLength = fieldLength.Byte;
-                config.HexadecimalOutput = (_hexOutputSupported && outputFormatControl1.Hex);
-                config.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
+                _configuration.CType = ConfigType.Mad;
+                _configuration.OutputLength = fieldLength.Byte;
+                _configuration.HexadecimalOutput = (_hexOutputSupported && outputFormatControl1.Hex);
+                _configuration.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
                 // A new Key is built from the control's bytes on every read; the designer seeds
                 // the first key byte as null.
-                config.Key = new Key(keyControl.Bytes);
-                config.ApplicationCode = fieldAppCode.Byte;
-                config.FunctionCluster = fieldFuncCluster.Byte;
-                config.Block = fieldBlock.Byte;
-                config.MadKey = new Key(hbMadKey.Bytes);
+                _configuration.Key = new Key(keyControl.Bytes);
+                _configuration.ApplicationCode = fieldAppCode.Byte;
+                _configuration.FunctionCluster = fieldFuncCluster.Byte;
+                _configuration.Block = fieldBlock.Byte;
+                _configuration.MadKey = new Key(hbMadKey.Bytes);
 
                 // The four blocks are filled in place, so Block1 to Block4 must already exist on
                 // the configuration.
-                ExtractBlockData(config.Block1, dataBlockControl1);
-                ExtractBlockData(config.Block2, dataBlockControl2);
-                ExtractBlockData(config.Block3, dataBlockControl3);
-                ExtractBlockData(config.Block4, dataBlockControl4);
+                ExtractBlockData(_configuration.Block1, dataBlockControl1);
+                ExtractBlockData(_configuration.Block2, dataBlockControl2);
+                ExtractBlockData(_configuration.Block3, dataBlockControl3);
+                ExtractBlockData(_configuration.Block4, dataBlockControl4);
                 
-                return config;
+                return _configuration;
             }
 
             set

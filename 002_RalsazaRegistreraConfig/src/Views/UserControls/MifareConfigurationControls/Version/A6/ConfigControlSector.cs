@@ -106,15 +106,13 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 _configuration = new Ralsaza.RegistreraConfig.Version.A6.MifareConfiguration();
             }
 
-            var mifareConfig = _configuration;
+            _configuration.CType = ConfigType.Sector;
 
-            mifareConfig.CType = ConfigType.Sector;
-
-            mifareConfig.OutputLength = fieldLength.Byte;
+            _configuration.OutputLength = fieldLength.Byte;
             // Hex output is saved only when the reader supports it, so the toggle of a reader
             // without it never turns it on.
             _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
-            mifareConfig.KeyType = (keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB);
+            _configuration.KeyType = (keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB);
 
             var keyByteArray = keyControl.Bytes;
             // A key that is not exactly 6 bytes throws here. By then the type, length, hex flag
@@ -124,15 +122,15 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 throw new FormatException("KeyControl return key with wrong number of bytes.");
             }
 
-            mifareConfig.Key = new Key(keyByteArray);
-            mifareConfig.Block = fieldBlock.Byte;
-            mifareConfig.Sector = fieldSector.Byte;
-            ExtractBlockData(mifareConfig.Block1, dataBlockControl1);
-            ExtractBlockData(mifareConfig.Block2, dataBlockControl2);
-            ExtractBlockData(mifareConfig.Block3, dataBlockControl3);
-            ExtractBlockData(mifareConfig.Block4, dataBlockControl4);
+            _configuration.Key = new Key(keyByteArray);
+            _configuration.Block = fieldBlock.Byte;
+            _configuration.Sector = fieldSector.Byte;
+            ExtractBlockData(_configuration.Block1, dataBlockControl1);
+            ExtractBlockData(_configuration.Block2, dataBlockControl2);
+            ExtractBlockData(_configuration.Block3, dataBlockControl3);
+            ExtractBlockData(_configuration.Block4, dataBlockControl4);
 
-            return mifareConfig;
+            return _configuration;
         }
 
         private void LoadStrings()

@@ -60,31 +60,29 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                     this._configuration = new MifareConfiguration();
                 }
 
-                var mifareConfiguration = this._configuration;
-
                 // The type is forced to Mad on every read, whatever the object held when it was
                 // set.
-                mifareConfiguration.CType = ConfigType.Mad;
+                _configuration.CType = ConfigType.Mad;
 
-                mifareConfiguration.OutputLength = this.fieldLength.Byte;
+                _configuration.OutputLength = this.fieldLength.Byte;
 
                 // Hexadecimal output is reported only when the reader supports it; otherwise
                 // false even when Hex is true.
-                mifareConfiguration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
-                mifareConfiguration.KeyType = this.keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
-                mifareConfiguration.Key = new Key(this.keyControl.Bytes);
+                _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
+                _configuration.KeyType = this.keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
+                _configuration.Key = new Key(this.keyControl.Bytes);
 
-                mifareConfiguration.ApplicationCode = this.fieldAppCode.Byte;
-                mifareConfiguration.FunctionCluster = this.fieldFuncCluster.Byte;
-                mifareConfiguration.Block = this.fieldBlock.Byte;
+                _configuration.ApplicationCode = this.fieldAppCode.Byte;
+                _configuration.FunctionCluster = this.fieldFuncCluster.Byte;
+                _configuration.Block = this.fieldBlock.Byte;
 
-                mifareConfiguration.MadKey = new Key(this.hbMadKey.Bytes);
+                _configuration.MadKey = new Key(this.hbMadKey.Bytes);
                 // The block objects are filled in place, so Block1 to Block4 must already exist on
                 // the configuration.
-                ExtractBlockData(mifareConfiguration.Block1, dataBlockControl1);
-                ExtractBlockData(mifareConfiguration.Block2, dataBlockControl2);
-                ExtractBlockData(mifareConfiguration.Block3, dataBlockControl3);
-                ExtractBlockData(mifareConfiguration.Block4, dataBlockControl4);
+                ExtractBlockData(_configuration.Block1, dataBlockControl1);
+                ExtractBlockData(_configuration.Block2, dataBlockControl2);
+                ExtractBlockData(_configuration.Block3, dataBlockControl3);
+                ExtractBlockData(_configuration.Block4, dataBlockControl4);
 
                 return this._configuration;
             }

@@ -99,15 +99,12 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 _configuration = new MifareConfiguration();
             }
 
-            var config = _configuration;
-
             // The type is forced to Sector on every read.
-            config.CType = ConfigType.Sector;
-            config.OutputLength = fieldLength.Byte;
-            // config and _configuration are the same object. Hex is reported only when the reader
-            // supports it.
+            _configuration.CType = ConfigType.Sector;
+            _configuration.OutputLength = fieldLength.Byte;
+            // Hex is reported only when the reader supports it.
             _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
-            config.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
+            _configuration.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
 
             var keyBytes = keyControl.Bytes;
             // The key must be exactly six bytes. When it is not, CType, OutputLength,
@@ -117,17 +114,17 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 throw new System.FormatException("KeyControl return key with wrong number of bytes.");
             }
 
-            config.Key = new Key(keyBytes);
-            config.Block = fieldBlock.Byte;
-            config.Sector = fieldSector.Byte;
+            _configuration.Key = new Key(keyBytes);
+            _configuration.Block = fieldBlock.Byte;
+            _configuration.Sector = fieldSector.Byte;
 
             // Block1 to Block4 are filled in place and must already exist.
-            ExtractBlockData(config.Block1, dataBlockControl1);
-            ExtractBlockData(config.Block2, dataBlockControl2);
-            ExtractBlockData(config.Block3, dataBlockControl3);
-            ExtractBlockData(config.Block4, dataBlockControl4);
+            ExtractBlockData(_configuration.Block1, dataBlockControl1);
+            ExtractBlockData(_configuration.Block2, dataBlockControl2);
+            ExtractBlockData(_configuration.Block3, dataBlockControl3);
+            ExtractBlockData(_configuration.Block4, dataBlockControl4);
 
-            return config;
+            return _configuration;
         }
 
         /// <summary>
