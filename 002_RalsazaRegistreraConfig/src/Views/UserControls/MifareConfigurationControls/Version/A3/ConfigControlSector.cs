@@ -145,7 +145,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             Nullable<byte>[] keyValues = keyControl.Bytes;
             // The key must have exactly six bytes. If this throws, CType, OutputLength,
             // HexadecimalOutput and KeyType have already been written to the stored configuration.
-            if (keyValues.Length != 6) throw new FormatException("KeyControl return key with wrong number of bytes.");
+            if (keyValues.Length != Key.KeyLength) throw new FormatException("KeyControl return key with wrong number of bytes.");
 
             _configuration.Key = new Key(keyValues);
             _configuration.Block = fieldBlock.Byte;

@@ -117,7 +117,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             var keyByteArray = keyControl.Bytes;
             // A key that is not exactly 6 bytes throws here. By then the type, length, hex flag
             // and key type are already written to the stored configuration.
-            if (keyByteArray.Length != 6)
+            if (keyByteArray.Length != Key.KeyLength)
             {
                 throw new FormatException("KeyControl return key with wrong number of bytes.");
             }

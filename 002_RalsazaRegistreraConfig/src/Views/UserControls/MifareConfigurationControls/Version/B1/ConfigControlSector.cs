@@ -110,7 +110,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
             // The key must be exactly six bytes. When it is not, CType, OutputLength,
             // HexadecimalOutput and KeyType are already written to the cached object, while the
             // key, block, sector and data blocks keep their old values.
-            if (keyBytes.Length != 6) {
+            if (keyBytes.Length != Key.KeyLength) {
                 throw new System.FormatException("KeyControl return key with wrong number of bytes.");
             }
 
