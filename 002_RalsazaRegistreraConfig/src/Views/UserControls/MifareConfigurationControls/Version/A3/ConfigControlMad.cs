@@ -47,13 +47,13 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// <summary>
         /// Constructor for the Mifare config control.
         /// </summary>
-        /// <param name="hexOutputsupported">Bool returning true or false depending on if reader supports hex output.</param>
-        public ConfigControlMad(bool hexOutputsupported)
+        /// <param name="hexOutputSupported">Bool returning true or false depending on if reader supports hex output.</param>
+        public ConfigControlMad(bool hexOutputSupported)
         {
             InitializeComponent();
 
             // Output format only supported by A3 reader
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // The handler is called once by hand here because it is not attached until the next
             // lines. This call brings the four part tabs in line with the designer's initial Hex
             // value of false.

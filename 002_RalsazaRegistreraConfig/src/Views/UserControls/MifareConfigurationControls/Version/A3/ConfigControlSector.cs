@@ -42,13 +42,13 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// <summary>
         /// Constructor for the sector config control.
         /// </summary>
-        public ConfigControlSector(bool hexOutputsupported)
+        public ConfigControlSector(bool hexOutputSupported)
         {
             InitializeComponent();
             LoadStrings();
 
             // Output format only supported by A3 reader
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // The handler is called once by hand here because it is not attached until the next
             // lines. This call applies the designer's initial Hex value of false to the four part
             // tabs.

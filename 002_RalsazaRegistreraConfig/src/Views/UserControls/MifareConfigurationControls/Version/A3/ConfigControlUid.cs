@@ -21,14 +21,14 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private OutputFormatControl outputFormatControl1;
         private IContainer components = null;
 
-        public ConfigControlUid(bool hexOutputsupported)
+        public ConfigControlUid(bool hexOutputSupported)
         {
             InitializeComponent();
             LoadStrings();
 
             // When hex output is unsupported the format control is hidden, and the getter then
             // always reports decimal output.
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
         }
 
         public override IMifareConfiguration MifareConfiguration

@@ -36,10 +36,10 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
         #region Windows Form Designer generated code
 
-        public ConfigControlMad(bool hexOutputsupported)
+        public ConfigControlMad(bool hexOutputSupported)
         {
             InitializeComponent();
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // Run the handler once before subscribing so the data block options match the initial
             // Hex state without waiting for a change event.
             OnOutputFormatChanged(outputFormatControl1, EventArgs.Empty);

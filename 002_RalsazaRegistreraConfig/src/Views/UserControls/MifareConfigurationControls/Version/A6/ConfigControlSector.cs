@@ -33,12 +33,12 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private OutputFormatControl outputFormatControl1;
         private System.ComponentModel.IContainer components = null;
 
-        public ConfigControlSector(bool hexOutputsupported)
+        public ConfigControlSector(bool hexOutputSupported)
         {
             InitializeComponent();
             LoadStrings();
 
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // Runs the handler once before subscribing so the part options already match the
             // initial hex state. Hex starts false from the designer, so the options start visible.
             OnOutputFormatChanged(outputFormatControl1, EventArgs.Empty);

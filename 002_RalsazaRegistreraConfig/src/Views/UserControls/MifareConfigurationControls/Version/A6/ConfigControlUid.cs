@@ -22,11 +22,11 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private CheckBox cbFullId;
         private System.ComponentModel.IContainer components = null;
 
-        public ConfigControlUid(bool hexOutputsupported)
+        public ConfigControlUid(bool hexOutputSupported)
         {
             InitializeComponent();
             LoadStrings();
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
         }
 
         public override IMifareConfiguration MifareConfiguration

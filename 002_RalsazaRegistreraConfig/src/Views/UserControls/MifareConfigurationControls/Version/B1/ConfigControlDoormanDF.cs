@@ -8,7 +8,7 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
     internal class ConfigControlDoormanDF : MifareConfigurationBaseControl
     {
         private IMifareConfiguration _configuration = null;
-        public ConfigControlDoormanDF(bool hexOutputsupported)
+        public ConfigControlDoormanDF(bool hexOutputSupported)
         {
             InitializeComponent();
         }

@@ -19,10 +19,10 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// <summary>
         /// Constructs a ConfigControlMad instance.
         /// </summary>
-        /// <param name="hexOutputsupported">True if hexadecimal is supported; otherwise false.</param>
-        public ConfigControlMad(bool hexOutputsupported) {
+        /// <param name="hexOutputSupported">True if hexadecimal is supported; otherwise false.</param>
+        public ConfigControlMad(bool hexOutputSupported) {
             InitializeComponent();
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // Applies the initial Hex state to the data block tabs once, because the handler
             // subscribed below only reacts to later changes.
             this.OnOutputFormatChanged(this.outputFormatControl1, EventArgs.Empty);

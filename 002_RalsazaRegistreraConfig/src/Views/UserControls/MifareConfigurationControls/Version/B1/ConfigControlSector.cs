@@ -18,11 +18,11 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         /// <summary>
         /// Constructs a new ConfigControlSector instance.
         /// </summary>
-        /// <param name="hexOutputsupported">True if output format is supported.</param>
-        public ConfigControlSector(bool hexOutputsupported) {
+        /// <param name="hexOutputSupported">True if output format is supported.</param>
+        public ConfigControlSector(bool hexOutputSupported) {
             InitializeComponent();
             LoadStrings();
-            this.outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            this.outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // Applies the initial Hex state once, because the handler subscribed below only reacts
             // to later changes.
             this.OnOutputFormatChanged(this.outputFormatControl1, EventArgs.Empty);

@@ -23,13 +23,13 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
         #region Windows Form Designer generated code
 
-        public ConfigControlUid(bool hexOutputsupported)
+        public ConfigControlUid(bool hexOutputSupported)
         {
             InitializeComponent();
             LoadStrings();
             // An unsupported format also forces decimal output, since the getter only reports
             // hex when it is supported.
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
         }
 
         /// <summary>
