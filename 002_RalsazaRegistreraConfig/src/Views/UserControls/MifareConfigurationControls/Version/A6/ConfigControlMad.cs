@@ -36,10 +36,10 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
 
         #region Windows Form Designer generated code
 
-        public ConfigControlMad(bool hexOutputsupported)
+        public ConfigControlMad(bool hexOutputSupported)
         {
             InitializeComponent();
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // Run the handler once before subscribing so the data block options match the initial
             // Hex state without waiting for a change event.
             OnOutputFormatChanged(outputFormatControl1, EventArgs.Empty);
@@ -349,27 +349,26 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 }
                 // The same cached instance is updated and returned on every read, so callers
                 // holding an earlier result see later edits too.
-                IMifareConfiguration config = _configuration;
-                config.CType = ConfigType.Mad;
-                config.OutputLength = fieldLength.Byte;
-                config.HexadecimalOutput = (_hexOutputSupported && outputFormatControl1.Hex);
-                config.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
+                _configuration.CType = ConfigType.Mad;
+                _configuration.OutputLength = fieldLength.Byte;
+                _configuration.HexadecimalOutput = (_hexOutputSupported && outputFormatControl1.Hex);
+                _configuration.KeyType = keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB;
                 // A new Key is built from the control's bytes on every read; the designer seeds
                 // the first key byte as null.
-                config.Key = new Key(keyControl.Bytes);
-                config.ApplicationCode = fieldAppCode.Byte;
-                config.FunctionCluster = fieldFuncCluster.Byte;
-                config.Block = fieldBlock.Byte;
-                config.MadKey = new Key(hbMadKey.Bytes);
+                _configuration.Key = new Key(keyControl.Bytes);
+                _configuration.ApplicationCode = fieldAppCode.Byte;
+                _configuration.FunctionCluster = fieldFuncCluster.Byte;
+                _configuration.Block = fieldBlock.Byte;
+                _configuration.MadKey = new Key(hbMadKey.Bytes);
 
                 // The four blocks are filled in place, so Block1 to Block4 must already exist on
                 // the configuration.
-                ExtractBlockData(config.Block1, dataBlockControl1);
-                ExtractBlockData(config.Block2, dataBlockControl2);
-                ExtractBlockData(config.Block3, dataBlockControl3);
-                ExtractBlockData(config.Block4, dataBlockControl4);
+                ExtractBlockData(_configuration.Block1, dataBlockControl1);
+                ExtractBlockData(_configuration.Block2, dataBlockControl2);
+                ExtractBlockData(_configuration.Block3, dataBlockControl3);
+                ExtractBlockData(_configuration.Block4, dataBlockControl4);
                 
-                return config;
+                return _configuration;
             }
 
             set
@@ -436,15 +435,15 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private void OnOutputFormatChanged(object sender, EventArgs e)
         {
             // hide format and length options for data blocks if hex output is shown
-            bool hide = !outputFormatControl1.Hex;
-            dataBlockControl1.LengthOptionVisible = hide;
-            dataBlockControl1.FormatOptionVisible = hide;
-            dataBlockControl2.LengthOptionVisible = hide;
-            dataBlockControl2.FormatOptionVisible = hide;
-            dataBlockControl3.LengthOptionVisible = hide;
-            dataBlockControl3.FormatOptionVisible = hide;
-            dataBlockControl4.LengthOptionVisible = hide;
-            dataBlockControl4.FormatOptionVisible = hide;
+            bool showOptions = !outputFormatControl1.Hex;
+            dataBlockControl1.LengthOptionVisible = showOptions;
+            dataBlockControl1.FormatOptionVisible = showOptions;
+            dataBlockControl2.LengthOptionVisible = showOptions;
+            dataBlockControl2.FormatOptionVisible = showOptions;
+            dataBlockControl3.LengthOptionVisible = showOptions;
+            dataBlockControl3.FormatOptionVisible = showOptions;
+            dataBlockControl4.LengthOptionVisible = showOptions;
+            dataBlockControl4.FormatOptionVisible = showOptions;
         }
     }
 }

@@ -33,12 +33,12 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
         private OutputFormatControl outputFormatControl1;
         private System.ComponentModel.IContainer components = null;
 
-        public ConfigControlSector(bool hexOutputsupported)
+        public ConfigControlSector(bool hexOutputSupported)
         {
             InitializeComponent();
             LoadStrings();
 
-            outputFormatControl1.Visible = _hexOutputSupported = hexOutputsupported;
+            outputFormatControl1.Visible = _hexOutputSupported = hexOutputSupported;
             // Runs the handler once before subscribing so the part options already match the
             // initial hex state. Hex starts false from the designer, so the options start visible.
             OnOutputFormatChanged(outputFormatControl1, EventArgs.Empty);
@@ -106,33 +106,31 @@ namespace Ralsaza.RegistreraConfig.Views.UserControls.MifareConfigurationControl
                 _configuration = new Ralsaza.RegistreraConfig.Version.A6.MifareConfiguration();
             }
 
-            var mifareConfig = _configuration;
+            _configuration.CType = ConfigType.Sector;
 
-            mifareConfig.CType = ConfigType.Sector;
-
-            mifareConfig.OutputLength = fieldLength.Byte;
+            _configuration.OutputLength = fieldLength.Byte;
             // Hex output is saved only when the reader supports it, so the toggle of a reader
             // without it never turns it on.
             _configuration.HexadecimalOutput = _hexOutputSupported && outputFormatControl1.Hex;
-            mifareConfig.KeyType = (keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB);
+            _configuration.KeyType = (keyControl.KeyAChecked ? KeyType.KeyA : KeyType.KeyB);
 
             var keyByteArray = keyControl.Bytes;
             // A key that is not exactly 6 bytes throws here. By then the type, length, hex flag
             // and key type are already written to the stored configuration.
-            if (keyByteArray.Length != 6)
+            if (keyByteArray.Length != Key.KeyLength)
             {
                 throw new FormatException("KeyControl return key with wrong number of bytes.");
             }
 
-            mifareConfig.Key = new Key(keyByteArray);
-            mifareConfig.Block = fieldBlock.Byte;
-            mifareConfig.Sector = fieldSector.Byte;
-            ExtractBlockData(mifareConfig.Block1, dataBlockControl1);
-            ExtractBlockData(mifareConfig.Block2, dataBlockControl2);
-            ExtractBlockData(mifareConfig.Block3, dataBlockControl3);
-            ExtractBlockData(mifareConfig.Block4, dataBlockControl4);
+            _configuration.Key = new Key(keyByteArray);
+            _configuration.Block = fieldBlock.Byte;
+            _configuration.Sector = fieldSector.Byte;
+            ExtractBlockData(_configuration.Block1, dataBlockControl1);
+            ExtractBlockData(_configuration.Block2, dataBlockControl2);
+            ExtractBlockData(_configuration.Block3, dataBlockControl3);
+            ExtractBlockData(_configuration.Block4, dataBlockControl4);
 
-            return mifareConfig;
+            return _configuration;
         }
 
         private void LoadStrings()
