@@ -577,11 +577,11 @@ namespace Ralsaza.RegistreraConfig.Version.A6
    {
     // ConfigurationMode 2 or 4 carries an EM format in EmMfConfig, and 3 or 5 carries a Mifare
     // slot number. Any other mode leaves both cached fields untouched.
-    if (conf.ConfigurationMode == 2 || conf.ConfigurationMode == 4)
+    if (conf.ConfigurationMode == (byte)ConfigurationMode.ConfigAndFunctionModeAndEmChange || conf.ConfigurationMode == (byte)ConfigurationMode.FunctionModeAndEmChange)
     {
      _emConfiguration = (EmConfiguration)conf.EmMfConfig;
     }
-    if (conf.ConfigurationMode == 3 || conf.ConfigurationMode == 5)
+    if (conf.ConfigurationMode == (byte)ConfigurationMode.ConfigAndFunctionModeAndMfChange || conf.ConfigurationMode == (byte)ConfigurationMode.FunctionModeAndMfChange)
     {
      _mifareConfigurationNumber = (MifareConfigurationNumber)conf.EmMfConfig;
     }
@@ -642,9 +642,9 @@ namespace Ralsaza.RegistreraConfig.Version.A6
     _currentMifareConfigurations[configurationNumber] = mifareConfigResponsePacket;
     // FunctionModeChange 0 keeps the current function mode, 1 selects CopyEm, and any other
     // nonzero value selects CopyMifare.
-    if (mifareConfiguration.FunctionModeChange != 0)
+    if (mifareConfiguration.FunctionModeChange != (byte)FunctionModeChange.NoChange)
     {
-     if (mifareConfiguration.FunctionModeChange == 1)
+     if (mifareConfiguration.FunctionModeChange == (byte)FunctionModeChange.ChangeToCopyEm)
      {
       _registreraFunctionMode = Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyEm;
      }

@@ -645,12 +645,12 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                 // Configuration modes 2 and 4 carry an EM format in EmMfConfig, while 3 and 5
                 // carry a Mifare slot number. Only the local cache is updated here, because the
                 // reader is not read again for these values.
-                if (conf.ConfigurationMode == 2 || conf.ConfigurationMode == 4)
+                if (conf.ConfigurationMode == (byte)ConfigurationMode.ConfigAndFunctionModeAndEmChange || conf.ConfigurationMode == (byte)ConfigurationMode.FunctionModeAndEmChange)
                 {
                     _emConfiguration = (EmConfiguration)conf.EmMfConfig;
                 }
 
-                if (conf.ConfigurationMode == 3 || conf.ConfigurationMode == 5)
+                if (conf.ConfigurationMode == (byte)ConfigurationMode.ConfigAndFunctionModeAndMfChange || conf.ConfigurationMode == (byte)ConfigurationMode.FunctionModeAndMfChange)
                 {
                     _mifareConfigurationNumber = (MifareConfigurationNumber)conf.EmMfConfig;
                 }
@@ -715,9 +715,9 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                 _currentMifareConfigurations[configurationNumber] = result;
                 // 0 keeps the current function mode. 1 switches to CopyEm, and any other non-zero
                 // value switches to CopyMifare.
-                if (mifareConfiguration.FunctionModeChange != 0)
+                if (mifareConfiguration.FunctionModeChange != (byte)FunctionModeChange.NoChange)
                 {
-                    if (mifareConfiguration.FunctionModeChange == 1)
+                    if (mifareConfiguration.FunctionModeChange == (byte)FunctionModeChange.ChangeToCopyEm)
                     {
                         _registreraFunctionMode = Version.B1.RegistreraFunctionMode.CopyEm;
                     }
