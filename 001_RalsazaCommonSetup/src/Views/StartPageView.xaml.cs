@@ -24,7 +24,7 @@ namespace Ralsaza.Common.Setup.Views
         public BaseViewModel ViewModel { get; set; } = new StartPageViewModel();
 
         /// <summary>
-        /// Checks if the product has mayor or minor downgrades
+        /// Checks if the product has major or minor downgrades
         /// .. because then I will not proceed and show a warning about it and exit
         /// </summary>
         private void CheckIfMajorOrMinorDowngrades()
