@@ -33,7 +33,7 @@ namespace Ralsaza.Common.Setup.ViewModels
 
         #endregion
 
-        #region Public propeties
+        #region Public properties
 
         public string DirectoryPath
         {
