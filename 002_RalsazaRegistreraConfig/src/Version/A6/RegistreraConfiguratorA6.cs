@@ -20,9 +20,9 @@ namespace Ralsaza.RegistreraConfig.Version.A6
   private static RegistreraConfiguratorA6 _instance;
 
   #region private members
-  private CombiMode _CombiModePanel;
-  private CopyEmMode _CopyEmModePanel;
-  private CopyMfMode _CopyMfModePanel;
+  private CombiMode _combiModePanel;
+  private CopyEmMode _copyEmModePanel;
+  private CopyMfMode _copyMfModePanel;
 
   private readonly Dictionary<MifareConfigurationNumber, MifareConfiguration> _currentMifareConfigurations = new Dictionary<MifareConfigurationNumber, MifareConfiguration>();
   private EmConfiguration _emConfiguration = EmConfiguration.NotInUse;
@@ -285,25 +285,25 @@ namespace Ralsaza.RegistreraConfig.Version.A6
      return _standardModePanel;
 
     case Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CombiMode1:
-     if (_CombiModePanel == null)
+     if (_combiModePanel == null)
      {
-      _CombiModePanel = new CombiMode();
+      _combiModePanel = new CombiMode();
      }
-     return _CombiModePanel;
+     return _combiModePanel;
 
     case Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyEm:
-     if (_CopyEmModePanel == null)
+     if (_copyEmModePanel == null)
      {
-      _CopyEmModePanel = new CopyEmMode();
+      _copyEmModePanel = new CopyEmMode();
      }
-     return _CopyEmModePanel;
+     return _copyEmModePanel;
 
     case Ralsaza.RegistreraConfig.Version.A6.RegistreraFunctionMode.CopyMifare:
-     if (_CopyMfModePanel == null)
+     if (_copyMfModePanel == null)
      {
-      _CopyMfModePanel = new CopyMfMode();
+      _copyMfModePanel = new CopyMfMode();
      }
-     return _CopyMfModePanel;
+     return _copyMfModePanel;
 
     default:
      return null;

@@ -28,10 +28,10 @@ namespace Ralsaza.RegistreraConfig.Version.B1
         /// </summary>
         private static RegistreraConfiguratorB1 _instance;
 
-        private Views.Panels.Version.B1.CombiMode _CombiModePanel;
+        private Views.Panels.Version.B1.CombiMode _combiModePanel;
 
-        private Views.Panels.Version.B1.CopyEmMode _CopyEmModePanel;
-        private Views.Panels.Version.B1.CopyMfMode _CopyMfModePanel;
+        private Views.Panels.Version.B1.CopyEmMode _copyEmModePanel;
+        private Views.Panels.Version.B1.CopyMfMode _copyMfModePanel;
         private Views.Panels.Version.B1.StandardMode _standardModePanel;
 
         /// <summary>
@@ -305,28 +305,28 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                     return _standardModePanel;
 
                 case Version.B1.RegistreraFunctionMode.CombiMode1:
-                    if (_CombiModePanel == null)
+                    if (_combiModePanel == null)
                     {
-                        _CombiModePanel = new Views.Panels.Version.B1.CombiMode();
+                        _combiModePanel = new Views.Panels.Version.B1.CombiMode();
                     }
 
-                    return _CombiModePanel;
+                    return _combiModePanel;
 
                 case Version.B1.RegistreraFunctionMode.CopyEm:
-                    if (_CopyEmModePanel == null)
+                    if (_copyEmModePanel == null)
                     {
-                        _CopyEmModePanel = new Views.Panels.Version.B1.CopyEmMode();
+                        _copyEmModePanel = new Views.Panels.Version.B1.CopyEmMode();
                     }
 
-                    return _CopyEmModePanel;
+                    return _copyEmModePanel;
 
                 case Version.B1.RegistreraFunctionMode.CopyMifare:
-                    if (_CopyMfModePanel == null)
+                    if (_copyMfModePanel == null)
                     {
-                        _CopyMfModePanel = new Views.Panels.Version.B1.CopyMfMode();
+                        _copyMfModePanel = new Views.Panels.Version.B1.CopyMfMode();
                     }
 
-                    return _CopyMfModePanel;
+                    return _copyMfModePanel;
 
                 default:
                     return null;
