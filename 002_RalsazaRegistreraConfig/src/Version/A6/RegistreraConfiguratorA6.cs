@@ -620,8 +620,8 @@ namespace Ralsaza.RegistreraConfig.Version.A6
      // SetMifareCopyConfiguration.
      throw new NotSupportedException("This MifareSlot isn't supported");
    }
-   var f = new MifareConfig(this, mifareConfigurationNumber);
-   f.ShowDialog();
+   var dialog = new MifareConfig(this, mifareConfigurationNumber);
+   dialog.ShowDialog();
   }
 
   #endregion public members

@@ -692,8 +692,8 @@ namespace Ralsaza.RegistreraConfig.Version.B1
                     throw new NotSupportedException("This MifareSlot isn't supported");
             }
 
-            var mfi = new MifareConfig(this, configurationNumber);
-            mfi.ShowDialog();
+            var dialog = new MifareConfig(this, configurationNumber);
+            dialog.ShowDialog();
         }
 
         /// <summary>
