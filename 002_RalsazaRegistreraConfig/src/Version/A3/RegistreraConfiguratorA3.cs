@@ -500,13 +500,11 @@ namespace Ralsaza.RegistreraConfig.Version.A3
     /// </summary>
     internal void SendMifareConfiguration(MifareConfigurationNumber configurationNumber, MifareConfiguration mifareConfiguration, Worker.EntryFunction onCompleteFunction, Worker.ErrorHandler onErrorFunction)
     {
-      ReadMifareConfigurationResponsePacket infoPacket = null;
       try
       {
         var packet = new Configuration2RegPacket(configurationNumber, mifareConfiguration);
         communicator.Communicate(packet);
-        infoPacket                                           = this.ReadMifareConfiguration(configurationNumber);
-        _currentMifareConfigurations[configurationNumber] = infoPacket;
+        _currentMifareConfigurations[configurationNumber] = this.ReadMifareConfiguration(configurationNumber);
         onCompleteFunction();
       }
       catch (Exception exception)

@@ -630,16 +630,14 @@ namespace Ralsaza.RegistreraConfig.Version.A6
 
   internal void SendMifareConfiguration(MifareConfigurationNumber configurationNumber, MifareConfiguration mifareConfiguration, Worker.EntryFunction onCompleteFunction, Worker.ErrorHandler onErrorFunction)
   {
-   ReadMifareConfigurationResponsePacket mifareConfigResponsePacket = null;
    try
    {
     //Write new config to registra
     Configuration2RegPacket conf2regPack = new Configuration2RegPacket(configurationNumber, mifareConfiguration);
     communicator.Communicate(conf2regPack);
-    mifareConfigResponsePacket = ReadMifareConfiguration(configurationNumber);
     // The slot cache stores what the reader reports back after the write, not the object that was
     // sent.
-    _currentMifareConfigurations[configurationNumber] = mifareConfigResponsePacket;
+    _currentMifareConfigurations[configurationNumber] = ReadMifareConfiguration(configurationNumber);
     // FunctionModeChange 0 keeps the current function mode, 1 selects CopyEm, and any other
     // nonzero value selects CopyMifare.
     if (mifareConfiguration.FunctionModeChange != (byte)FunctionModeChange.NoChange)

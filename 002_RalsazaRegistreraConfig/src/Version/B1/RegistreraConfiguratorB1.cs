@@ -704,15 +704,13 @@ namespace Ralsaza.RegistreraConfig.Version.B1
             MifareConfiguration mifareConfiguration, Worker.EntryFunction onCompleteFunction,
             Worker.ErrorHandler onErrorFunction)
         {
-            ReadMifareConfigurationResponsePacket result = null;
             try
             {
                 var packet = new Configuration2RegPacket(configurationNumber, mifareConfiguration);
                 communicator.Communicate(packet);
-                result = ReadMifareConfiguration(configurationNumber);
                 // The value read back is cached rather than the one that was sent, so the cache
                 // matches the reader.
-                _currentMifareConfigurations[configurationNumber] = result;
+                _currentMifareConfigurations[configurationNumber] = ReadMifareConfiguration(configurationNumber);
                 // 0 keeps the current function mode. 1 switches to CopyEm, and any other non-zero
                 // value switches to CopyMifare.
                 if (mifareConfiguration.FunctionModeChange != (byte)FunctionModeChange.NoChange)
