@@ -72,8 +72,6 @@ namespace Ralsaza.Common.Setup.Views
             using (D.Font printFont = new D.Font("Times New Roman", 14, D.FontStyle.Regular))
             using (D.Brush drawBrush = new D.SolidBrush(D.Color.Black))
             {
-                D.PointF pointF = new D.PointF(10, 10);
-
                 // The rectangle starts at 20,20 and is 40 smaller in each dimension, which leaves a
                 // 20-unit margin on every side. For example, an 850×1100 clip gives an 810×1060 area.
                 var area = new D.Rectangle(20, 20, (int)(e.Graphics.VisibleClipBounds.Width - float.Parse("40")), (int)(e.Graphics.VisibleClipBounds.Height - float.Parse("40")));
