@@ -77,9 +77,9 @@ namespace Ralsaza.Common.Setup
             if (PageExists(page)) return;
             if (_views == null) { _views = new List<IPage>(); }
             // Does nothing if no page of type T is registered yet.
-            IPage? pageType = (IPage?)GetPageByType<T>();
-            if(pageType is null) return;
-            var index = GetPageIndex(pageType);
+            IPage? pageOfType = (IPage?)GetPageByType<T>();
+            if(pageOfType is null) return;
+            var index = GetPageIndex(pageOfType);
             if (index < _views.Count())
             {
                 _views.Insert(index + 1, page);
